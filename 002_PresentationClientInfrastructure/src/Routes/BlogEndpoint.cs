@@ -1,0 +1,14 @@
+namespace Presentation.Client.Infrastructure.Routes
+{
+    /// <summary>
+    /// Writes go through the Admin path while reads use the public path.
+    /// </summary>
+    public class BlogEndpoint
+    {
+        public static string Add = "https://api.expo-portal.example/v1/fa/Admin/Blog";
+        public static string Edit = "https://api.expo-portal.example/v1/fa/Admin/Blog";
+        public static string GetById = "https://api.expo-portal.example/v1/fa/public/Blog";
+        public static string Remove = "https://api.expo-portal.example/v1/fa/Admin/Blog";
+        public static string GetAll(int? page, int? size, string name) => $"https://api.expo-portal.example/v1/fa/public/Blog/List?page={page}&size={size}&name={name}";
+    }
+}

@@ -1,0 +1,22 @@
+namespace Presentation.Client.Infrastructure.Routes;
+
+/// <summary>
+/// Add and edit share one address; the admin list and the caller's own meetings use different
+/// paths.
+/// </summary>
+public class MeetingEndpoint
+{
+    public static string AddEdit = "https://api.expo-portal.example/v1/fa/Admin/OnlineMeeting";
+    public static string GetById = "https://api.expo-portal.example/v1/fa/Admin/OnlineMeeting";
+    public static string Remove = "https://api.expo-portal.example/v1/fa/Admin/OnlineMeeting";
+    /// <summary>
+    /// Joining uses the public path, unlike the admin management calls.
+    /// </summary>
+    public static string JoinMeeting = "https://api.expo-portal.example/v1/fa/public/OnlineMeeting/Join";
+
+    public static string GetAll(int? page, int? size) =>
+        $"https://api.expo-portal.example/v1/fa/Admin/OnlineMeeting/List?page={page}&size={size}";
+
+    public static string GetAllMyMeetings(int? page, int? size) =>
+        $"https://api.expo-portal.example/v1/fa/OnlineMeeting/List?page={page}&size={size}";
+}

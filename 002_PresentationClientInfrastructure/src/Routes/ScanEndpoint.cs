@@ -1,0 +1,19 @@
+namespace Presentation.Client.Infrastructure.Routes;
+
+public static class ScanEndpoint
+{
+    /// <summary>
+    /// The query value is interpolated without URL encoding, so characters such as '&amp;' or '#'
+    /// in it change the query string.
+    /// </summary>
+    public static string GetUsers(int? page, int? size, string query)
+    {
+        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Scan}{Apis.User}/Filter?page={page}&size={size}&query={query}";
+    }
+
+    /// <summary>
+    /// Shares the base of GetUsers without the "/Filter" suffix; callers append or send the user to
+    /// scan.
+    /// </summary>
+    public static string ScanUser = $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Scan}{Apis.User}";
+   }
