@@ -1,0 +1,8 @@
+namespace Shared.Constants.Role
+{
+    public class UserRoleModel
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.Banner
+{
+    public class BannerRequest
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.Blog
+{
+    public class BlogRequest
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Shared.Requests.Exhibition.BootcampRegistration
+{
+    public class BootcampRegistrationResponse
+    {
+        public int? RegistrationFormId { get; set; }
+        public string Link { get; set; }
+        public int Id { get; set; }
+        public object Background { get; set; }
+        public string Icon { get; set; }
+        public string Title { get; set; }
+        public int? ParentId { get; set; }
+    }
+}

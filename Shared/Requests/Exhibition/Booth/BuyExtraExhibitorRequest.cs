@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Booth
+{
+    public class BuyExtraExhibitorRequest
+    {
+        public int ExtraCount { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.Booth
+{
+    public class ExhibitorRequest
+    {
+    }
+}

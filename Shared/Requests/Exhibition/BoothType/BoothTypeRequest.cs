@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.BoothType
+{
+    public class BoothTypeRequest
+    {
+    }
+}

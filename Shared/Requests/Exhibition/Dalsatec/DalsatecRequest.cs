@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.Dalsatec
+{
+    public class DalsatecRequest
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Event
+{
+    public class EventImageRequest
+    {
+        public string fileName { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Field
+{
+    public class FieldRequest
+    {
+        public string Id { get; set; }
+    }
+}

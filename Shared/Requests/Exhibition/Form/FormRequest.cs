@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Form
+{
+    public class FormRequest
+    {
+        public string Id { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.Form
+{
+    public class UpdateFormInputsRequest
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace Shared.Requests.Exhibition.Form
+{
+    public class UserFormInputRequest
+    {
+        public string Name { get; set; }
+        public string Name_Fa { get; set; }
+        public string Value { get; set; }
+        public string DefaultValueFa { get; set; }
+        public string PossibleValues { get; set; }
+        public string PossibleValuesFa { get; set; }
+        public string Name_En { get; set; }
+        public string DefaultValueEn { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Form
+{
+    public class UserFormRequest
+    {
+        public List<UserFormInputRequest> Inputs { get; set; }
+    }
+}

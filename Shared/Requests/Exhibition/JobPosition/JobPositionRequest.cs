@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.JobPosition
+{
+    public class JobPositionRequest
+    {
+        public string Id { get; set; }
+    }
+}

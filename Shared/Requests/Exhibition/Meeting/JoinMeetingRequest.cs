@@ -1,0 +1,8 @@
+namespace Shared.Requests.Exhibition.Meeting
+{
+    public class JoinMeetingRequest
+    {
+        public string Name { get; set; }
+        public string Code { get; set; }
+    }
+}

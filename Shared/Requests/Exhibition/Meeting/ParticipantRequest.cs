@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.Meeting
+{
+    public class ParticipantRequest
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.MeetingHall
+{
+    public class MeetingHallRequest
+    {
+        public string Id { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Mentor
+{
+    public class MentorRequest
+    {
+        public string Id { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.MentorField
+{
+    public class MentorFieldRequest
+    {
+        public string Id { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Payment
+{
+    public class SelectPaymentMethodRequest
+    {
+        public int PaymenetId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Payment
+{
+    public class SetDiscountCodeRequest
+    {
+        public string OffCode { get; set; }
+    }
+}

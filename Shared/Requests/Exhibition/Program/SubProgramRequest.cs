@@ -1,0 +1,16 @@
+namespace Shared.Requests.Exhibition.Program
+{
+    public class SubProgramRequest
+    {
+        public string Name_Fa { get; set; }
+        public string Name_En { get; set; }
+        public string Description_Fa { get; set; }
+        public string Description_En { get; set; }
+        public DateTime? StartDate { get; set; }
+        public DateTime? EndDate { get; set; }
+        public object WillBeHeld { get; set; }
+        public object LikePolicy { get; set; }
+        public List<int> Speakers { get; set; }
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.PushNotification
+{
+    public class PushNotificationRequest
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.Scan
+{
+    public class ScanUserRequest
+    {
+    }
+}

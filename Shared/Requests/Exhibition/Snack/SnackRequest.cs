@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Snack
+{
+    public class SnackRequest
+    {
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Shared.Requests.Exhibition.Sponsor
+{
+    public class SponsorRequest
+    {
+        public int Id { get; set; }
+        public string Logo { get; set; }
+        public string Name_Fa { get; set; }
+        public string Name_En { get; set; }
+        public string Description_Fa { get; set; }
+        public string Description_En { get; set; }
+        public string Link { get; set; }
+        public int CategoryId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.SponsorCategory
+{
+    public class SponsorCategoryRequest
+    {
+        public int Id { get; set; }
+    }
+}

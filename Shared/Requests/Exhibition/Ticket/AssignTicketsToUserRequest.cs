@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.Ticket
+{
+    public class AssignTicketsToUserRequest
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Shared.Requests.Exhibition.Ticket
+{
+    public class BuyTicketsRequest
+    {
+        public int TicketGroupId { get; set; }
+        public List<List<int>> TicketIds { get; set; }
+    }
+}

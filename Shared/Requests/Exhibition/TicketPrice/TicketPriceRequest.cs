@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.TicketPrice
+{
+    public class TicketPriceRequest
+    {
+        public int Id { get; set; }
+    }
+}

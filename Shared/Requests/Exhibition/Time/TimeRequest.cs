@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Time
+{
+    public class TimeRequest
+    {
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Exhibition.Ugc
+{
+    public class UgcRequest
+    {
+        public int Id { get; set; }
+    }
+}

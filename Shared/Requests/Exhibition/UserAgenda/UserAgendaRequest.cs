@@ -1,0 +1,6 @@
+namespace Shared.Requests.Exhibition.UserAgenda
+{
+    public class UserAgendaRequest
+    {
+    }
+}

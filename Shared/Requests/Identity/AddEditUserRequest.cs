@@ -1,0 +1,6 @@
+namespace Shared.Requests.Identity
+{
+    public class AddEditUserRequest
+    {
+    }
+}

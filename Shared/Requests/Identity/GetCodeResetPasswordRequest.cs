@@ -1,0 +1,7 @@
+namespace Shared.Requests.Identity
+{
+    public class GetCodeResetPasswordRequest
+    {
+        public string Mobile { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Identity.OTP
+{
+    public class OTPRequest
+    {
+        public string Mobile { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Identity.Register
+{
+    public class RegisterRequest
+    {
+        public string Mobile { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Identity.Register
+{
+    public class ResendRequest
+    {
+        public string Session { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Requests.Identity
+{
+    public class RoleRequest
+    {
+        public string Id { get; set; }
+    }
+}

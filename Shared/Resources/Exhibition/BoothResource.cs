@@ -1,0 +1,6 @@
+namespace Shared.Resources.Exhibition
+{
+    public class BoothResource
+    {
+    }
+}

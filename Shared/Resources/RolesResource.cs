@@ -1,0 +1,6 @@
+namespace Shared.Resources
+{
+    public class RolesResource
+    {
+    }
+}

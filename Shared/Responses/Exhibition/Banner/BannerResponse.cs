@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Banner
+{
+    public class BannerResponse
+    {
+    }
+}

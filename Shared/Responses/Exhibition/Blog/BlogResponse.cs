@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Blog
+{
+    public class BlogResponse
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Booth
+{
+    public class BoothRegisterStateResponse
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Responses.Exhibition.Booth
+{
+    public class EditBoothResponse
+    {
+        public BoothOwnerResponse Owner { get; set; }
+    }
+}

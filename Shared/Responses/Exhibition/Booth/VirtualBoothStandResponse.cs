@@ -1,0 +1,12 @@
+namespace Shared.Responses.Exhibition.Booth
+{
+    public class VirtualBoothStandResponse
+    {
+        public string Title_Fa { get; set; }
+        public string Title_En { get; set; }
+        public string Src_Fa { get; set; }
+        public string Src_En { get; set; }
+        public string Description_Fa { get; set; }
+        public string Description_En { get; set; }
+    }
+}

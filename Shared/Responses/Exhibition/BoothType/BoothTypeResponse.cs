@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.BoothType
+{
+    public class BoothTypeResponse
+    {
+    }
+}

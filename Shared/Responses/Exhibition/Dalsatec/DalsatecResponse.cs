@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Dalsatec
+{
+    public class DalsatecResponse
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Event
+{
+    public class EventResponse
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Shared.Responses.Exhibition.Faq
+{
+    public class FaqResponse
+    {
+        public int Id { get; set; }
+        public string Question_Fa { get; set; }
+        public string Question_En { get; set; }
+    }
+}

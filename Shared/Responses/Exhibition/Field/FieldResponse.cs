@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Field
+{
+    public class FieldResponse
+    {
+    }
+}

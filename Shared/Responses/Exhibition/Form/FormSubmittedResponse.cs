@@ -1,0 +1,7 @@
+namespace Shared.Responses.Exhibition.Form
+{
+    public class FormSubmittedResponse
+    {
+        public int? FormId { get; set; }
+    }
+}

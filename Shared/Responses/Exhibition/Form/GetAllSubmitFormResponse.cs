@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Form
+{
+    public class GetAllSubmitFormResponse
+    {
+    }
+}

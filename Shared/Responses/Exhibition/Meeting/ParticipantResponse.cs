@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Meeting
+{
+    public class ParticipantResponse
+    {
+    }
+}

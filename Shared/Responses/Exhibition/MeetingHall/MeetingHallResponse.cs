@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.MeetingHall
+{
+    public class MeetingHallResponse
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.MeetingTime
+{
+    public class MeetingTimeResponse
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Mentor
+{
+    public class RegisterMentorResponse
+    {
+    }
+}

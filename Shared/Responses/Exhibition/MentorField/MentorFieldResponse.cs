@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.MentorField
+{
+    public class MentorFieldResponse
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Page
+{
+    public class PageResponse
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Responses.Exhibition.Payment
+{
+    public class GetBankUrlResponse
+    {
+        public string BankUrl { get; set; }
+    }
+}

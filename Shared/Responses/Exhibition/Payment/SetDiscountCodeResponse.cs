@@ -1,0 +1,8 @@
+namespace Shared.Responses.Exhibition.Payment
+{
+    public class SetDiscountCodeResponse
+    {
+        public bool IsSuccess { get; set; }
+        public InvoiceResponse Invoice { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using Shared.Responses.Exhibition.Executive;
+namespace Shared.Responses.Exhibition.Program
+{
+    public class ProgramResponse
+    {
+        public List<SubProgramResponse> SubPrograms { get; set; }
+        public List<SubProgramResponse> Programs { get; set; }
+        public string Name_Fa { get; set; }
+        public string Name_En { get; set; }
+        public ExecutiveResponse Executor { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Shared.Responses.Exhibition.Program
+{
+    public class SubProgramResponse
+    {
+        public int Id { get; set; }
+        public string Name_Fa { get; set; }
+        public string Name_En { get; set; }
+        public string Description_Fa { get; set; }
+        public string Description_En { get; set; }
+        public object WillBeHeld { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime EndDate { get; set; }
+        public List<object> Speakers { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.Scan
+{
+    public class ScanUserResponse
+    {
+    }
+}

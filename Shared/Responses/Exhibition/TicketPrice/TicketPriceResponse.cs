@@ -1,0 +1,11 @@
+namespace Shared.Responses.Exhibition.TicketPrice
+{
+    public class TicketPriceResponse
+    {
+        public int Id { get; set; }
+        public decimal Price_Fa { get; set; }
+        public decimal Price_En { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime EndDate { get; set; }
+    }
+}

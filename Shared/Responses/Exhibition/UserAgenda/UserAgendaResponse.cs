@@ -1,0 +1,6 @@
+namespace Shared.Responses.Exhibition.UserAgenda
+{
+    public class UserAgendaResponse
+    {
+    }
+}

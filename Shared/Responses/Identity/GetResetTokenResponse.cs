@@ -1,0 +1,7 @@
+namespace Shared.Responses.Identity
+{
+    public class GetResetTokenResponse
+    {
+        public string Token { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Responses.Identity.OTP
+{
+    public class OTPResendResponse
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Responses.Identity
+{
+    public class PermissionResponse
+    {
+    }
+}

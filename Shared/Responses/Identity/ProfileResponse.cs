@@ -1,0 +1,7 @@
+namespace Shared.Responses.Identity
+{
+    public class ProfileResponse
+    {
+        public UserProfileResponse Profile { get; set; }
+    }
+}

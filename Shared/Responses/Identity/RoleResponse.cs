@@ -1,0 +1,8 @@
+namespace Shared.Responses.Identity
+{
+    public class RoleResponse
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Responses.Identity
+{
+    public class UserProfileResponse
+    {
+        public List<object> Interests { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Shared.Responses.Identity
+{
+    public class UserResponse
+    {
+        public List<RoleResponse> Roles { get; set; }
+        public int Id { get; set; }
+        public string FullName_Fa { get; set; }
+        public string FullName_En { get; set; }
+        public string UserName { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Shared.Responses.Mingle
+{
+    public class MingleResponse
+    {
+    }
+}

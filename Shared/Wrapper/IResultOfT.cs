@@ -1,0 +1,7 @@
+namespace Shared.Wrapper
+{
+    public interface IResult<T> : IResult
+    {
+        T Data { get; set; }
+    }
+}
