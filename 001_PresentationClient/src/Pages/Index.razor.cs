@@ -1,5 +1,4 @@
 using DNTPersianComponents.Blazor;
-using DNTPersianUtils.Core;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

@@ -1,3 +1,5 @@
+using Shared.Responses.Exhibition.Ticket;
+
 namespace Shared.Responses.Identity
 {
     public class UserResponse
@@ -7,5 +9,6 @@ namespace Shared.Responses.Identity
         public string FullName_Fa { get; set; }
         public string FullName_En { get; set; }
         public string UserName { get; set; }
+        public List<TicketResponse> Ticket { get; set; }
     }
 }

@@ -1,4 +1,3 @@
-using DNTPersianUtils.Core;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -17,7 +16,6 @@ using Presentation.Client.Infrastructure.Managers.Payment;
 using Presentation.Client.Infrastructure.Managers.Preferences;
 using Presentation.Client.Infrastructure.Routes;
 using Presentation.Client.Shared;
-using Shared.Enums.Exhibition;
 using Shared.Requests.Exhibition.BootcampRegistration;
 using Shared.Resources;
 using Shared.Responses.Exhibition.Form;
@@ -28,8 +26,6 @@ using System.Net.Http.Json;
 using System.Threading.Tasks;
 using Blazored.LocalStorage;
 using Microsoft.AspNetCore.Authorization;
-using Presentation.Client.Infrastructure.Services;
-using Shared.Enums;
 using Shared.Resources.Exhibition;
 
 using Microsoft.JSInterop;

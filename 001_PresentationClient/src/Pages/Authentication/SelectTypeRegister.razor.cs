@@ -1,4 +1,3 @@
-using DNTPersianUtils.Core;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -29,9 +28,7 @@ using Microsoft.AspNetCore.Authorization;
 using Shared.Resources.Exhibition;
 using System.Collections.Generic;
 using System.Linq;
-using Cropper.Blazor.Extensions;
 using Microsoft.JSInterop;
-using Presentation.Client.Infrastructure.Helpers;
 
 namespace Presentation.Client.Pages.Authentication
 {

@@ -1,6 +1,5 @@
 using Blazored.LocalStorage;
 
-using DNTPersianUtils.Core;
 
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;

@@ -17,7 +17,6 @@ using Presentation.Client.Infrastructure.Managers.Interceptors;
 using Presentation.Client.Infrastructure.Managers.Payment;
 using Presentation.Client.Infrastructure.Managers.Preferences;
 using Shared.Requests.Identity;
-using Shared.Responses.Identity.Login;
 using Shared.Resources;
 using Shared.Wrapper;
 using Blazored.LocalStorage;

@@ -22,7 +22,6 @@ using Microsoft.Extensions.Localization;
 using Shared.Resources;
 
 using Shared.Requests.Exhibition.Form;
-using Shared.Requests.Exhibition.Common;
 using Shared.Responses.Exhibition.Form;
 using Shared.Responses.Exhibition.Common;
 

@@ -20,7 +20,6 @@ using Shared.Resources;
 using Shared.Resources.Exhibition;
 using Presentation.Client.Infrastructure.Managers.Form;
 using Presentation.Client.Infrastructure.Managers.Booth;
-using Microsoft.AspNetCore.SignalR.Client;
 using Blazored.LocalStorage;
 using System.Net.Http;
 using Microsoft.Extensions.Configuration;

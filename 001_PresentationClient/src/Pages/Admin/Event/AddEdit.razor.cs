@@ -105,9 +105,9 @@ namespace Presentation.Client.Pages.Admin.Event
         {
             if (request.EventImages == null)
             {
-                request.EventImages = new System.Collections.Generic.List<Shared.Requests.Exhibition.Event.EventImageRequest>();
+                request.EventImages = new System.Collections.Generic.List<global::Shared.Requests.Exhibition.Event.EventImageRequest>();
             }
-            request.EventImages.Add(new Shared.Requests.Exhibition.Event.EventImageRequest());
+            request.EventImages.Add(new global::Shared.Requests.Exhibition.Event.EventImageRequest());
         }
 
         protected override async Task OnInitializedAsync()
@@ -132,9 +132,9 @@ namespace Presentation.Client.Pages.Admin.Event
                         // has no images.
                         if (request.EventImages == null)
                         {
-                            request.EventImages = new System.Collections.Generic.List<Shared.Requests.Exhibition.Event.EventImageRequest>();
+                            request.EventImages = new System.Collections.Generic.List<global::Shared.Requests.Exhibition.Event.EventImageRequest>();
                         }
-                        request.EventImages.Add(new Shared.Requests.Exhibition.Event.EventImageRequest() { fileName = image });
+                        request.EventImages.Add(new global::Shared.Requests.Exhibition.Event.EventImageRequest() { fileName = image });
                     }
                 }
             }

@@ -17,7 +17,6 @@ using Presentation.Client.Infrastructure.Managers.Preferences;
 using Blazored.LocalStorage;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
-using Presentation.Client.Infrastructure.Managers.Tenant;
 using Shared.Requests.Exhibition.Event;
 using Shared.Resources;
 using Shared.Resources.Exhibition;

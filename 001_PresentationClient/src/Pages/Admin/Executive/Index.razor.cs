@@ -24,7 +24,6 @@ using Presentation.Client.Infrastructure.Managers.Identity.Account;
 using Presentation.Client.Infrastructure.Managers.Identity.Authentication;
 using System.Net.Http.Json;
 using Shared.Responses.Identity;
-using DNTPersianUtils.Core;
 using System;
 using System.Threading.Tasks;
 using Shared.Resources;

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.SignalR.Client;
 using Shared.Responses.Exhibition.Inotex;
 using Presentation.Client.Components.CrudComponents;
 using Shared.Wrapper;
@@ -20,7 +19,6 @@ using Presentation.Client.Infrastructure.Managers.Booth;
 using System.Net.Http;
 using System.IO;
 using System.Threading.Tasks;
-using DNTPersianUtils.Core;
 using Microsoft.JSInterop;
 using Presentation.Client.Infrastructure.Managers.Form;
 using Presentation.Client.Infrastructure.Managers.Payment;

@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using AutoMapper;
 using Blazored.LocalStorage;
-using DNTPersianUtils.Core;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

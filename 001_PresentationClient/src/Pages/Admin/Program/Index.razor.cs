@@ -26,7 +26,7 @@ namespace Presentation.Client.Pages.Admin.Program
     [Authorize]
     public partial class Index
     {
-        private Presentation.Client.Components.CrudComponents.ListComponent<Shared.Responses.Exhibition.Program.ProgramResponse> listComponent;
+        private Presentation.Client.Components.CrudComponents.ListComponent<global::Shared.Responses.Exhibition.Program.ProgramResponse> listComponent;
         private Presentation.Client.Components.CrudComponents.Confirm deleteConfirmation;
         private int selectedId { get; set;}
         private ProgramResponse item = new ProgramResponse();

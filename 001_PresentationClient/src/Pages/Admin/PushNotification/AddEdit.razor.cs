@@ -9,13 +9,11 @@ using Newtonsoft.Json;
 using Presentation.Client.Components.FormInputs;
 using Presentation.Client.Infrastructure.Managers.BootcampRegistration;
 using Presentation.Client.Infrastructure.Managers.Booth;
-using Presentation.Client.Infrastructure.Managers.Exhibition;
 using Presentation.Client.Infrastructure.Managers.Form;
 using Presentation.Client.Infrastructure.Managers.Identity.Roles;
 using Presentation.Client.Infrastructure.Managers.Identity.Users;
 using Presentation.Client.Infrastructure.Managers.Payment;
 using Presentation.Client.Infrastructure.Managers.PushNotification;
-using Shared.Requests.Exhibition.Exhibitor;
 using Shared.Responses.Identity;
 using System;
 using System.Collections.Generic;
@@ -53,15 +51,15 @@ namespace Presentation.Client.Pages.Admin.PushNotification
 		[Inject] private NavigationManager _navigationManager { get; set; }
 		[Inject] private Infrastructure.Managers.Identity.Account.IAccountManager _accountManager { get; set; }
 		[Inject] private Infrastructure.Managers.Identity.Authentication.IAuthenticationManager _authenticationManager { get; set; }
-		[Inject] private IStringLocalizer<Shared.Resources.MenuResource> MenuLoc { get; set; }
-		[Inject] private IStringLocalizer<Shared.Resources.ErrorMessageResource> ErrorLoc { get; set; }
-		[Inject] private IStringLocalizer<Shared.Resources.Exhibition.BoothResource> BoothLoc { get; set; }
-		[Inject] private IStringLocalizer<Shared.Resources.DisplayNameResource> NameLoc { get; set; }
-		[Inject] private IStringLocalizer<Shared.Resources.CMSResource> CMSLoc { get; set; }
+		[Inject] private IStringLocalizer<global::Shared.Resources.MenuResource> MenuLoc { get; set; }
+		[Inject] private IStringLocalizer<global::Shared.Resources.ErrorMessageResource> ErrorLoc { get; set; }
+		[Inject] private IStringLocalizer<global::Shared.Resources.Exhibition.BoothResource> BoothLoc { get; set; }
+		[Inject] private IStringLocalizer<global::Shared.Resources.DisplayNameResource> NameLoc { get; set; }
+		[Inject] private IStringLocalizer<global::Shared.Resources.CMSResource> CMSLoc { get; set; }
 		[Inject] private IJSRuntime JS { get; set; }
 
 
-		private Shared.Requests.Exhibition.PushNotification.PushNotificationRequest request = new Shared.Requests.Exhibition.PushNotification.PushNotificationRequest();
+		private global::Shared.Requests.Exhibition.PushNotification.PushNotificationRequest request = new global::Shared.Requests.Exhibition.PushNotification.PushNotificationRequest();
 		private string uploadLink = "";
 
 		private bool requesting = false;

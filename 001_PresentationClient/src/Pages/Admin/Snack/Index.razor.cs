@@ -27,8 +27,6 @@ using System.Threading.Tasks;
 using Blazored.LocalStorage;
 using Presentation.Client.Infrastructure.Managers.Identity.Authentication;
 using Presentation.Client.Infrastructure.Managers.Identity.Account;
-using Toolbelt.Blazor.HttpClientInterceptor;
-using DNTPersianUtils.Core;
 using Newtonsoft.Json;
 
 namespace Presentation.Client.Pages.Admin.Snack

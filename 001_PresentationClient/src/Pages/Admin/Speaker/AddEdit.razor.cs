@@ -23,7 +23,6 @@ using Presentation.Client.Infrastructure.Mappings;
 using Shared.Requests.Exhibition.Speaker;
 using Shared.Responses.Exhibition.Speaker;
 using System.Linq.Expressions;
-using Toolbelt.Blazor.HttpClientInterceptor;
 
 
 namespace Presentation.Client.Pages.Admin.Speaker
@@ -77,11 +76,11 @@ namespace Presentation.Client.Pages.Admin.Speaker
         [Inject] private NavigationManager _navigationManager { get; set; }
         [Inject] private IAccountManager _accountManager { get; set; }
         [Inject] private IAuthenticationManager _authenticationManager { get; set; }
-        [Inject] private Microsoft.Extensions.Localization.IStringLocalizer<Shared.Resources.MenuResource> MenuLoc { get; set; }
-        [Inject] private Microsoft.Extensions.Localization.IStringLocalizer<Shared.Resources.ErrorMessageResource> ErrorLoc { get; set; }
-        [Inject] private Microsoft.Extensions.Localization.IStringLocalizer<Shared.Resources.Exhibition.BoothResource> BoothLoc { get; set; }
-        [Inject] private Microsoft.Extensions.Localization.IStringLocalizer<Shared.Resources.DisplayNameResource> NameLoc { get; set; }
-        [Inject] private Microsoft.Extensions.Localization.IStringLocalizer<Shared.Resources.CMSResource> CMSLoc { get; set; }
+        [Inject] private Microsoft.Extensions.Localization.IStringLocalizer<global::Shared.Resources.MenuResource> MenuLoc { get; set; }
+        [Inject] private Microsoft.Extensions.Localization.IStringLocalizer<global::Shared.Resources.ErrorMessageResource> ErrorLoc { get; set; }
+        [Inject] private Microsoft.Extensions.Localization.IStringLocalizer<global::Shared.Resources.Exhibition.BoothResource> BoothLoc { get; set; }
+        [Inject] private Microsoft.Extensions.Localization.IStringLocalizer<global::Shared.Resources.DisplayNameResource> NameLoc { get; set; }
+        [Inject] private Microsoft.Extensions.Localization.IStringLocalizer<global::Shared.Resources.CMSResource> CMSLoc { get; set; }
         [Inject] private IJSRuntime JS { get; set; }
         #endregion Injects
 

@@ -10,7 +10,6 @@ namespace Presentation.Client.Pages.Admin.Sponsor
 	using Presentation.Client.Infrastructure.Authentication;
 	using Presentation.Client.Infrastructure.Managers.Booth;
 	using Presentation.Client.Infrastructure.Managers.BootcampRegistration;
-	using Presentation.Client.Infrastructure.Managers.Exhibition;
 	using Presentation.Client.Infrastructure.Managers.Form;
 	using Presentation.Client.Infrastructure.Managers.Identity.Account;
 	using Presentation.Client.Infrastructure.Managers.Identity.Authentication;
@@ -21,10 +20,9 @@ namespace Presentation.Client.Pages.Admin.Sponsor
 	using Presentation.Client.Infrastructure.Managers.Preferences;
 	using Presentation.Client.Infrastructure.Managers.Sponsor;
 	using Presentation.Client.Infrastructure.Managers.SponsorCategory;
-	using Presentation.Client.Infrastructure.Models;
-	using Shared.Requests.Exhibition;
-	using Shared.Requests.Exhibition.Sponsor;
-	using Shared.Resources;
+	using global::Shared.Requests.Exhibition;
+	using global::Shared.Requests.Exhibition.Sponsor;
+	using global::Shared.Resources;
 	using System;
 	using System.Linq.Expressions;
 	using System.Net.Http;
@@ -32,12 +30,12 @@ namespace Presentation.Client.Pages.Admin.Sponsor
 	using Microsoft.Extensions.Localization;
 	using System.Threading.Tasks;
 	using Blazored.LocalStorage;
-	using Shared.Resources.Exhibition;
-	using Shared.Wrapper;
-	using IResult = Shared.Wrapper.IResult;
+	using global::Shared.Resources.Exhibition;
+	using global::Shared.Wrapper;
+	using IResult = global::Shared.Wrapper.IResult;
 	using Presentation.Client.Infrastructure.Mappings;
-	using Shared.Responses.Exhibition.Sponsor;
-	using Shared.Responses.Exhibition.SponsorCategory;
+	using global::Shared.Responses.Exhibition.Sponsor;
+	using global::Shared.Responses.Exhibition.SponsorCategory;
 
 	[Authorize]
 	[Route("/sponsor/create")]

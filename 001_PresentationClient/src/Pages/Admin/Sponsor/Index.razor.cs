@@ -16,8 +16,6 @@ using Presentation.Client.Infrastructure.Managers.Identity.Users;
 using Presentation.Client.Infrastructure.Managers.Payment;
 using Presentation.Client.Infrastructure.Managers.Preferences;
 using Presentation.Client.Infrastructure.Managers.Sponsor;
-using Presentation.Client.Infrastructure.Models.CRM;
-using Shared.Requests.CRM;
 using Shared.Requests.Exhibition;
 using Shared.Resources;
 using Shared.Resources.Exhibition;

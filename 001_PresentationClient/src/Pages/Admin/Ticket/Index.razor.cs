@@ -5,28 +5,21 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
-using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Newtonsoft.Json;
 using Presentation.Client.Components.CrudComponents;
-using Presentation.Client.Enum;
 using Presentation.Client.Infrastructure.Authentication;
-using Presentation.Client.Infrastructure.Extentsions.Mapper;
 using Presentation.Client.Infrastructure.Managers.BootcampRegistration;
 using Presentation.Client.Infrastructure.Managers.Booth;
-using Presentation.Client.Infrastructure.Managers.Files;
 using Presentation.Client.Infrastructure.Managers.Form;
 using Presentation.Client.Infrastructure.Managers.Identity.Account;
 using Presentation.Client.Infrastructure.Managers.Identity.Authentication;
-using Presentation.Client.Infrastructure.Managers.Identity.Permissions;
-using Presentation.Client.Infrastructure.Managers.Identity.RoleClaims;
 using Presentation.Client.Infrastructure.Managers.Identity.Roles;
 using Presentation.Client.Infrastructure.Managers.Identity.Users;
 using Presentation.Client.Infrastructure.Managers.Interceptors;
 using Presentation.Client.Infrastructure.Managers.Payment;
 using Presentation.Client.Infrastructure.Managers.Preferences;
-using Presentation.Client.Pages.Admin.Form.ModalContents;
 using Shared.Requests.Exhibition.BootcampRegistration;
 using Shared.Requests.Exhibition.Booth;
 using Shared.Requests.Exhibition.Form;
@@ -41,7 +34,6 @@ using Shared.Wrapper;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
-using Toolbelt.Blazor.HttpClientInterceptor;
 
 namespace Presentation.Client.Pages.Admin.Ticket
 {

@@ -1,6 +1,5 @@
 using AutoMapper;
 using Blazored.LocalStorage;
-using Cropper.Blazor.Extensions;
 using Presentation.Client.Components.CrudComponents;
 using Presentation.Client.Infrastructure.Authentication;
 using Presentation.Client.Infrastructure.Extensions;
@@ -17,17 +16,13 @@ using Presentation.Client.Infrastructure.Managers.Preferences;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
-using Shared.Responses.Admin.User.Identity.Tokens;
 using Shared.Responses.Exhibition.Form;
 using Shared.Resources;
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Shared.Wrapper;
-using Shared.Exhbition.Requests.GalleryContainers;
 using Shared.Responses.Exhibition.TicketGroup;
-using Shared.Domain.Enums;
-using Shared.Responses.Admin.User;
 using Shared.Resources.Exhibition;
 using Microsoft.JSInterop;
 namespace Presentation.Client.Pages.Admin.TicketGroup

@@ -1,5 +1,4 @@
 using AutoMapper;
-using DNTPersianUtils.Core;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -33,7 +32,7 @@ namespace Presentation.Client.Pages.Admin.TicketPrice
 
         private Components.CrudComponents.ListComponent<TicketPriceResponse> listComponent;
         private TicketPriceResponse item = new();
-        private Shared.Wrapper.PaginatedList<TicketPriceResponse> data = new();
+        private global::Shared.Wrapper.PaginatedList<TicketPriceResponse> data = new();
 
         #region Inject
         [Inject]
@@ -69,15 +68,15 @@ namespace Presentation.Client.Pages.Admin.TicketPrice
         [Inject]
         Presentation.Client.Infrastructure.Managers.Identity.Authentication.IAuthenticationManager _authenticationManager { get; set; }
         [Inject]
-        Microsoft.Extensions.Localization.IStringLocalizer<Shared.Resources.MenuResource> MenuLoc { get; set; }
+        Microsoft.Extensions.Localization.IStringLocalizer<global::Shared.Resources.MenuResource> MenuLoc { get; set; }
         [Inject]
-        Microsoft.Extensions.Localization.IStringLocalizer<Shared.Resources.ErrorMessageResource> ErrorLoc { get; set; }
+        Microsoft.Extensions.Localization.IStringLocalizer<global::Shared.Resources.ErrorMessageResource> ErrorLoc { get; set; }
         [Inject]
-        Microsoft.Extensions.Localization.IStringLocalizer<Shared.Resources.Exhibition.BoothResource> BoothLoc { get; set; }
+        Microsoft.Extensions.Localization.IStringLocalizer<global::Shared.Resources.Exhibition.BoothResource> BoothLoc { get; set; }
         [Inject]
-        Microsoft.Extensions.Localization.IStringLocalizer<Shared.Resources.DisplayNameResource> NameLoc { get; set; }
+        Microsoft.Extensions.Localization.IStringLocalizer<global::Shared.Resources.DisplayNameResource> NameLoc { get; set; }
         [Inject]
-        Microsoft.Extensions.Localization.IStringLocalizer<Shared.Resources.CMSResource> CMSLoc { get; set; }
+        Microsoft.Extensions.Localization.IStringLocalizer<global::Shared.Resources.CMSResource> CMSLoc { get; set; }
         [Inject]
         IJSRuntime JS { get; set; }
         #endregion

@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Presentation.Client.Components.CrudComponents;
-using Presentation.Client.Components.Menues;
 using Presentation.Client.Infrastructure.Authentication;
 using Presentation.Client.Infrastructure.Managers.BootcampRegistration;
 using Presentation.Client.Infrastructure.Managers.Booth;
