@@ -10,5 +10,8 @@ namespace Shared.Responses.Identity
         public string FullName_En { get; set; }
         public string UserName { get; set; }
         public List<TicketResponse> Ticket { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Email { get; set; }
     }
 }

@@ -242,7 +242,7 @@ namespace Presentation.Client.Pages.Visitor
 			builder.AddAttribute(53, "Data", data);
 			// The delegate type must match the five-argument signature the list component invokes.
 			builder.AddAttribute(54, "GetData", new Func<string, int, int, string, string, Task>(GetData));
-			builder.AddAttribute(55, "HeaderContent", (RenderFragment)(header =>
+			builder.AddAttribute(55, "TableHeader", (RenderFragment)(header =>
 			{
 				header.OpenElement(56, "tr");
 				header.OpenElement(57, "th");
@@ -270,7 +270,7 @@ namespace Presentation.Client.Pages.Visitor
 				header.CloseElement();
 				header.CloseElement();
 			}));
-			builder.AddAttribute(74, "RowContent", (RenderFragment)(rows =>
+			builder.AddAttribute(74, "RowTemplate", (RenderFragment)(rows =>
 			{
 				// Guards the first render pass of the list, when Data may not yet be set; an empty
 				// Items collection simply renders no rows.

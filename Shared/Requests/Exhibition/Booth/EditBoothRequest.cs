@@ -3,7 +3,7 @@ namespace Shared.Requests.Exhibition.Booth
     public class EditBoothRequest
     {
         public int Id { get; set; }
-        public int CountryId { get; set; }
+        public int? CountryId { get; set; }
         public int TypeId { get; set; }
         public int? ProvinceId { get; set; }
         public int? BoothFieldId { get; set; }

@@ -19,7 +19,7 @@ namespace Shared.Requests.Exhibition.Booth
         public int TypeId { get; set; }
         public int? BoothFieldId { get; set; }
         public int RentOptionId { get; set; }
-        public object RentOptionVariant { get; set; }
+        public int? RentOptionVariant { get; set; }
         public bool? VariantRequirePavilionBuild { get; set; }
         public List<int> Interests { get; set; }
         public bool Law { get; set; }

@@ -10,5 +10,10 @@ namespace Shared.Requests.Exhibition.Form
         public string PossibleValuesFa { get; set; }
         public string Name_En { get; set; }
         public string DefaultValueEn { get; set; }
+        public int Id { get; set; }
+        public string Language { get; set; }
+        public string PossibleValuesEn { get; set; }
+        public bool Required { get; set; }
+        public int TypeId { get; set; }
     }
 }

@@ -8,8 +8,8 @@ namespace Shared.Requests.Exhibition.Program
         public string Description_En { get; set; }
         public DateTime? StartDate { get; set; }
         public DateTime? EndDate { get; set; }
-        public object WillBeHeld { get; set; }
-        public object LikePolicy { get; set; }
+        public bool WillBeHeld { get; set; }
+        public bool LikePolicy { get; set; }
         public List<int> Speakers { get; set; }
         public int Id { get; set; }
     }

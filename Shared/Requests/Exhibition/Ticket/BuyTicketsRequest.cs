@@ -3,6 +3,6 @@ namespace Shared.Requests.Exhibition.Ticket
     public class BuyTicketsRequest
     {
         public int TicketGroupId { get; set; }
-        public List<List<int>> TicketIds { get; set; }
+        public List<int> TicketIds { get; set; }
     }
 }

@@ -17,7 +17,7 @@ namespace Shared.Responses.Exhibition.Booth
         public int Field { get; set; }
         public int State { get; set; }
         public BoothRentOptionResponse RentOption { get; set; }
-        public int FinalMeter { get; set; }
+        public int? FinalMeter { get; set; }
         public int? FinalPrice { get; set; }
         public string Location { get; set; }
     }

@@ -1,9 +1,8 @@
-using Shared.Responses.Exhibition.Time;
 namespace Shared.Responses.Exhibition.Booth
 {
     public class UserInterViewTimeResponse
     {
-        public TimeResponse time { get; set; }
-        public object code { get; set; }
+        public InterViewTimeResponse time { get; set; }
+        public string code { get; set; }
     }
 }

@@ -3,5 +3,7 @@ namespace Shared.Responses.Exhibition.Form
     public class FormWithOutInputsResponse
     {
         public string Name_Fa { get; set; }
+        public int Id { get; set; }
+        public string Name_En { get; set; }
     }
 }

@@ -1,6 +1,12 @@
+using Shared.Responses.Identity;
+
 namespace Shared.Responses.Exhibition.Mentor
 {
     public class RegisterMentorResponse
     {
+        public MentorResponse Mentor { get; set; }
+        public int MentorId { get; set; }
+        public UserResponse User { get; set; }
+        public int UserId { get; set; }
     }
 }

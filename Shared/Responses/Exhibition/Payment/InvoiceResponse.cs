@@ -8,7 +8,7 @@ namespace Shared.Responses.Exhibition.Payment
         public string Title { get; set; }
         public decimal TotalPriceNoDiscount { get; set; }
         public decimal TotalDiscount { get; set; }
-        public decimal TotalPriceAfterDiscount { get; set; }
+        public double? TotalPriceAfterDiscount { get; set; }
         public decimal TotalTax { get; set; }
         public DateTime? PaidDate { get; set; }
         public int StatusId { get; set; }

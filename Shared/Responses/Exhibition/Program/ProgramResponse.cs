@@ -4,9 +4,11 @@ namespace Shared.Responses.Exhibition.Program
     public class ProgramResponse
     {
         public List<SubProgramResponse> SubPrograms { get; set; }
-        public List<SubProgramResponse> Programs { get; set; }
+        public List<SubProgramDetailResponse> Programs { get; set; }
         public string Name_Fa { get; set; }
         public string Name_En { get; set; }
         public ExecutiveResponse Executor { get; set; }
+        public int Id { get; set; }
+        public DateTime? StartDate { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+
 namespace Shared.Responses.Exhibition.Program
 {
     public class SubProgramResponse
@@ -7,9 +8,9 @@ namespace Shared.Responses.Exhibition.Program
         public string Name_En { get; set; }
         public string Description_Fa { get; set; }
         public string Description_En { get; set; }
-        public object WillBeHeld { get; set; }
+        public bool WillBeHeld { get; set; }
         public DateTime StartDate { get; set; }
         public DateTime EndDate { get; set; }
-        public List<object> Speakers { get; set; }
+        public List<int> Speakers { get; set; }
     }
 }

@@ -8,5 +8,7 @@ namespace Shared.Responses.Exhibition.Ticket
         public string Name_En { get; set; }
         public bool Purchasable { get; set; }
         public bool Checked { get; set; }
+        public string Description_En { get; set; }
+        public string Description_Fa { get; set; }
     }
 }

@@ -7,5 +7,7 @@ namespace Shared.Responses.Exhibition.TicketGroup
         public string Name_En { get; set; }
         public int Id { get; set; }
         public List<TicketResponse> Tickets { get; set; }
+        public string Description_En { get; set; }
+        public string Description_Fa { get; set; }
     }
 }

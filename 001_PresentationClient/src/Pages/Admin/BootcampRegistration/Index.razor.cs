@@ -68,7 +68,7 @@ namespace Presentation.Client.Pages.Admin.BootcampRegistration
         private IAuthorizationService _authorizationService { get; set; }
 
         [Inject]
-        private ElmeVioStateProvider _stateProvider { get; set; }
+        private BlazorHeroStateProvider _stateProvider { get; set; }
 
         [Inject]
         private ILocalStorageService _localStorage { get; set; }
@@ -131,7 +131,7 @@ namespace Presentation.Client.Pages.Admin.BootcampRegistration
 			builder.AddAttribute(9, "Item", item);
 			builder.AddAttribute(10, "Data", data);
 			builder.AddAttribute(11, "GetData", new Func<string, int, int, string, string, Task>(GetData));
-			builder.AddAttribute(12, "HeaderTemplate", new RenderFragment(RenderHeader));
+			builder.AddAttribute(12, "TableHeader", new RenderFragment(RenderHeader));
 			builder.AddAttribute(24, "RowTemplate", new RenderFragment(RenderRows));
 			// The captured reference is used later to read the current page and to trigger
 			// RefreshData after a delete.

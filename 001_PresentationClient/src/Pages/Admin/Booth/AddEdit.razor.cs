@@ -682,7 +682,7 @@ namespace Presentation.Client.Pages.Admin.Booth
             builder.AddAttribute(2, "Item", item);
             builder.AddAttribute(3, "Data", data);
             builder.AddAttribute(4, "GetData", new Func<string, int, int, string, string, Task>(GetData));
-            builder.AddAttribute(5, "HeaderTemplate", (RenderFragment)(header =>
+            builder.AddAttribute(5, "TableHeader", (RenderFragment)(header =>
             {
                 header.OpenElement(0, "tr");
                 foreach (var key in new[] { "Id", "Title", "TotalPriceAfterDiscountAndTax", "DiscountCode", "PaymentDate", "PaidDate", "PaymentStatus" })
@@ -773,7 +773,7 @@ namespace Presentation.Client.Pages.Admin.Booth
             builder.AddAttribute(2, "Item", exhibitorItem);
             builder.AddAttribute(3, "Data", exhibitorsData);
             builder.AddAttribute(4, "GetData", new Func<string, int, int, string, string, Task>(GetExhibitorsData));
-            builder.AddAttribute(5, "HeaderTemplate", (RenderFragment)(header =>
+            builder.AddAttribute(5, "TableHeader", (RenderFragment)(header =>
             {
                 header.OpenElement(0, "tr");
                 header.OpenElement(1, "th");

@@ -95,7 +95,7 @@ namespace Presentation.Client.Pages.Admin.Booth
 			builder.AddAttribute(13, "Item", this.item);
 			builder.AddAttribute(14, "Data", data);
 			builder.AddAttribute(15, "GetData", new Func<string, int, int, string, string, Task>(GetData));
-			builder.AddAttribute(16, "Filters", (RenderFragment)BuildFilters);
+			builder.AddAttribute(16, "FilterContent", (RenderFragment)BuildFilters);
 			builder.AddAttribute(17, "TableHeader", (RenderFragment)BuildTableHeader);
 			builder.AddAttribute(18, "RowTemplate", (RenderFragment)BuildRows);
 			// The reference is set once the child renders; BuildRows and the sort headers depend

@@ -80,8 +80,8 @@ public class Index : ComponentBase
         builder.AddAttribute(9, "Data", data);
         builder.AddAttribute(10, "GetData", new Func<string, int, int, string, string, Task>(GetData));
         builder.AddAttribute(11, "FilterContent", (RenderFragment)BuildFilters);
-        builder.AddAttribute(12, "HeaderContent", (RenderFragment)BuildHeader);
-        builder.AddAttribute(13, "BodyContent", (RenderFragment)BuildRows);
+        builder.AddAttribute(12, "TableHeader", (RenderFragment)BuildHeader);
+        builder.AddAttribute(13, "RowTemplate", (RenderFragment)BuildRows);
         // The captured reference is needed by BuildRows and ConfirmDelete; it is only set after
         // the first render, so neither may run before then.
         builder.AddComponentReferenceCapture(14, value => listComponent = (ListComponent<GetAllDiscountCodeResponse>)value);

@@ -89,7 +89,7 @@ namespace Presentation.Client.Pages.Admin.Faq
             builder.AddAttribute(9, "Item", item);
             builder.AddAttribute(10, "Data", data);
             builder.AddAttribute(11, "GetData", new Func<string, int, int, string, string, Task>(GetData));
-            builder.AddAttribute(12, "ToolbarContent", (RenderFragment)(toolbar => { }));
+            builder.AddAttribute(12, "FilterContent", (RenderFragment)(toolbar => { }));
             builder.AddAttribute(13, "TableHeader", (RenderFragment)(header =>
             {
                 header.OpenElement(14, "tr");

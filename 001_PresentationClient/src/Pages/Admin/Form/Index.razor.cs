@@ -7,6 +7,7 @@ using Shared.Resources;
 using Shared.Wrapper;
 using System.Linq.Expressions;
 using Microsoft.JSInterop;
+using Presentation.Client.Infrastructure.Managers.Form;
 
 namespace Presentation.Client.Pages.Admin.Form
 {
@@ -23,6 +24,10 @@ namespace Presentation.Client.Pages.Admin.Form
 
         private Confirm deleteConfirmation { get; set; }
         private int selectedId { get; set; }
+
+        [Inject] private IFormManager _formManager { get; set; }
+        [Inject] private IStringLocalizer<CMSResource> CMSLoc { get; set; }
+        [Inject] private IStringLocalizer<DisplayNameResource> NameLoc { get; set; }
 
 
         /// <summary>

@@ -99,7 +99,7 @@ namespace Presentation.Client.Pages.Admin.Inotex
             // frames between renders; renumbering or reusing one changes how updates are applied.
             builder.AddAttribute(11, "GetData", new Func<string, int, int, string, string, Task>(GetData));
             builder.AddAttribute(12, "FilterContent", (RenderFragment)(filterBuilder => { }));
-            builder.AddAttribute(13, "HeaderContent", (RenderFragment)(headerBuilder =>
+            builder.AddAttribute(13, "TableHeader", (RenderFragment)(headerBuilder =>
             {
                 headerBuilder.OpenElement(14, "tr");
                 headerBuilder.OpenElement(15, "th");
@@ -115,7 +115,7 @@ namespace Presentation.Client.Pages.Admin.Inotex
                 headerBuilder.CloseElement();
                 headerBuilder.CloseElement();
             }));
-            builder.AddAttribute(25, "RowContent", (RenderFragment)(rowBuilder =>
+            builder.AddAttribute(25, "RowTemplate", (RenderFragment)(rowBuilder =>
             {
                 // Rows are read from the child's own Data rather than this page's data field, so
                 // what is drawn follows whatever the list component currently holds. The null
@@ -214,7 +214,7 @@ namespace Presentation.Client.Pages.Admin.Inotex
         {
             if (deleteConfirmed)
             {
-                IResult<int> result = await _inotexManager.DeleteAsync(selectedId);
+                IResult<string> result = await _inotexManager.DeleteAsync(selectedId);
                 if (result.Succeeded)
                 {
                     await listComponent.RefreshData();

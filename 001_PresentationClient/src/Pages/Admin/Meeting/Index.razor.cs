@@ -89,7 +89,7 @@ public class Index : ComponentBase
         // must match what ListComponent invokes.
         builder.AddAttribute(10, "GetData", new Func<string, int, int, string, string, Task>(GetData));
         builder.AddAttribute(11, "TableHeader", (RenderFragment)RenderTableHeader);
-        builder.AddAttribute(12, "TableBody", (RenderFragment)RenderTableBody);
+        builder.AddAttribute(12, "RowTemplate", (RenderFragment)RenderTableBody);
         // The captured reference is what RenderTableBody and ConfirmDelete read, so it must stay
         // on this component.
         builder.AddComponentReferenceCapture(13, component => listComponent = (ListComponent<MeetingResponse>)component);

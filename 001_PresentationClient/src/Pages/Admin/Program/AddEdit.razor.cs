@@ -89,7 +89,7 @@ namespace Presentation.Client.Pages.Admin.Program
 			// Only the first page is fetched: up to 1000 speakers, and up to 100 executives,
 			// locations and tickets. If a call fails, the empty list created with the field is
 			// kept.
-			var speakersResponse = await _speakerManager.GetAllAsync(1, 1000);
+			var speakersResponse = await _speakerManager.GetAllAsync(1, 1000, null);
 			if (speakersResponse.Succeeded)
 			{
 				speakers = speakersResponse.Data;

@@ -94,7 +94,7 @@ namespace Presentation.Client.Pages.Admin.PushNotification
             // list, but only the page and page size reach the server, so search and sorting have
             // no effect on what is shown.
             builder.AddAttribute(11, "GetData", new Func<string, int, int, string, string, Task>(GetData));
-            builder.AddAttribute(12, "HeaderTemplate", (RenderFragment)RenderHeader);
+            builder.AddAttribute(12, "TableHeader", (RenderFragment)RenderHeader);
             // Sequence numbers jump here to leave 13–16 for the header template and 34–48 for the
             // row template, so every frame on the page keeps a distinct, stable number.
             builder.AddAttribute(33, "RowTemplate", (RenderFragment)RenderRows);

@@ -85,7 +85,7 @@ namespace Presentation.Client.Pages.Admin.Roles
             // ListComponent calls this back to fetch a page. The argument order must match
             // GetData's signature: search, page, page size, sort direction, sort column.
             builder.AddAttribute(11, "GetData", new Func<string, int, int, string, string, Task>(GetData));
-            builder.AddAttribute(12, "HeadingTemplate", (RenderFragment)(heading =>
+            builder.AddAttribute(12, "TableHeader", (RenderFragment)(heading =>
             {
                 heading.OpenElement(13, "tr");
 
@@ -117,7 +117,7 @@ namespace Presentation.Client.Pages.Admin.Roles
 
                 heading.CloseElement();
             }));
-            builder.AddAttribute(32, "BodyTemplate", (RenderFragment)(body =>
+            builder.AddAttribute(32, "RowTemplate", (RenderFragment)(body =>
             {
                 // The body draws no rows until the list has received data. A null Data gives an
                 // empty table body instead of an exception.

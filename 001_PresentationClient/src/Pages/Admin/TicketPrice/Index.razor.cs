@@ -109,7 +109,7 @@ namespace Presentation.Client.Pages.Admin.TicketPrice
             builder.AddAttribute(8, "Item", item);
             builder.AddAttribute(9, "Data", data);
             builder.AddAttribute(10, "GetData", new Func<string, int, int, string, string, Task>(GetData));
-            builder.AddAttribute(11, "Buttons", (RenderFragment)RenderButtons);
+            builder.AddAttribute(11, "FilterContent", (RenderFragment)RenderButtons);
             builder.AddAttribute(12, "TableHeader", (RenderFragment)RenderTableHeader);
             builder.AddAttribute(13, "RowTemplate", (RenderFragment)RenderRows);
             // Reference captures are only filled after the first render, so listComponent is null

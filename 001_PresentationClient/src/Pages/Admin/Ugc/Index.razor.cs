@@ -46,7 +46,7 @@ namespace Presentation.Client.Pages.Admin.Ugc
 		[Inject] private IHttpInterceptorManager _interceptor { get; set; }
 		[Inject] private HttpClient _httpClient { get; set; }
 		[Inject] private IAuthorizationService _authorizationService { get; set; }
-		[Inject] private ElmeVioStateProvider _stateProvider { get; set; }
+		[Inject] private BlazorHeroStateProvider _stateProvider { get; set; }
 		[Inject] private ILocalStorageService _localStorage { get; set; }
 		[Inject] private NavigationManager _navigationManager { get; set; }
 		[Inject] private IAccountManager _accountManager { get; set; }
@@ -87,8 +87,8 @@ namespace Presentation.Client.Pages.Admin.Ugc
 			builder.AddAttribute(10, "GetData", new System.Func<string, int, int, string, string, Task>(GetData));
 			// An empty filter template renders nothing, so no filter controls appear beyond what
 			// the list component supplies itself.
-			builder.AddAttribute(11, "FilterTemplate", (RenderFragment)(filterBuilder => { }));
-			builder.AddAttribute(12, "HeaderTemplate", (RenderFragment)BuildHeader);
+			builder.AddAttribute(11, "FilterContent", (RenderFragment)(filterBuilder => { }));
+			builder.AddAttribute(12, "TableHeader", (RenderFragment)BuildHeader);
 			builder.AddAttribute(13, "RowTemplate", (RenderFragment)BuildRows);
 			// The captured reference is what BuildRows reads rows from and what ConfirmDelete
 			// refreshes; it stays null until this component has rendered once.

@@ -1,0 +1,7 @@
+namespace Shared.Responses.Exhibition.Booth
+{
+    public class InterViewTimeResponse
+    {
+        public DateTime start { get; set; }
+    }
+}
