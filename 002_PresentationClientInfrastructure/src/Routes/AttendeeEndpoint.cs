@@ -10,7 +10,7 @@ public class AttendeeEndpoint
     public static string GetAll(GetAllAttendeesRequest request, int? page, int? size, string search)
     {
         // Null page, size or search turn into empty values, e.g. page=&size=&name=.
-        var url = $"https://api.expo-portal.example/v1/fa/Users/Attendee/List?page={page}&size={size}&name={search}";
+        var url = $"{Url.CoreApi}/v1/fa/Users/Attendee/List?page={page}&size={size}&name={search}";
         if (request.Province is not null)
         {
             url += $"&province={request.Province}";
@@ -30,7 +30,7 @@ public class AttendeeEndpoint
         // every filter and the search, keeping only page and size.
         if (request.Interest == 999999)
         {
-            url = $"https://api.expo-portal.example/v1/fa/User/SimilarUsers?page={page}&size={size}";
+            url = $"{Url.CoreApi}/v1/fa/User/SimilarUsers?page={page}&size={size}";
         }
 
         return url;

@@ -6,10 +6,10 @@ namespace Presentation.Client.Infrastructure.Routes
     /// </summary>
     public class BannerEndpoint
     {
-        public static string Add = $"https://api.expo-portal.example/v1/fa/Banner";
-        public static string Edit = $"https://api.expo-portal.example/v1/fa/Banner";
-        public static string GetById = $"https://api.expo-portal.example/v1/fa/Banner";
-        public static string Remove = $"https://api.expo-portal.example/v1/fa/Banner";
-        public static string GetAll(int? page, int? size) => $"https://api.expo-portal.example/v1/fa/Banner/List?page={page}&size={size}";
+        public static string Add = $"{Url.CoreApi}/v1/fa/Banner";
+        public static string Edit = $"{Url.CoreApi}/v1/fa/Banner";
+        public static string GetById = $"{Url.CoreApi}/v1/fa/Banner";
+        public static string Remove = $"{Url.CoreApi}/v1/fa/Banner";
+        public static string GetAll(int? page, int? size) => $"{Url.CoreApi}/v1/fa/Banner/List?page={page}&size={size}";
     }
 }

@@ -5,10 +5,10 @@ namespace Presentation.Client.Infrastructure.Routes
     /// </summary>
     public class FaqEndpoint
     {
-        public static string Add = $"https://api.expo-portal.example/v1/fa/Admin/Faq";
-        public static string Edit = $"https://api.expo-portal.example/v1/fa/Admin/Faq";
-        public static string GetById = $"https://api.expo-portal.example/v1/fa/public/Faq";
-        public static string Remove = $"https://api.expo-portal.example/v1/fa/Admin/Faq";
-        public static string GetAll(int? page, int? size, string name) => $"https://api.expo-portal.example/v1/fa/public/Faq/List?page={page}&size={size}&name={name}";
+        public static string Add = $"{Url.CoreApi}/v1/fa/Admin/Faq";
+        public static string Edit = $"{Url.CoreApi}/v1/fa/Admin/Faq";
+        public static string GetById = $"{Url.CoreApi}/v1/fa/public/Faq";
+        public static string Remove = $"{Url.CoreApi}/v1/fa/Admin/Faq";
+        public static string GetAll(int? page, int? size, string name) => $"{Url.CoreApi}/v1/fa/public/Faq/List?page={page}&size={size}&name={name}";
     }
 }

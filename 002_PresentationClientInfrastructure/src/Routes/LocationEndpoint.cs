@@ -5,12 +5,12 @@ namespace Presentation.Client.Infrastructure.Routes
     /// </summary>
     public class LocationEndpoint
     {
-        public static string Add = $"https://api.expo-portal.example/v1/fa/Location";
-        public static string Edit = $"https://api.expo-portal.example/v1/fa/Location";
-        public static string GetById = $"https://api.expo-portal.example/v1/fa/Location";
-        public static string Remove = $"https://api.expo-portal.example/v1/fa/Location";
+        public static string Add = $"{Url.CoreApi}/v1/fa/Location";
+        public static string Edit = $"{Url.CoreApi}/v1/fa/Location";
+        public static string GetById = $"{Url.CoreApi}/v1/fa/Location";
+        public static string Remove = $"{Url.CoreApi}/v1/fa/Location";
 
         public static string GetAll(int? page, int? size) =>
-            $"https://api.expo-portal.example/v1/fa/Location/List?page={page}&size={size}";
+            $"{Url.CoreApi}/v1/fa/Location/List?page={page}&size={size}";
     }
 }

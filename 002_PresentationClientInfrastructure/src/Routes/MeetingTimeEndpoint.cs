@@ -5,11 +5,11 @@ namespace Presentation.Client.Infrastructure.Routes
     /// </summary>
     public class MeetingTimeEndpoint
     {
-        public static string Add = $"https://api.expo-portal.example/v1/fa/Admin/Meeting/Time";
-        public static string AutoAdd = $"https://api.expo-portal.example/v1/fa/Admin/Meeting/Time/GenerateAutomatically";
-        public static string Edit = $"https://api.expo-portal.example/v1/fa/Admin/Meeting/Time";
-        public static string GetById = $"https://api.expo-portal.example/v1/fa/Admin/Meeting/Time";
-        public static string Remove = $"https://api.expo-portal.example/v1/fa/Admin/Meeting/Time";
-        public static string GetAll(int? page, int? size) => $"https://api.expo-portal.example/v1/fa/Admin/Meeting/Time/List?page={page}&size={size}";
+        public static string Add = $"{Url.CoreApi}/v1/fa/Admin/Meeting/Time";
+        public static string AutoAdd = $"{Url.CoreApi}/v1/fa/Admin/Meeting/Time/GenerateAutomatically";
+        public static string Edit = $"{Url.CoreApi}/v1/fa/Admin/Meeting/Time";
+        public static string GetById = $"{Url.CoreApi}/v1/fa/Admin/Meeting/Time";
+        public static string Remove = $"{Url.CoreApi}/v1/fa/Admin/Meeting/Time";
+        public static string GetAll(int? page, int? size) => $"{Url.CoreApi}/v1/fa/Admin/Meeting/Time/List?page={page}&size={size}";
     }
 }

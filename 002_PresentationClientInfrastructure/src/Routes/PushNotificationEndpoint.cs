@@ -5,8 +5,8 @@ namespace Presentation.Client.Infrastructure.Routes;
 /// </summary>
 public class PushNotificationEndpoint
 {
-	public static string Send = "https://api.expo-portal.example/v1/fa/Admin/PushNotification/Send";
+	public static string Send = $"{Url.CoreApi}/v1/fa/Admin/PushNotification/Send";
 
 	public static string GetAll(int? page, int? size) =>
-		$"https://api.expo-portal.example/v1/fa/Admin/PushNotification/List?page={page}&size={size}";
+		$"{Url.CoreApi}/v1/fa/Admin/PushNotification/List?page={page}&size={size}";
 }

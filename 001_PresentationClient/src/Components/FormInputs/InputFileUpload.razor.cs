@@ -36,7 +36,7 @@ namespace Presentation.Client.Components.FormInputs
     [Authorize]
     public class InputFileUpload : ComponentBase
     {
-        private const string ApiBaseUrl = "https://api.contest.example/";
+        private static readonly string ApiBaseUrl = Presentation.Client.Infrastructure.Routes.Url.CoreApi + "/";
 
         [Inject] private ILogger<InputFileUpload> Logger { get; set; }
         [Inject] private HttpClient Http { get; set; }

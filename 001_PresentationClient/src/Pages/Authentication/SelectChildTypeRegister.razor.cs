@@ -41,7 +41,7 @@ namespace Presentation.Client.Pages.Authentication
     [Route("/register/selecttype/child/{id:int}")]
     public class SelectChildTypeRegister : ComponentBase
     {
-        private const string ApiHost = "https://api.contest-portal.example";
+        private static readonly string ApiHost = Presentation.Client.Infrastructure.Routes.Url.CoreApi;
 
         /// <summary>
         /// These are raw styles emitted as markup on every render. The grid uses right-to-left

@@ -71,7 +71,7 @@ namespace Presentation.Client.Pages.Authentication
         List<BootcampRegistrationResponse> allBootcamps = new();
         List<BootcampRegistrationResponse> bootcamps = new();
 
-        private const string ApiBaseUrl = "https://api.events.example";
+        private static readonly string ApiBaseUrl = Presentation.Client.Infrastructure.Routes.Url.CoreApi;
 
         private const string PageStyles =
             "<style>\r\n" +

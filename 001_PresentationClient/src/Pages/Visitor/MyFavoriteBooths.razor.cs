@@ -46,7 +46,7 @@ namespace Presentation.Client.Pages.Visitor
         /// Favorite.Logo is appended as is, so it must start with "/" to form a valid address; a
         /// null logo yields just this base URL.
         /// </summary>
-        private const string LogoBaseUrl = "https://api.exhibition.example";
+        private static readonly string LogoBaseUrl = Presentation.Client.Infrastructure.Routes.Url.CoreApi;
         /// <summary>
         /// Clears onerror before swapping the source so that a missing fallback image cannot set
         /// off the handler again in a loop.

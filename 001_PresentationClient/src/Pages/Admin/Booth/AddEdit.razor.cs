@@ -808,7 +808,7 @@ namespace Presentation.Client.Pages.Admin.Booth
                     rows.OpenElement(4, "img");
                     // The avatar is a path relative to the API host, so it is appended to the
                     // fixed base address.
-                    rows.AddAttribute(5, "src", "https://api.exhibition.example" + exhibitor.Avatar);
+                    rows.AddAttribute(5, "src", Presentation.Client.Infrastructure.Routes.Url.CoreApi + exhibitor.Avatar);
                     rows.AddAttribute(6, "style", "width:100%;border-radius:5px; max-width:250px;");
                     rows.CloseElement();
                     rows.CloseElement();

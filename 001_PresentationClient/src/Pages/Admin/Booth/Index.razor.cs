@@ -431,7 +431,7 @@ namespace Presentation.Client.Pages.Admin.Booth
 
 			// The export is fetched whole as a byte array with the injected client, unaffected by
 			// the page's filters, sort or paging.
-			var value = await HttpClient.GetByteArrayAsync("https://api.exhibition.example/v1/fa/Admin/Export/Booth/List");
+			var value = await HttpClient.GetByteArrayAsync(Presentation.Client.Infrastructure.Routes.Url.CoreApi + "/v1/fa/Admin/Export/Booth/List");
 			// Relies on a JavaScript function named DownloadFromByteArray being loaded on the
 			// page; the byte array is passed across interop and saved as Booths.csv.
 			await JS.InvokeVoidAsync("DownloadFromByteArray", value, $"Booths.csv", "text/csv");

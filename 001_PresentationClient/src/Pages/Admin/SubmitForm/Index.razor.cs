@@ -151,7 +151,7 @@ namespace Presentation.Client.Pages.Admin.SubmitForm
         {
             // The export is requested by FormId alone, so it covers every entry of the form and
             // not just the page on screen.
-            var i = await HttpClient.GetByteArrayAsync("https://api.exhibition-portal.example/v1/fa/Admin/Export/SubmitFormById/" + FormId.ToString());
+            var i = await HttpClient.GetByteArrayAsync(Presentation.Client.Infrastructure.Routes.Url.CoreApi + "/v1/fa/Admin/Export/SubmitFormById/" + FormId.ToString());
             // The raw bytes are handed to the JavaScript function DownloadFromByteArray, which
             // must be defined on the page, to be saved as Users.csv.
             await this.JS.InvokeVoidAsync("DownloadFromByteArray", i, "Users.csv", "text/csv");

@@ -230,7 +230,7 @@ namespace Presentation.Client.Pages.Admin.Users
         /// </summary>
         protected async Task ExportExcel()
         {
-            var excelStream = await HttpClient.GetByteArrayAsync("https://api.events.example/v1/fa/Admin/Export/User/List");
+            var excelStream = await HttpClient.GetByteArrayAsync(Presentation.Client.Infrastructure.Routes.Url.CoreApi + "/v1/fa/Admin/Export/User/List");
             await JS.InvokeVoidAsync("DownloadFromByteArray", excelStream, "Users.csv", "text/csv");
         }
 
