@@ -1,7 +1,10 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Shared.Requests.Identity.Register
 {
     public class RegisterRequest
     {
+        [Required]
         public string Mobile { get; set; }
     }
 }
