@@ -2,5 +2,7 @@ namespace Shared.Requests.Exhibition.Meeting
 {
     public class ParticipantRequest
     {
+        public string Name { get; set; }
+        public string PhoneNumber { get; set; }
     }
 }

@@ -3,5 +3,10 @@ namespace Shared.Requests.Exhibition.Ticket
     public class TicketRequest
     {
         public int Id { get; set; }
+        public string Name_Fa { get; set; }
+        public string Name_En { get; set; }
+        public string Description_Fa { get; set; }
+        public string Description_En { get; set; }
+        public bool IsHidden { get; set; }
     }
 }

@@ -3,5 +3,9 @@ namespace Shared.Requests.Exhibition.TicketGroup
     public class TicketGroupRequest
     {
         public string Id { get; set; }
+        public string Name_Fa { get; set; }
+        public string Name_En { get; set; }
+        public string Description_Fa { get; set; }
+        public string Description_En { get; set; }
     }
 }

@@ -5,5 +5,7 @@ namespace Shared.Responses.Exhibition.Faq
         public int Id { get; set; }
         public string Question_Fa { get; set; }
         public string Question_En { get; set; }
+        public string Answer_Fa { get; set; }
+        public string Answer_En { get; set; }
     }
 }

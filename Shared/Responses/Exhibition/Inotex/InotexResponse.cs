@@ -4,5 +4,8 @@ namespace Shared.Responses.Exhibition.Inotex
     {
         public int Id { get; set; }
         public string Name_Fa { get; set; }
+        public string Name_En { get; set; }
+        public string Description_Fa { get; set; }
+        public string Description_En { get; set; }
     }
 }

@@ -7,5 +7,6 @@ namespace Shared.Responses.Exhibition.Meeting
         public object Duration { get; set; }
         public bool IsOnline { get; set; }
         public DateTime StartDate { get; set; }
+        public List<ParticipantResponse> Participants { get; set; }
     }
 }

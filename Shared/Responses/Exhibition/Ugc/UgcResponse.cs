@@ -5,5 +5,7 @@ namespace Shared.Responses.Exhibition.Ugc
         public int Id { get; set; }
         public string Title_Fa { get; set; }
         public string Title_En { get; set; }
+        public string Description_Fa { get; set; }
+        public string Description_En { get; set; }
     }
 }

@@ -181,7 +181,7 @@ namespace Presentation.Client.Pages.Admin.TicketPrice
                 builder.OpenElement(6, "td");
                 builder.OpenElement(7, "a");
                 builder.AddAttribute(8, "class", "btn btn-warning  btn-icon  mb-2");
-                builder.AddAttribute(9, "href", "/ticketPrice/edit/" + row.Id.ToString());
+                builder.AddAttribute(9, "href", "/ticketPrice/edit/" + row.Id.ToString() + "?ticketId=" + TicketId.ToString());
                 builder.AddAttribute(10, "title", CMSLoc["Edit"].Value);
                 builder.AddMarkupContent(11, "<i class=\"fa fa-pencil\"></i>");
                 builder.CloseElement();
