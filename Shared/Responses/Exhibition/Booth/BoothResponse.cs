@@ -9,7 +9,7 @@ namespace Shared.Responses.Exhibition.Booth
         public int? Province { get; set; }
         public int? Id { get; set; }
         public int RentOptionId { get; set; }
-        public int Variant_MeterName_Fa { get; set; }
+        public string Variant_MeterName_Fa { get; set; }
         public BoothOwnerResponse Owner { get; set; }
         public DateTime RegisterDate { get; set; }
         public string Email { get; set; }

@@ -5,7 +5,7 @@ namespace Shared.Responses.Exhibition.Payment
     {
         public const int Created = 1;
         public const int Pending = 2;
-        public const int Paid = 3;
-        public const int Failed = 4;
+        public const int Failed = 3;
+        public const int Paid = 4;
     }
 }
