@@ -2,5 +2,10 @@ namespace Shared.Requests.Identity
 {
     public class AddEditUserRequest
     {
+        public string FullName_Fa { get; set; }
+        public string FullName_En { get; set; }
+        public string Mobile { get; set; }
+        public string Email { get; set; }
+        public string Password { get; set; }
     }
 }

@@ -2,5 +2,7 @@ namespace Shared.Requests.Identity
 {
     public class PermissionRequest
     {
+        public int Id { get; set; }
+        public string Name { get; set; }
     }
 }

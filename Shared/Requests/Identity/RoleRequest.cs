@@ -2,6 +2,8 @@ namespace Shared.Requests.Identity
 {
     public class RoleRequest
     {
-        public string Id { get; set; }
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public List<string> Permissions { get; set; }
     }
 }

@@ -4,5 +4,6 @@ namespace Shared.Responses.Identity
     {
         public int Id { get; set; }
         public string Name { get; set; }
+        public List<string> Permissions { get; set; }
     }
 }

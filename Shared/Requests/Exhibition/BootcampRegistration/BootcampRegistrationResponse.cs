@@ -9,5 +9,7 @@ namespace Shared.Requests.Exhibition.BootcampRegistration
         public string Icon { get; set; }
         public string Title { get; set; }
         public int? ParentId { get; set; }
+        public int? RegistrationMembersFormId { get; set; }
+        public bool CanRegisterAgain { get; set; }
     }
 }

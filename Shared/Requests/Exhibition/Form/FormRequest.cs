@@ -2,6 +2,9 @@ namespace Shared.Requests.Exhibition.Form
 {
     public class FormRequest
     {
-        public string Id { get; set; }
+        public int Id { get; set; }
+        public string Name_Fa { get; set; }
+        public string Name_En { get; set; }
+        public string Slug { get; set; }
     }
 }

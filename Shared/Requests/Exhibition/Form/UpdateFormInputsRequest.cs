@@ -2,5 +2,6 @@ namespace Shared.Requests.Exhibition.Form
 {
     public class UpdateFormInputsRequest
     {
+        public List<int> InputIds { get; set; }
     }
 }

@@ -2,6 +2,11 @@ namespace Shared.Requests.Exhibition.Mentor
 {
     public class MentorRequest
     {
-        public string Id { get; set; }
+        public int Id { get; set; }
+        public string FullName_Fa { get; set; }
+        public string FullName_En { get; set; }
+        public string Mobile { get; set; }
+        public int MeetingType { get; set; }
+        public int? MentorFieldId { get; set; }
     }
 }

@@ -2,6 +2,8 @@ namespace Shared.Requests.Exhibition.MentorField
 {
     public class MentorFieldRequest
     {
-        public string Id { get; set; }
+        public int Id { get; set; }
+        public string Name_Fa { get; set; }
+        public string Name_En { get; set; }
     }
 }

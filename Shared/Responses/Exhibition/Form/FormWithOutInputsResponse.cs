@@ -5,5 +5,6 @@ namespace Shared.Responses.Exhibition.Form
         public string Name_Fa { get; set; }
         public int Id { get; set; }
         public string Name_En { get; set; }
+        public string Slug { get; set; }
     }
 }

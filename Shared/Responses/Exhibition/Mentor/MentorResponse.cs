@@ -6,5 +6,7 @@ namespace Shared.Responses.Exhibition.Mentor
         public string FullName_Fa { get; set; }
         public string Mobile { get; set; }
         public int MeetingType { get; set; }
+        public string FullName_En { get; set; }
+        public int? MentorFieldId { get; set; }
     }
 }
