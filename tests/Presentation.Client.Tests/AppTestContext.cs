@@ -7,6 +7,8 @@ using Presentation.Client.Infrastructure.Extensions;
 using Presentation.Client.Infrastructure.Managers.Identity.Authentication;
 using Shared.Requests.Identity;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Presentation.Client.Tests;
 
 /// <summary>
