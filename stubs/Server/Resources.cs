@@ -17,6 +17,10 @@ public static class Resources
                 var code = Json.Str(d["code"])?.Trim();
                 d["code"] = code;
                 d["usedCapacity"] ??= 0;
+                foreach (var key in new[] { "mustHaveBoothTypeId", "mustHaveTicketId", "mustHaveTicketGroupId", "mustHaveRentOptionId" }.Where(k => Json.Int(d[k]) == 0))
+                {
+                    d[key] = null;
+                }
                 if (string.IsNullOrEmpty(code))
                 {
                     return c.T("کد تخفیف را وارد کنید", "Please enter the code");

@@ -4,6 +4,6 @@ namespace Shared.Requests.Identity
 {
     public class UpdateUserRolesRequest
     {
-        public List<UserRoleModel> UserRoles { get; set; }
+        public List<UserRoleModel> UserRoles { get; set; } = new();
     }
 }

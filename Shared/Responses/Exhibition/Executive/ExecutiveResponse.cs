@@ -5,5 +5,7 @@ namespace Shared.Responses.Exhibition.Executive
         public int Id { get; set; }
         public string Name_Fa { get; set; }
         public string Name_En { get; set; }
+        public string Logo { get; set; }
+        public string WebAddress { get; set; }
     }
 }

@@ -5,5 +5,6 @@ namespace Shared.Responses.Exhibition.Location
         public int Id { get; set; }
         public string Name_Fa { get; set; }
         public string Name_En { get; set; }
+        public string Image { get; set; }
     }
 }

@@ -150,9 +150,7 @@ namespace Presentation.Client.Pages.Admin.Booth
 			// Binds to bool?; only the "true" and "false" options convert cleanly.
 			builder.AddAttribute(9, "onchange", EventCallback.Factory.CreateBinder(this, new Action<bool?>(value => request.ContainVirtual = value), request.ContainVirtual));
 			builder.SetUpdatesAttributeName("value");
-			builder.OpenElement(10, "option");
-			builder.AddContent(11, "وضعیت غرفه مجازی ");
-			builder.CloseElement();
+			AddOption(builder, 10, "", "وضعیت غرفه مجازی ");
 			AddOption(builder, 12, "true", "دارد");
 			AddOption(builder, 13, "false", "ندارد");
 			builder.CloseElement();
@@ -167,9 +165,7 @@ namespace Presentation.Client.Pages.Admin.Booth
 			// They are matched by exact value, so the list order is display-only.
 			builder.AddAttribute(19, "onchange", EventCallback.Factory.CreateBinder(this, new Action<int?>(value => request.States = value), request.States));
 			builder.SetUpdatesAttributeName("value");
-			builder.OpenElement(20, "option");
-			builder.AddContent(21, "وضعیت  ");
-			builder.CloseElement();
+			AddOption(builder, 20, "", "وضعیت  ");
 			AddOption(builder, 22, "0", "ثبت نام اولیه، منتظر تکمیل فرم کتاب");
 			AddOption(builder, 23, "101", "فرم کتاب تکمیل شده، منتظر انتخاب جلسه");
 			AddOption(builder, 24, "102", "جلسه انتخاب شده. منتظر تایید توسط کارشناس");
@@ -204,11 +200,8 @@ namespace Presentation.Client.Pages.Admin.Booth
 			// SetUpdatesAttributeName tells the renderer the browser changes "value" itself, so
 			// the binding does not fight the user's selection.
 			builder.SetUpdatesAttributeName("value");
-			// The caption option has no value attribute, so its value is its text; selecting it
-			// hands the caption string to the int? binder rather than clearing the filter.
-			builder.OpenElement(6, "option");
-			builder.AddContent(7, caption);
-			builder.CloseElement();
+			// The caption option's value is empty, so choosing it clears the filter (null).
+			AddOption(builder, 6, "", caption);
 			// Every option reuses sequences 8 to 10; Blazor matches repeated siblings by position,
 			// so reordering options re-renders them rather than moving them.
 			foreach (var option in options)

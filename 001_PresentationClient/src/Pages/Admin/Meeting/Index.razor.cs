@@ -185,6 +185,11 @@ public class Index : ComponentBase
             builder.AddAttribute(15, "title", (string)CMSLoc["Edit"]);
             builder.AddMarkupContent(16, "<i class=\"fa fa-pencil\"></i>");
             builder.CloseElement();
+            builder.OpenElement(17, "a");
+            builder.AddAttribute(18, "class", "btn btn-danger  btn-icon  mb-2");
+            builder.AddAttribute(19, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => DeleteItem(meeting.Id)));
+            builder.AddMarkupContent(20, "<i class=\"fa fa-trash\"></i>");
+            builder.CloseElement();
             builder.CloseElement();
 
             builder.CloseElement();
