@@ -42,7 +42,7 @@ public static class BoothEndpoints
             return Ok(new JsonObject
             {
                 ["freeDays"] = Json.Array(free.Select(t => Json.Date(t["start"]).Value.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)).Distinct().Select(day => (JsonNode)day)),
-                ["times"] = Json.Array(free.Where(t => day == null || Json.Date(t["start"]).Value.Date == day.Value.Date)
+                ["freeTimes"] = Json.Array(free.Where(t => day == null || Json.Date(t["start"]).Value.Date == day.Value.Date)
                     .Select(t => new JsonObject { ["id"] = Json.Copy(t["id"]), ["start"] = Json.Copy(t["start"]), ["end"] = Json.Copy(t["end"]) })),
             });
         });

@@ -8,7 +8,8 @@ public static class MeetingEndpoints
 {
     public static void Map(IEndpointRouteBuilder v1)
     {
-        Api.Map(v1, "GET", "/OnlineMeeting/List", Access.User, c => Page(c, c.Store["OnlineMeeting"].Where(m => People(m).Contains(c.UserId)).Select(m =>
+        Api.Map(v1, "GET", "/OnlineMeeting/List", Access.User, c => Page(c, c.Store["OnlineMeeting"].Where(m => People(m).Contains(c.UserId)
+            || (m["participants"] as JsonArray ?? new JsonArray()).Any(p => Users.ByMobile(c.Store, Json.Str((p as JsonObject)?["phoneNumber"])) == c.User)).Select(m =>
         {
             var view = m.DeepClone().AsObject();
             view["endDate"] ??= Json.Date(m["startDate"]) is DateTime start ? start.AddMinutes(Minutes(m["duration"], m["durationMinutes"]) ?? 0).ToString("s") : null;

@@ -211,8 +211,9 @@ public partial class Index
     {
         lan = CMSLoc["Lan"];
         this.User = await _stateProvider.GetAuthenticationStateProviderUserAsync();
-        // Users with the Basic role are redirected to type selection before booth types load.
-        if (User.GetRoles().Any(r => r == "Basic"))
+        // Users with the Basic role are redirected to type selection unless they own a booth, whose step is shown.
+        var hasBooth = User.GetRoles().Any(r => r == "Basic") && (await _boothManager.GetBoothAsync()).Succeeded;
+        if (User.GetRoles().Any(r => r == "Basic") && !hasBooth)
         {
             _navigationManager.NavigateTo("/register/selecttype", false, false);
         }
@@ -220,6 +221,10 @@ public partial class Index
         // Must finish before StateChanged looks a type up by BoothType.
         var result = await _boothManager.GetBoothTypesAsync(1, 100);
         boothTypes = result.Data;
+        if (hasBooth)
+        {
+            await StateChanged();
+        }
     }
 
     private void ChangeState(int state)

@@ -9,6 +9,6 @@ namespace Shared.Requests.Identity
         public string Mobile { get; set; }
         public int? Gender { get; set; }
         public string Email { get; set; }
-        public UserProfileRequest Profile { get; set; }
+        public UserProfileRequest Profile { get; set; } = new();
     }
 }

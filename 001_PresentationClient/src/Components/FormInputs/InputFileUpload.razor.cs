@@ -367,7 +367,7 @@ namespace Presentation.Client.Components.FormInputs
         /// </summary>
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
-            if (string.IsNullOrWhiteSpace(Value) && uploadResults.Any())
+            if (string.IsNullOrWhiteSpace(Value) && uploadResults.Any(r => r.Uploaded))
             {
                 uploadResults = new List<UploadResult>();
                 StateHasChanged();
