@@ -254,6 +254,18 @@ public class LinkedPagesTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Lists_offer_the_create_page_beside_them_only_where_it_exists()
+    {
+        var ticketId = await NewTicketAsync(Unique("listed"));
+        Nav.NavigateTo($"/ticketPrices/{ticketId}");
+        SeeLink(Open<A.TicketPrice.Index>(("TicketId", ticketId)), $"/ticketPrice/create/{ticketId}");
+        Nav.NavigateTo("/booths");
+        var booths = Open<A.Booth.Index>();
+        booths.WaitForAssertion(() => Assert.Contains("table", booths.Markup), Wait);
+        Assert.Empty(booths.FindAll("a[href$='/create']"));
+    }
+
+    [Fact]
     public async Task Admin_adds_and_moves_an_interview_time()
     {
         var times = ctx.Get<ITimeManager>();

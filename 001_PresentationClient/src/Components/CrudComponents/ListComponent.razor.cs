@@ -18,14 +18,30 @@ namespace Presentation.Client.Components.CrudComponents
         [Parameter] public RenderFragment FilterContent { get; set; }
         [Parameter] public bool ShowCreate { get; set; } = true;
 
-        /// <summary>The create page beside the list: "/faqs" gives "/faq/create", "/newses" gives "/news/create".</summary>
+        /// <summary>The app's page addresses, to offer a create link only where a page answers it.</summary>
+        private static readonly string[] Templates = typeof(ListComponent<>).Assembly.GetTypes()
+            .SelectMany(t => t.GetCustomAttributes(typeof(RouteAttribute), false).Cast<RouteAttribute>())
+            .Select(r => r.Template.TrimEnd('/').ToLowerInvariant()).ToArray();
+
+        /// <summary>
+        /// The create page beside the list: "/faqs" gives "/faq/create", "/newses" gives "/news/create",
+        /// "/ticketPrices/5" gives "/ticketPrice/create/5"; null where the app has no such page.
+        /// </summary>
         private string CreateLink
         {
             get
             {
-                var path = "/" + NavigationManager.ToBaseRelativePath(NavigationManager.Uri).Split('?', '#')[0].Split('/')[0];
-                path = path.EndsWith("ses") ? path[..^2] : path.TrimEnd('s');
-                return path + "/create";
+                var segments = NavigationManager.ToBaseRelativePath(NavigationManager.Uri).Split('?', '#')[0].Split('/', StringSplitOptions.RemoveEmptyEntries);
+                if (segments.Length == 0)
+                {
+                    return null;
+                }
+                var link = "/" + (segments[0].EndsWith("ses") ? segments[0][..^2] : segments[0].TrimEnd('s')) + "/create";
+                if (segments.Length > 1 && Templates.Any(t => t.StartsWith(link.ToLowerInvariant() + "/{")))
+                {
+                    return link + "/" + string.Join('/', segments.Skip(1));
+                }
+                return Templates.Contains(link.ToLowerInvariant()) ? link : null;
             }
         }
     }
