@@ -156,8 +156,8 @@ public class AdminJobsMoreTests
         var name = AppTestContext.Unique("program");
         var cut = ctx.Render<Admin.Program.AddEdit>();
         cut.WaitForState(() => cut.RenderCount > 1, Wait);
-        cut.Find("input[name='request.FullName_Fa']").Change(name);
-        cut.Find("button[type=button]").Click();
+        await cut.InvokeAsync(() => cut.Find("input[name='request.FullName_Fa']").Change(name));
+        await cut.InvokeAsync(() => cut.Find("button[type=button]").Click());
         cut.WaitForElement("input[name='subProgram.Name_Fa']", Wait).Change(name + "-talk");
         cut.Find("form").Submit();
         WaitForPage(ctx, cut, "/programs/");
@@ -175,9 +175,9 @@ public class AdminJobsMoreTests
         using var ctx = await AdminAsync();
         var cut = ctx.Render<Admin.Program.AddEdit>();
         cut.WaitForState(() => cut.RenderCount > 1, Wait);
-        cut.Find("input[name='request.FullName_Fa']").Change(AppTestContext.Unique("program"));
+        await cut.InvokeAsync(() => cut.Find("input[name='request.FullName_Fa']").Change(AppTestContext.Unique("program")));
 
-        cut.Find("form").Submit();
+        await cut.InvokeAsync(() => cut.Find("form").Submit());
 
         cut.WaitForAssertion(() => Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "SwalError"), Wait);
         Assert.DoesNotContain("/programs", ctx.Get<NavigationManager>().Uri);

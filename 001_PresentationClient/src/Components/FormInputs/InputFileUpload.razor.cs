@@ -362,8 +362,9 @@ namespace Presentation.Client.Components.FormInputs
         }
 
         /// <summary>
-        /// When the parent clears Value, all results are dropped so the component resets;
-        /// StateHasChanged runs only if there was something to clear, which stops a render loop.
+        /// When the parent clears Value after an upload, all results are dropped so the component
+        /// resets; a refused file's message stays. StateHasChanged runs only if there was something
+        /// to clear, which stops a render loop.
         /// </summary>
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
