@@ -13,9 +13,7 @@ public static class AuthEndpoints
 {
     public static void Map(IEndpointRouteBuilder v1, IEndpointRouteBuilder root)
     {
-        Api.Map(v1, "POST", "/Auth/Token/Otp/Request", Access.Anyone, c => Users.ByMobile(c.Store, Json.Str(c.Obj["mobile"])) is JsonObject user
-            ? Ok(Start(c, "otp", Json.Str(user["mobile"])))
-            : Fail(404, c.T("کاربری با این شماره موبایل ثبت نام نکرده است", "No account has this mobile number")));
+        Api.Map(v1, "POST", "/Auth/Token/Otp/Request", Access.Anyone, c => StartForAccount(c, "otp"));
         Api.Map(v1, "POST", "/Auth/Token/Otp/Resend", Access.Anyone, c => Resend(c, "otp"));
         Api.Map(v1, "POST", "/Auth/Token/Otp/Verify", Access.Anyone, c =>
         {
@@ -51,9 +49,7 @@ public static class AuthEndpoints
         });
         Api.Map(v1, "POST", "/Register/BasicInfo", Access.Anyone, BasicInfo);
 
-        Api.Map(v1, "POST", "/ResetPassword/Request", Access.Anyone, c => Users.ByMobile(c.Store, Json.Str(c.Obj["mobile"])) is JsonObject user
-            ? Ok(Start(c, "reset", Json.Str(user["mobile"])))
-            : Fail(404, c.T("کاربری با این شماره موبایل ثبت نام نکرده است", "No account has this mobile number")));
+        Api.Map(v1, "POST", "/ResetPassword/Request", Access.Anyone, c => StartForAccount(c, "reset"));
         Api.Map(v1, "POST", "/ResetPassword/Resend", Access.Anyone, c => Resend(c, "reset"));
         Api.Map(v1, "POST", "/ResetPassword/Verify", Access.Anyone, c =>
         {
@@ -124,6 +120,11 @@ public static class AuthEndpoints
             return Ok(c.T("اطلاعات با موفقیت ذخیره شد", "Saved"));
         });
     }
+
+    /// <summary>Starts a code session of this kind for the account of the posted mobile; 404 without one.</summary>
+    private static IResult StartForAccount(Ctx c, string kind) => Users.ByMobile(c.Store, Json.Str(c.Obj["mobile"])) is JsonObject user
+        ? Ok(Start(c, kind, Json.Str(user["mobile"])))
+        : Fail(404, c.T("کاربری با این شماره موبایل ثبت نام نکرده است", "No account has this mobile number"));
 
     /// <summary>ProfileResponse: the mobile without "+", and a profile that is never null.</summary>
     private static JsonObject Profile(JsonObject user)
