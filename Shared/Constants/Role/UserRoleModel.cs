@@ -4,5 +4,7 @@ namespace Shared.Constants.Role
     {
         public int Id { get; set; }
         public string Name { get; set; }
+
+        public override string ToString() => Id.ToString();
     }
 }

@@ -1,6 +1,7 @@
 using System.Text.Json;
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Presentation.Client.Infrastructure.Managers.Form;
 using Presentation.Client.Infrastructure.Managers.MeetingTime;
 using Presentation.Client.Infrastructure.Managers.Mentor;
@@ -45,6 +46,19 @@ public class AdminJobsMoreTests
             pages[^1].Click();
         }
         cut.WaitForAssertion(() => Assert.Contains(text, cut.Find("tbody").TextContent), Wait);
+    }
+
+    private static int IdInList<T>(IRenderedComponent<T> cut, string text) where T : IComponent
+    {
+        SeeInList(cut, text);
+        return int.Parse(cut.FindAll("tbody tr").Single(r => r.TextContent.Contains(text)).QuerySelector("td")!.TextContent);
+    }
+
+    /// <summary>Uploads a small image through the form's file input of that position and waits for its preview.</summary>
+    private static void Upload<T>(IRenderedComponent<T> cut, int index = 0) where T : class, IComponent
+    {
+        cut.FindComponents<InputFile>()[index].UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "a.png", contentType: "image/png"));
+        cut.WaitForAssertion(() => Assert.True(cut.FindAll("img").Count > index), Wait);
     }
 
     private static void DeleteInList<T>(IRenderedComponent<T> cut, string text) where T : IComponent
@@ -142,11 +156,24 @@ public class AdminJobsMoreTests
         var title = AppTestContext.Unique("page");
         var cut = ctx.Render<Admin.Page.AddEdit>();
         cut.Find("input[name='request.Title_Fa']").Change(title);
-        cut.Find("input[name='request.Title_En']").Change(title);
+        cut.Find("input[name='request.Description_Fa']").Change("about " + title);
+        cut.Find("select[name='request.ForEn']").Change("1");
         cut.Find("form").Submit();
         WaitForPage(ctx, cut, "/pages/");
 
-        SeeInList(ctx.Render<Admin.Page.Index>(), title);
+        var id = IdInList(ctx.Render<Admin.Page.Index>(), title);
+        var edit = ctx.Render<Admin.Page.AddEdit>(p => p.Add(x => x.Id, id));
+        edit.WaitForAssertion(() => Assert.Equal("about " + title, edit.Find("input[name='request.Description_Fa']").GetAttribute("value")), Wait);
+    }
+
+    private static async Task<IRenderedComponent<Admin.Program.AddEdit>> FillProgramAsync(AppTestContext ctx, string name)
+    {
+        var cut = ctx.Render<Admin.Program.AddEdit>();
+        cut.WaitForState(() => cut.RenderCount > 1, Wait);
+        await cut.InvokeAsync(() => cut.Find("input[name='request.FullName_Fa']").Change(name));
+        await cut.InvokeAsync(() => cut.Find("input[name='request.FullName_En']").Change(name));
+        await cut.InvokeAsync(() => cut.Find("input[data-name='startDate-text']").Change("2031-05-01T10:00:00"));
+        return cut;
     }
 
     [Fact]
@@ -154,28 +181,26 @@ public class AdminJobsMoreTests
     {
         using var ctx = await AdminAsync();
         var name = AppTestContext.Unique("program");
-        var cut = ctx.Render<Admin.Program.AddEdit>();
-        cut.WaitForState(() => cut.RenderCount > 1, Wait);
-        await cut.InvokeAsync(() => cut.Find("input[name='request.FullName_Fa']").Change(name));
+        var cut = await FillProgramAsync(ctx, name);
+        await cut.InvokeAsync(() => cut.Find("input[name='request.IframeLink']").Change("https://live.example/" + name));
         await cut.InvokeAsync(() => cut.Find("button[type=button]").Click());
         cut.WaitForElement("input[name='subProgram.Name_Fa']", Wait).Change(name + "-talk");
+        cut.Find("select[name='subProgram.LikePolicy']").Change("1");
         cut.Find("form").Submit();
         WaitForPage(ctx, cut, "/programs/");
 
-        var list = ctx.Render<Admin.Program.Index>();
-        SeeInList(list, name);
-        var id = int.Parse(list.FindAll("tbody tr").Single(r => r.TextContent.Contains(name)).QuerySelector("td")!.TextContent);
+        var id = IdInList(ctx.Render<Admin.Program.Index>(), name);
         var program = (await ctx.Get<IProgramManager>().GetByIdAsync(id)).Data;
         Assert.Equal(name + "-talk", Assert.Single(program.Programs).Name_Fa);
+        var edit = ctx.Render<Admin.Program.AddEdit>(p => p.Add(x => x.Id, id));
+        edit.WaitForAssertion(() => Assert.Equal("https://live.example/" + name, edit.Find("input[name='request.IframeLink']").GetAttribute("value")), Wait);
     }
 
     [Fact]
     public async Task A_program_without_sub_programs_is_refused()
     {
         using var ctx = await AdminAsync();
-        var cut = ctx.Render<Admin.Program.AddEdit>();
-        cut.WaitForState(() => cut.RenderCount > 1, Wait);
-        await cut.InvokeAsync(() => cut.Find("input[name='request.FullName_Fa']").Change(AppTestContext.Unique("program")));
+        var cut = await FillProgramAsync(ctx, AppTestContext.Unique("program"));
 
         await cut.InvokeAsync(() => cut.Find("form").Submit());
 
@@ -223,19 +248,30 @@ public class AdminJobsMoreTests
         DeleteInList(cut, name);
     }
 
+    private static IRenderedComponent<Admin.Speaker.AddEdit> FillSpeaker(AppTestContext ctx, string name, string mobile)
+    {
+        var cut = ctx.Render<Admin.Speaker.AddEdit>();
+        Upload(cut);
+        cut.Find("input[name='request.FullName_Fa']").Change(name);
+        cut.Find("input[name='request.FullName_En']").Change(name);
+        cut.Find("input[name='request.Mobile']").Change(mobile);
+        cut.Find("input[name='request.Email']").Change(name + "@example.com");
+        cut.Find("select[name='request.Role']").Change("2");
+        return cut;
+    }
+
     [Fact]
     public async Task Admin_adds_a_speaker_and_sees_it_in_the_list()
     {
         using var ctx = await AdminAsync();
         var name = AppTestContext.Unique("speaker");
-        var cut = ctx.Render<Admin.Speaker.AddEdit>();
-        cut.Find("input[name='request.FullName_Fa']").Change(name);
-        cut.Find("input[name='request.Mobile']").Change("09121112233");
-        cut.Find("select[name='request.Role']").Change("2");
+        var cut = FillSpeaker(ctx, name, "09121112233");
         cut.Find("form").Submit();
         WaitForPage(ctx, cut, "/speakers/");
 
-        SeeInList(ctx.Render<Admin.Speaker.Index>(), name);
+        var id = IdInList(ctx.Render<Admin.Speaker.Index>(), name);
+        var edit = ctx.Render<Admin.Speaker.AddEdit>(p => p.Add(x => x.Id, id));
+        edit.WaitForAssertion(() => Assert.Equal(name + "@example.com", edit.Find("input[name='request.Email']").GetAttribute("value")), Wait);
     }
 
     [Fact]
@@ -245,7 +281,7 @@ public class AdminJobsMoreTests
         var sent = new List<string>();
         ctx.Get<HttpClientInterceptor>().BeforeSendAsync += async (_, e) =>
         {
-            if (e.Request.Method == HttpMethod.Post)
+            if (e.Request.Method == HttpMethod.Post && e.Request.RequestUri!.AbsolutePath.EndsWith("/Speaker"))
             {
                 sent.Add(JsonDocument.Parse(await e.Request.Content!.ReadAsStringAsync()).RootElement.GetProperty("mobile").GetString()!);
             }
@@ -254,9 +290,7 @@ public class AdminJobsMoreTests
         foreach (var typed in new[] { "۰۹۱۲ ۳۴۵ ۶۷۸۹", "+98 0912 345 6789" })
         {
             var count = sent.Count;
-            var cut = ctx.Render<Admin.Speaker.AddEdit>();
-            cut.Find("input[name='request.FullName_Fa']").Change(AppTestContext.Unique("speaker"));
-            cut.Find("input[name='request.Mobile']").Change(typed);
+            var cut = FillSpeaker(ctx, AppTestContext.Unique("speaker"), typed);
             cut.Find("form").Submit();
             cut.WaitForAssertion(() => Assert.Equal(count + 1, sent.Count), Wait);
         }
@@ -269,7 +303,8 @@ public class AdminJobsMoreTests
     {
         using var ctx = await AdminAsync();
         var name = AppTestContext.Unique("sponsor");
-        var id = int.Parse((await ctx.Get<ISponsorManager>().AddAsync(new SponsorRequest { Name_Fa = name })).Data);
+        var link = "https://" + name + ".example";
+        var id = int.Parse((await ctx.Get<ISponsorManager>().AddAsync(new SponsorRequest { Name_Fa = name, Logo = "/uploads/logo.png", Link = link })).Data);
 
         var cut = ctx.Render<Admin.Sponsor.AddEdit>(p => p.Add(x => x.Id, id));
         cut.WaitForAssertion(() => Assert.Equal(name, cut.Find("input[name='request.Name_Fa']").GetAttribute("value")), Wait);
@@ -278,6 +313,8 @@ public class AdminJobsMoreTests
         WaitForPage(ctx, cut, "/sponsors/");
 
         SeeInList(ctx.Render<Admin.Sponsor.Index>(), name + "-new");
+        var edit = ctx.Render<Admin.Sponsor.AddEdit>(p => p.Add(x => x.Id, id));
+        edit.WaitForAssertion(() => Assert.Equal(link, edit.Find("input[name='request.Link']").GetAttribute("value")), Wait);
     }
 
     [Fact]
@@ -373,11 +410,15 @@ public class AdminJobsMoreTests
         using var ctx = await AdminAsync();
         var title = AppTestContext.Unique("contest");
         var cut = ctx.Render<Admin.BootcampRegistration.AddEdit>();
-        cut.Find("select[name='_request.Type']").Change("1");
+        Upload(cut);
+        Upload(cut, 1);
+        cut.Find("select[name='_request.Type']").Change("2");
         cut.Find("input[name='_request.Title']").Change(title);
         cut.Find("form").Submit();
         WaitForPage(ctx, cut, "/bootcampRegistrations/");
 
-        SeeInList(ctx.Render<Admin.BootcampRegistration.Index>(), title);
+        var id = IdInList(ctx.Render<Admin.BootcampRegistration.Index>(), title);
+        var edit = ctx.Render<Admin.BootcampRegistration.AddEdit>(p => p.Add(x => x.Id, id));
+        edit.WaitForAssertion(() => Assert.Equal("2", edit.Find("select[name='_request.Type']").GetAttribute("value")), Wait);
     }
 }

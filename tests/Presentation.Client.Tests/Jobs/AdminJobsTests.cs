@@ -97,6 +97,13 @@ public class AdminJobsTests
         cut.WaitForAssertion(() => Assert.EndsWith(listPath, ctx.Get<NavigationManager>().Uri), Wait);
     }
 
+    /// <summary>Uploads a small image through the form's file input of that position and waits for its preview.</summary>
+    private static void Upload<T>(IRenderedComponent<T> cut, int index = 0) where T : class, IComponent
+    {
+        cut.FindComponents<InputFile>()[index].UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "hall.png", contentType: "image/png"));
+        cut.WaitForAssertion(() => Assert.True(cut.FindAll("img").Count > index), Wait);
+    }
+
     private static void SeeValue<T>(IRenderedComponent<T> cut, int index, string value) where T : IComponent
         => cut.WaitForAssertion(() => Assert.Equal(value, TextInputs(cut)[index].GetAttribute("value")), Wait);
 
@@ -115,7 +122,11 @@ public class AdminJobsTests
         var mobile = NewMobile();
         await NewUserAsync(ctx, owner, mobile, "Pass@12345");
         Assert.True((await ctx.Get<IAuthenticationManager>().Login(new TokenRequest { Mobile = mobile, Password = "Pass@12345" })).Succeeded);
-        var registered = await ctx.Get<IBoothManager>().RegisterBoothAsync(new RegisterBoothRequest { Name_Fa = name, Email = "booth@example.com", TypeId = 2, RentOptionId = 3, CountryId = 2, Law = true });
+        var registered = await ctx.Get<IBoothManager>().RegisterBoothAsync(new RegisterBoothRequest
+        {
+            Logo = "/uploads/logo.png", Name_Fa = name, Name_En = name, About_Fa = "about", Phone = "021", WebAddress = "www.example.com",
+            Email = "booth@example.com", TypeId = 2, RentOptionId = 3, CountryId = 2, Law = true,
+        });
         Assert.True(registered.Succeeded, registered.Title);
         await ctx.SignInAsAdminAsync();
         return (await ctx.Get<IBoothManager>().GetAllBoothAsync(new GetAllBoothsRequest(), 1, 10, name, null, null)).Data.Items.Single().Id!.Value;
@@ -252,7 +263,9 @@ public class AdminJobsTests
         using var ctx = await AdminAsync();
         var code = AppTestContext.Unique("CODE");
 
-        await SaveAsync(ctx, ctx.Render<Admin.DiscountCode.AddEdit>(), "/discountCodes/", (0, "code " + code), (2, code), (3, "15"), (4, "5"));
+        var add = ctx.Render<Admin.DiscountCode.AddEdit>();
+        await add.InvokeAsync(() => add.Find("select[name='request.MustHaveCategory']").Change("BOOTH"));
+        await SaveAsync(ctx, add, "/discountCodes/", (0, "code " + code), (2, code), (3, "15"), (4, "5"));
         var list = ctx.Render<Admin.DiscountCode.Index>();
         list.WaitForAssertion(() => Assert.NotEmpty(list.FindAll("tbody tr")), Wait);
         await list.InvokeAsync(() => list.Find("input[placeholder='کد تخفیف']").Change(code));
@@ -265,7 +278,7 @@ public class AdminJobsTests
         SeeValue(edit, 0, "code " + code);
         await SaveAsync(ctx, edit, "/discountCodes/", (2, "30"));
         var saved = (await ctx.Get<IDiscountCodeManager>().GetByIdAsync(int.Parse(cells[0]))).Data;
-        Assert.Equal(("code " + code, code, 30, 5m), (saved.Name_Fa, saved.Code, saved.Percent, saved.TotalCapacity));
+        Assert.Equal(("code " + code, code, 30, 5m, "BOOTH"), (saved.Name_Fa, saved.Code, saved.Percent, saved.TotalCapacity, saved.MustHaveCategory));
     }
 
     [Fact]
@@ -285,6 +298,8 @@ public class AdminJobsTests
         discount.WaitForAssertion(() => Assert.Equal("این کد تخفیف قبلا ثبت شده است", discount.Find(".alert-danger").TextContent), Wait);
 
         var gone = ctx.Render<Admin.Event.AddEdit>(p => p.Add(x => x.Id, eventId));
+        Upload(gone);
+        Upload(gone, 1);
         await gone.InvokeAsync(() => gone.Find("form").Submit());
         gone.WaitForAssertion(() => Assert.Equal("یافت نشد", gone.Find(".alert-danger").TextContent), Wait);
         Assert.DoesNotContain("events", ctx.Get<NavigationManager>().Uri);
@@ -297,7 +312,10 @@ public class AdminJobsTests
         using var ctx = await AdminAsync();
         var title = AppTestContext.Unique("event");
 
-        await SaveAsync(ctx, ctx.Render<Admin.Event.AddEdit>(), "/events/", (0, title), (2, "about " + title));
+        var add = ctx.Render<Admin.Event.AddEdit>();
+        Upload(add);
+        Upload(add, 1);
+        await SaveAsync(ctx, add, "/events/", (0, title), (2, "about " + title));
         await SearchAsync(ctx.Render<Admin.Event.Index>(), title);
 
         var id = (await ctx.Get<IEventManager>().GetAllAsync(1, 10, title)).Data.Items.Single().Id;
@@ -314,7 +332,9 @@ public class AdminJobsTests
         using var ctx = await AdminAsync();
         var name = AppTestContext.Unique("executive");
 
-        await SaveAsync(ctx, ctx.Render<Admin.Executive.AddEdit>(), "/executives/", (0, name), (2, "www.example.com"));
+        var add = ctx.Render<Admin.Executive.AddEdit>();
+        Upload(add);
+        await SaveAsync(ctx, add, "/executives/", (0, name), (1, name), (2, "www.example.com"));
         var list = ctx.Render<Admin.Executive.Index>();
         await ShowLastPageAsync(list);
         SeeRow(list, name);
@@ -334,9 +354,8 @@ public class AdminJobsTests
         var name = AppTestContext.Unique("location");
 
         var add = ctx.Render<Admin.Location.AddEdit>();
-        add.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "hall.png", contentType: "image/png"));
-        add.WaitForAssertion(() => Assert.NotEmpty(add.FindAll("img")), Wait);
-        await SaveAsync(ctx, add, "/locations/", (0, name));
+        Upload(add);
+        await SaveAsync(ctx, add, "/locations/", (0, name), (1, name));
         var list = ctx.Render<Admin.Location.Index>();
         await ShowLastPageAsync(list);
         SeeRow(list, name);

@@ -400,7 +400,11 @@ public class LinkedPagesTests : IAsyncLifetime
     {
         var fields = ctx.Get<IFieldManager>();
         var name = Unique("bfield");
-        var id = await AddAndEdit<A.Field.AddEdit>("/fields", async n => (await fields.GetAllAsync(1, 10, n)).Data.Items.Single().Id, name, "field-en");
+        var add = Fill<A.Field.AddEdit>(null, [name, "field-en"]);
+        Act(add, () => add.Find("select").Change("1"));
+        Send(add, "/fields");
+        var id = (await fields.GetAllAsync(1, 10, name)).Data.Items.Single().Id;
+        Send(Fill<A.Field.AddEdit>(name, [name + "-edited"], ("Id", (int?)id)), "/fields");
         DeleteFromList<A.Field.Index>(name + "-edited");
         Assert.False((await fields.GetByIdAsync(id)).Succeeded);
     }

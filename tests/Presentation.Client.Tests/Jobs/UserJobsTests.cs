@@ -38,6 +38,7 @@ using Shared.Requests.Identity;
 using Shared.Requests.Identity.Register;
 using Shared.Responses.Exhibition.Booth;
 using Shared.Responses.Exhibition.BootcampRegistration;
+using Toolbelt.Blazor;
 using BoothRegister = Presentation.Client.Presentation_Client.Pages.Booth.Register;
 using Dashboard = Presentation.Client.Pages.Index;
 using InoyarRegister = Presentation.Client.Pages.Inoyar.Register;
@@ -107,8 +108,13 @@ public class UserJobsTests
         var page = ctx.Render<BoothRegister>();
         page.WaitForAssertion(() => page.Find("#interests"), Wait);
 
+        Upload(page);
         await Set(page, "input[name=username]", name);
         await Set(page, "input[name=username]", "Booth", 1);
+        await Set(page, "input[name=username]", "021", 4);
+        await Set(page, "input[name=username]", "www.example.com", 6);
+        await Set(page, "input[name=username]", "booth@example.com", 7);
+        await Set(page, "textarea", "Tehran", 1);
         await Set(page, Selects, "1", 1);
         await Set(page, "#option1", "1");
         await Set(page, Selects, "2", 3);
@@ -257,9 +263,7 @@ public class UserJobsTests
         using var ctx = new AppTestContext();
         await SignUpAsync(ctx);
         var name = AppTestContext.Unique("Name");
-        var page = ctx.Render<Profile>();
-        page.WaitForAssertion(() => Assert.Equal(6, page.FindAll("input[name=username]").Count), Wait);
-
+        var page = await ProfileAsync(ctx);
         await Set(page, "input[name=username]", name, 1);
         await Set(page, "#interests", new[] { "4", "5" });
         await Submit(page);
@@ -316,10 +320,36 @@ public class UserJobsTests
 
         var page = ctx.Render<MentorshipRegister>(p => p.Add(x => x.MentorId, mentor.Id));
         await Set(page, "input", address);
+        for (var i = 1; i < 4; i++)
+        {
+            await Set(page, "input", "x", i);
+        }
         await Submit(page);
 
         Assert.Contains("با موفقیت انجام شده است", page.Markup);
         Assert.Equal(address, (await mentors.GetMentorRegisterByIdAsync(await UserIdAsync(ctx), mentor.Id)).Data.WorkAddress_Fa);
+    }
+
+    [Fact]
+    public async Task A_starred_field_left_empty_is_refused_before_anything_is_sent()
+    {
+        using var ctx = new AppTestContext();
+        var sent = 0;
+        ctx.Get<HttpClientInterceptor>().BeforeSendAsync += (_, _) =>
+        {
+            sent++;
+            return Task.CompletedTask;
+        };
+        var page = ctx.Render<MentorshipRegister>(p => p.Add(x => x.MentorId, 1));
+        for (var i = 0; i < 3; i++)
+        {
+            await Set(page, "input", "x", i);
+        }
+
+        await Submit(page);
+
+        Assert.Single(page.FindAll("div.validation-message"));
+        Assert.Equal(0, sent);
     }
 
     [Fact]
@@ -431,8 +461,7 @@ public class UserJobsTests
         var other = await OthersBoothAsync(1);
         using var ctx = new AppTestContext();
         await SignUpAsync(ctx);
-        var profile = ctx.Render<Profile>();
-        profile.WaitForAssertion(() => Assert.Equal(6, profile.FindAll("input[name=username]").Count), Wait);
+        var profile = await ProfileAsync(ctx);
         await Set(profile, "#interests", new[] { "7", "8", "9" });
         await Submit(profile);
 
@@ -582,6 +611,24 @@ public class UserJobsTests
         IElement Pick() => page.FindAll(css).Where(which ?? (_ => true)).ElementAt(index);
         page.WaitForAssertion(() => Pick(), Wait);
         await page.InvokeAsync(() => act(Pick()));
+    }
+
+    private static void Upload<T>(IRenderedComponent<T> page) where T : class, IComponent
+    {
+        var images = page.FindAll("img").Count;
+        page.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "a.png", contentType: "image/png"));
+        page.WaitForAssertion(() => Assert.True(page.FindAll("img").Count > images), Wait);
+    }
+
+    /// <summary>The profile page loaded, with the starred fields the new account lacks filled in.</summary>
+    private static async Task<IRenderedComponent<Profile>> ProfileAsync(AppTestContext ctx)
+    {
+        var page = ctx.Render<Profile>();
+        page.WaitForAssertion(() => Assert.Equal(6, page.FindAll("input[name=username]").Count), Wait);
+        Upload(page);
+        await Set(page, Selects, "2");
+        await Set(page, "#email", "user@example.com");
+        return page;
     }
 
     private static Task Set<T>(IRenderedComponent<T> page, string css, object value, int index = 0) where T : IComponent

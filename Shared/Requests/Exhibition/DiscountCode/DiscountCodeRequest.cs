@@ -10,13 +10,13 @@ namespace Shared.Requests.Exhibition.DiscountCode
         public string Name_Fa { get; set; }
         public string Name_En { get; set; }
         public string Code { get; set; }
-        public bool MustHaveCategory { get; set; }
+        public string MustHaveCategory { get; set; }
         public int Percent { get; set; }
         public decimal TotalCapacity { get; set; }
-        public int MustHaveBoothTypeId { get; set; }
-        public int MustHaveTicketId { get; set; }
-        public int MustHaveTicketGroupId { get; set; }
-        public int MustHaveRentOptionId { get; set; }
+        public int? MustHaveBoothTypeId { get; set; }
+        public int? MustHaveTicketId { get; set; }
+        public int? MustHaveTicketGroupId { get; set; }
+        public int? MustHaveRentOptionId { get; set; }
         public int MustHaveUserId { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Shared.Requests.Exhibition.Event
 {
     public class EventRequest
@@ -17,7 +19,9 @@ namespace Shared.Requests.Exhibition.Event
         public string LinkTitle_En { get; set; }
         public string Content_Fa { get; set; }
         public string Content_En { get; set; }
+        [Required]
         public string EventBg { get; set; }
+        [Required]
         public string EventImage { get; set; }
         public string LiveShow { get; set; }
         public string Date_Fa { get; set; }

@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Shared.Requests.Exhibition.Page
 {
     public class PageRequest
@@ -7,6 +9,7 @@ namespace Shared.Requests.Exhibition.Page
         public string Title_En { get; set; }
         public string Description_Fa { get; set; }
         public string Description_En { get; set; }
+        [Required]
         public string ForEn { get; set; }
         public string Content_Fa { get; set; }
         public string Content_En { get; set; }

@@ -9,7 +9,7 @@ namespace Shared.Requests.Exhibition.Program
         public DateTime? StartDate { get; set; }
         public DateTime? EndDate { get; set; }
         public bool WillBeHeld { get; set; }
-        public bool LikePolicy { get; set; }
+        public int LikePolicy { get; set; }
         public List<int> Speakers { get; set; }
         public int Id { get; set; }
     }

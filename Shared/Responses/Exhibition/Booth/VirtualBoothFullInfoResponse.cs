@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Shared.Responses.Exhibition.Booth
 {
     public class VirtualBoothFullInfoResponse
@@ -6,6 +8,7 @@ namespace Shared.Responses.Exhibition.Booth
         public List<VirtualBoothStandResponse> Stands { get; set; }
         public List<VirtualBoothVideoResponse> Videos { get; set; }
         public List<VirtualBoothDocumentResponse> Documents { get; set; }
+        [Required]
         public string Logo { get; set; }
         public string HexColor { get; set; }
         public string Domain { get; set; }

@@ -10,7 +10,7 @@ namespace Shared.Responses.Exhibition.DiscountCode
         public int Id { get; set; }
         public string Name_Fa { get; set; }
         public string Name_En { get; set; }
-        public bool MustHaveCategory { get; set; }
+        public string MustHaveCategory { get; set; }
         public int Percent { get; set; }
         public decimal TotalCapacity { get; set; }
         public int MustHaveUserId { get; set; }

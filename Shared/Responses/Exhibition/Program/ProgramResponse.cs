@@ -10,5 +10,10 @@ namespace Shared.Responses.Exhibition.Program
         public ExecutiveResponse Executor { get; set; }
         public int Id { get; set; }
         public DateTime? StartDate { get; set; }
+        public string IframeLink { get; set; }
+        public string InstagramLink { get; set; }
+        public string RegistrationLink { get; set; }
+        public int LocationId { get; set; }
+        public int TicketId { get; set; }
     }
 }

@@ -9,6 +9,7 @@ namespace Shared.Responses.Exhibition.Program
         public string Description_Fa { get; set; }
         public string Description_En { get; set; }
         public bool WillBeHeld { get; set; }
+        public int LikePolicy { get; set; }
         public DateTime? StartDate { get; set; }
         public DateTime? EndDate { get; set; }
         public List<int> Speakers { get; set; }
