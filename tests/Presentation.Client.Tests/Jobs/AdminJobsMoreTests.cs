@@ -150,7 +150,7 @@ public class AdminJobsMoreTests
     }
 
     [Fact]
-    public async Task Admin_adds_a_program_with_a_sub_program()
+    public async Task Admin_adds_a_program_with_a_sub_program_and_removes_another()
     {
         using var ctx = await AdminAsync();
         var name = AppTestContext.Unique("program");
@@ -158,7 +158,10 @@ public class AdminJobsMoreTests
         cut.WaitForState(() => cut.RenderCount > 1, Wait);
         await cut.InvokeAsync(() => cut.Find("input[name='request.FullName_Fa']").Change(name));
         await cut.InvokeAsync(() => cut.Find("button[type=button]").Click());
-        cut.WaitForElement("input[name='subProgram.Name_Fa']", Wait).Change(name + "-talk");
+        await cut.InvokeAsync(() => cut.Find("button.btn-hero-success[type=button]").Click());
+        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("input[name='subProgram.Name_Fa']").Count), Wait);
+        await cut.InvokeAsync(() => cut.FindAll("input[name='subProgram.Name_Fa']")[0].Change(name + "-talk"));
+        await cut.InvokeAsync(() => cut.FindAll("button.btn-danger")[1].Click());
         cut.Find("form").Submit();
         WaitForPage(ctx, cut, "/programs/");
 

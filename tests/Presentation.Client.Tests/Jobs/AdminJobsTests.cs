@@ -240,6 +240,10 @@ public class AdminJobsTests
         NoRow(cut, name);
         await Filter(Choose("وضعیت", "وضعیت"));
         SeeRow(cut, name);
+        await Filter(Choose("وضعیت غرفه مجازی", "true"));
+        NoRow(cut, name);
+        await Filter(Choose("وضعیت غرفه مجازی", "وضعیت غرفه مجازی"));
+        SeeRow(cut, name);
         await Filter(OwnerName(owner + "z"));
         NoRow(cut, name);
         await Filter(OwnerName(owner));

@@ -1,5 +1,6 @@
 extern alias server;
 using System.Globalization;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using AngleSharp.Dom;
 using Bunit;
@@ -194,7 +195,7 @@ public class UserJobsTests
     }
 
     [Fact]
-    public async Task User_resets_a_forgotten_password_with_an_sms_code()
+    public async Task User_resets_a_forgotten_password_with_a_resent_sms_code()
     {
         using var ctx = new AppTestContext();
         var mobile = await SignUpAsync(ctx);
@@ -202,8 +203,11 @@ public class UserJobsTests
 
         var forgot = ctx.Render<ForgotPassword>();
         await Set(forgot, "#mobile", mobile);
-        var code = await CodeOf(() => Submit(forgot));
+        await Submit(forgot);
         var confirm = ctx.Render<ConfirmForResetPassword>();
+        // Skips the page's 30-second wait before resending.
+        typeof(ConfirmForResetPassword).GetField("Secound", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(confirm.Instance, 0);
+        var code = await CodeOf(() => Click(confirm, "button:not(.disabled):not([type=submit])"));
         await Set(confirm, "#confirmCode", code);
         await Submit(confirm);
         var reset = ctx.Render<ResetPassword>();
@@ -338,7 +342,7 @@ public class UserJobsTests
         using var browser = AppTestContext.Backend.CreateClient(new() { AllowAutoRedirect = false });
         var back = (await browser.GetAsync(new Uri(Uri(ctx)).PathAndQuery)).Headers.Location;
 
-        Assert.Contains($"/invoice/{invoice}/payment/0/", back.ToString());
+        Assert.StartsWith($"/invoice/{invoice}/payment/0/", back.AbsolutePath);
         Assert.Null((await ctx.Get<IPaymentManager>().GetInvoiceByIdAsync(invoice)).Data.PaidDate);
     }
 

@@ -17,6 +17,8 @@ namespace Presentation.Client.Pages.Identity
     using System;
     using System.Linq.Expressions;
     using System.Net.Http;
+    using System.Net.Http.Json;
+    using Infrastructure.Extensions;
     using System.Threading.Tasks;
     using System.Timers;
 
@@ -140,13 +142,12 @@ namespace Presentation.Client.Pages.Identity
         private async Task ResendCode()
         {
 
-            // Reads the session from "registerResponse", a different key from the one SubmitForm
-            // uses; if it is absent, account is null and this throws.
-            var account = await _localStorage.GetItemAsync<ResetPasswordResponse>("registerResponse");
+            // Reads the session ForgotPassword stored, the same key SubmitForm uses.
+            var account = await _localStorage.GetItemAsync<ResetPasswordResponse>("resetPasswordResponse");
             var Request = new ResendRequest();
             Request.Session = account.Session;
             Sending = true;
-            var response = await _userManager.ResendAsync(Request);
+            var response = await (await _httpClient.PostAsJsonAsync(string.Format(Infrastructure.Routes.UserEndpoint.ResendCodeResetPassword, CMSLoc["Lan"].Value), Request)).To<ResendResponse>();
             if (response.Succeeded)
             {
                 // After a successful resend the countdown restarts at 20 seconds, not the initial

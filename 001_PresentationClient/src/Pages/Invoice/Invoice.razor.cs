@@ -153,7 +153,7 @@ namespace Presentation.Client.Pages.Invoice
             // braces around isSuccess and bankResponseId are sent exactly as written. The
             // bank-return URL has to land on the second or third route, which gives an int payment
             // status and an optional reference.
-            var response = await _paymentManager.GetBankUrlAsync($"{_navigationManager.BaseUri}" + "/invoice/" + InvoiceId.ToString() + "/payment/{{isSuccess}}/{{bankResponseId}}", invoice.Id);
+            var response = await _paymentManager.GetBankUrlAsync($"{_navigationManager.BaseUri}" + "invoice/" + InvoiceId.ToString() + "/payment/{{isSuccess}}/{{bankResponseId}}", invoice.Id);
 
             if (response.Succeeded)
             {

@@ -146,9 +146,9 @@ namespace Presentation.Client.Pages.Admin.Booth
 			builder.AddAttribute(5, "class", "col-md-2 mb-2");
 			builder.OpenElement(6, "select");
 			builder.AddAttribute(7, "class", "form-control");
-			builder.AddAttribute(8, "value", BindConverter.FormatValue(request.ContainVirtual));
-			// Binds to bool?; only the "true" and "false" options convert cleanly.
-			builder.AddAttribute(9, "onchange", EventCallback.Factory.CreateBinder(this, new Action<bool?>(value => request.ContainVirtual = value), request.ContainVirtual));
+			builder.AddAttribute(8, "value", request.ContainVirtual?.ToString().ToLowerInvariant());
+			// The select sends the chosen value as the text "true" or "false"; the caption's empty value clears the filter.
+			builder.AddAttribute(9, "onchange", EventCallback.Factory.CreateBinder(this, new Action<string>(value => request.ContainVirtual = bool.TryParse(value, out var virtualBooth) ? virtualBooth : null), request.ContainVirtual?.ToString()));
 			builder.SetUpdatesAttributeName("value");
 			AddOption(builder, 10, "", "وضعیت غرفه مجازی ");
 			AddOption(builder, 12, "true", "دارد");

@@ -197,12 +197,11 @@ namespace Presentation.Client.Pages.Admin.Program
 
 
 		/// <summary>
-		/// Removes the first sub-program whose Id equals id. If none matches, Remove receives null
-		/// and the list is left unchanged.
+		/// Removes this very sub-program; unsaved ones all have Id 0, so they are told apart by
+		/// reference.
 		/// </summary>
-		private void RemoveSubProgram(int id)
+		private void RemoveSubProgram(SubProgramRequest sub)
 		{
-			var sub = request.SubPrograms.Where(r => r.Id == id).FirstOrDefault();
 			request.SubPrograms.Remove(sub);
 		}
 
@@ -549,9 +548,8 @@ namespace Presentation.Client.Pages.Admin.Program
 			builder.OpenElement(41, "button");
 			builder.AddAttribute(42, "class", "btn btn-danger");
 			builder.AddAttribute(43, "type", "button");
-			// The delete button captures this sub-program's Id at render time and removes by that
-			// Id.
-			builder.AddAttribute(44, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => RemoveSubProgram(subProgram.Id)));
+			// The delete button captures this sub-program at render time and removes that one.
+			builder.AddAttribute(44, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => RemoveSubProgram(subProgram)));
 			builder.AddContent(45, "حذف");
 			builder.CloseElement();
 
