@@ -177,15 +177,18 @@ public class AdminJobsMoreTests
     }
 
     [Fact]
-    public async Task Admin_adds_a_program_with_a_sub_program()
+    public async Task Admin_adds_a_program_with_a_sub_program_and_removes_another()
     {
         using var ctx = await AdminAsync();
         var name = AppTestContext.Unique("program");
         var cut = await FillProgramAsync(ctx, name);
         await cut.InvokeAsync(() => cut.Find("input[name='request.IframeLink']").Change("https://live.example/" + name));
         await cut.InvokeAsync(() => cut.Find("button[type=button]").Click());
-        cut.WaitForElement("input[name='subProgram.Name_Fa']", Wait).Change(name + "-talk");
-        cut.Find("select[name='subProgram.LikePolicy']").Change("1");
+        await cut.InvokeAsync(() => cut.Find("button.btn-hero-success[type=button]").Click());
+        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("input[name='subProgram.Name_Fa']").Count), Wait);
+        await cut.InvokeAsync(() => cut.FindAll("input[name='subProgram.Name_Fa']")[0].Change(name + "-talk"));
+        await cut.InvokeAsync(() => cut.FindAll("select[name='subProgram.LikePolicy']")[0].Change("1"));
+        await cut.InvokeAsync(() => cut.FindAll("button.btn-danger")[1].Click());
         cut.Find("form").Submit();
         WaitForPage(ctx, cut, "/programs/");
 
@@ -194,6 +197,7 @@ public class AdminJobsMoreTests
         Assert.Equal(name + "-talk", Assert.Single(program.Programs).Name_Fa);
         var edit = ctx.Render<Admin.Program.AddEdit>(p => p.Add(x => x.Id, id));
         edit.WaitForAssertion(() => Assert.Equal("https://live.example/" + name, edit.Find("input[name='request.IframeLink']").GetAttribute("value")), Wait);
+        Assert.Equal("1", edit.Find("select[name='subProgram.LikePolicy']").GetAttribute("value"));
     }
 
     [Fact]
