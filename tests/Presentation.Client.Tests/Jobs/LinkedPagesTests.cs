@@ -3,6 +3,7 @@ using AngleSharp.Dom;
 using Bunit;
 using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Localization;
 using Presentation.Client.Infrastructure.Managers.BootcampRegistration;
 using Presentation.Client.Infrastructure.Managers.Booth;
 using Presentation.Client.Infrastructure.Managers.Dalsatec;
@@ -31,6 +32,7 @@ using Shared.Requests.Exhibition.MeetingTime;
 using Shared.Requests.Exhibition.Mentor;
 using Shared.Requests.Exhibition.Ticket;
 using Shared.Requests.Identity;
+using Shared.Resources;
 using Shared.Responses.Exhibition.BootcampRegistration;
 using A = Presentation.Client.Pages.Admin;
 using P = Presentation.Client.Pages;
@@ -433,13 +435,17 @@ public class LinkedPagesTests : IAsyncLifetime
         var booths = ctx.Get<IBoothManager>();
         var booth = await booths.RegisterBoothAsync(new RegisterBoothRequest { Name_Fa = Unique("booth"), TypeId = 1, RentOptionId = 1, RentOptionVariant = 1, BoothFieldId = 1, CountryId = 2, Law = true });
         Assert.True(booth.Succeeded, booth.Title);
-        var invoice = (await booths.BuyExtraExhibitorAsync(new BuyExtraExhibitorRequest { ExtraCount = 1 })).Data.Id.ToString();
+        var invoice = (await booths.BuyExtraExhibitorAsync(new BuyExtraExhibitorRequest { ExtraCount = 1 })).Data.Id;
+        Assert.True((await ctx.Get<IPaymentManager>().GetBankUrlAsync("http://localhost/payment/{{isSuccess}}", invoice)).Succeeded);
         var boothId = (await booths.GetBoothAsync()).Data.Id;
-        SeeRow(Open<P.User.Payments>(), invoice);
+        var pending = ctx.Get<IStringLocalizer<DisplayNameResource>>()["Pending"].Value;
+        void SeePending<T>(IRenderedComponent<T> cut) where T : IComponent
+            => cut.WaitForAssertion(() => Assert.Equal(pending, Row(cut, invoice.ToString())?.Children[5].TextContent.Trim()), Wait);
+        SeePending(Open<P.User.Payments>());
 
         await ctx.SignInAsAdminAsync();
-        SeeRow(Open<A.Payment.Index>(), invoice);
-        SeeRow(Open<A.Payment.BoothPayments>(("Id", boothId)), invoice);
+        SeePending(Open<A.Payment.Index>());
+        SeePending(Open<A.Payment.BoothPayments>(("Id", boothId)));
     }
 
     [Fact]

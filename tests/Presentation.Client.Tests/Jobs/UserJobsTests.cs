@@ -266,6 +266,10 @@ public class UserJobsTests
 
         Assert.NotEmpty(page.FindAll(".alert-success"));
         Assert.Equal(new[] { "4", "5" }, (await ctx.Get<IUserManager>().GetProfileAsync()).Data.Profile.Interests.Select(i => i.ToString()));
+        var reopened = ctx.Render<Profile>();
+        reopened.WaitForElement("#interests", Wait);
+        await reopened.InvokeAsync(() => { });
+        Assert.Contains(ctx.JSInterop.Invocations["SetValueMultiSelectWithId"], i => (string)i.Arguments[0] == "interests" && ((IEnumerable<string>)i.Arguments[1]).SequenceEqual(new[] { "4", "5" }));
         using var admin = await AdminAsync();
         Assert.Equal(name, (await admin.Get<IUserManager>().GetUserByIdAsync(await UserIdAsync(ctx))).Data.FullName_En);
     }

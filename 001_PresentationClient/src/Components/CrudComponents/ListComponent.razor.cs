@@ -24,23 +24,19 @@ namespace Presentation.Client.Components.CrudComponents
             .Select(r => r.Template.TrimEnd('/').ToLowerInvariant()).ToArray();
 
         /// <summary>
-        /// The create page beside the list: "/faqs" gives "/faq/create", "/newses" gives "/news/create",
-        /// "/ticketPrices/5" gives "/ticketPrice/create/5"; null where the app has no such page.
+        /// The create page beside the list: "/faqs" gives "/faq/create", "/newses" gives "/news/create";
+        /// null where the app has no such page or the path starts with no list ("/mentor/registers").
         /// </summary>
         private string CreateLink
         {
             get
             {
                 var segments = NavigationManager.ToBaseRelativePath(NavigationManager.Uri).Split('?', '#')[0].Split('/', StringSplitOptions.RemoveEmptyEntries);
-                if (segments.Length == 0)
+                if (segments.Length == 0 || !segments[0].EndsWith('s'))
                 {
                     return null;
                 }
                 var link = "/" + (segments[0].EndsWith("ses") ? segments[0][..^2] : segments[0].TrimEnd('s')) + "/create";
-                if (segments.Length > 1 && Templates.Any(t => t.StartsWith(link.ToLowerInvariant() + "/{")))
-                {
-                    return link + "/" + string.Join('/', segments.Skip(1));
-                }
                 return Templates.Contains(link.ToLowerInvariant()) ? link : null;
             }
         }

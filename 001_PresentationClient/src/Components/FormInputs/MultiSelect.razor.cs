@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
 
 namespace Presentation.Client.Components.FormInputs
 {
@@ -12,6 +13,14 @@ namespace Presentation.Client.Components.FormInputs
         [Parameter] public string PlaceHolder { get; set; }
         [Parameter] public int? Max { get; set; }
         [Parameter] public string Id { get; set; }
+        [Inject] private IJSRuntime JS { get; set; }
+
+        // Marks the incoming values as selected on first render, as MultiSelectString does.
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            if (firstRender && Value != null)
+                await JS.InvokeVoidAsync("SetValueMultiSelectWithId", Id, Value.Select(v => v.ToString()).ToList());
+        }
 
         private async Task OnChange(ChangeEventArgs e)
         {
