@@ -76,7 +76,10 @@ public static class Booths
         view["variant_RequirePavilionBuild"] = Json.Bool(booth["variant_RequirePavilionBuild"] ?? booth["variantRequirePavilionBuild"]);
         view["finalMeter"] = Json.Int(booth["finalMeter"]) ?? 0;
         view["owner"] = Users.Brief(store.Find("User", Json.Int(booth["userId"])));
-        var virtualBooth = booth["virtual"]?.DeepClone().AsObject() ?? Json.Obj();
+        if (booth["virtual"]?.DeepClone().AsObject() is not JsonObject virtualBooth)
+        {
+            return view;
+        }
         virtualBooth["boothId"] = Json.Copy(booth["id"]);
         virtualBooth["logo"] = Json.Copy(booth["logo"]);
         foreach (var list in new[] { "stands", "documents", "videos" })

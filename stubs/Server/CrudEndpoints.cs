@@ -31,6 +31,10 @@ public static class CrudEndpoints
             {
                 return NotFound(c);
             }
+            if (r.DeleteCheck?.Invoke(item, c) is string error)
+            {
+                return Fail(400, error);
+            }
             c.Store[r.Name].Remove(item);
             r.Deleted?.Invoke(item, c);
             return Ok(c.T("با موفقیت حذف شد", "Deleted"));

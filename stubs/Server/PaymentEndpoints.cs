@@ -41,8 +41,7 @@ public static class PaymentEndpoints
             return Ok(new JsonObject { ["bankUrl"] = $"{c.Http.Request.Scheme}://{c.Http.Request.Host}/bank/{Json.Int(invoice["id"])}" });
         });
 
-        // The bank page: sends the browser back to the client's callback as unpaid. Only when the
-        // setting Bank:AllowPaid is true (tests set it) does "?paid=1" pay the invoice.
+        // The bank page: sends the browser back to the client's callback as unpaid.
         Api.Map(root, "GET", "/bank/{id:int}", Access.Anyone, c =>
         {
             var invoice = c.Store.Find("Invoice", c.Id);
@@ -51,17 +50,11 @@ public static class PaymentEndpoints
                 return NotFound(c);
             }
             var reference = RandomNumberGenerator.GetInt32(100000000, int.MaxValue).ToString();
-            var pay = string.Equals(c.Config["Bank:AllowPaid"], "true", StringComparison.OrdinalIgnoreCase) && c.Q("paid") is "1" or "true";
-            if (pay && Json.Int(invoice["statusId"]) != Payments.Paid)
-            {
-                Payments.Pay(c.Store, invoice, reference);
-            }
-            else if (Json.Int(invoice["statusId"]) != Payments.Paid)
+            if (Json.Int(invoice["statusId"]) != Payments.Paid)
             {
                 invoice["statusId"] = Payments.Failed;
             }
-            var paid = pay && Json.Int(invoice["statusId"]) == Payments.Paid;
-            return Results.Redirect(Json.Str(invoice["callbackUrl"]).Replace("{{isSuccess}}", paid ? "1" : "0").Replace("{{bankResponseId}}", reference));
+            return Results.Redirect(Json.Str(invoice["callbackUrl"]).Replace("{{isSuccess}}", "0").Replace("{{bankResponseId}}", reference));
         });
 
         Api.Map(v1, "GET", "/Ticket/List", Access.User, c => Page(c, Json.Ints(c.User["tickets"]).Select(id => c.Store.Find("Ticket", id)).Where(t => t != null)));

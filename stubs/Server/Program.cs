@@ -3,7 +3,7 @@
 // real work on data kept in memory (seeded from Data/seed.json, lost at exit). It also hosts the
 // client's files, so `dotnet run --project stubs/Server` serves the whole site on
 // http://localhost:5080 (the "Urls" setting). One-time codes are printed on this console, as the
-// SMS gateway would send them; the bank page always answers unpaid unless Bank:AllowPaid is set.
+// SMS gateway would send them; the bank page always answers unpaid.
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Http.Features;
 using Server;
@@ -55,6 +55,7 @@ PaymentEndpoints.Map(v1, app);
 FormEndpoints.Map(v1);
 MeetingEndpoints.Map(v1);
 PeopleEndpoints.Map(v1);
+DashboardEndpoints.Map(app);
 FileEndpoints.Map(app, v1, uploads);
 app.Map("/v1/{**rest}", (HttpContext http) => Api.Fail(404, "Not found: " + http.Request.Path));
 app.Map("/api/{**rest}", (HttpContext http) => Api.Fail(404, "Not found: " + http.Request.Path));

@@ -109,7 +109,11 @@ public static class Resources
             Deleted = (t, c) => Booths.FreeInterview(store, t),
         },
         new("MentorField", "/MentorField", "/Admin/MentorField"),
-        new("Mentor", "/Mentor", "/Admin/Mentor"),
+        new("Mentor", "/Mentor", "/Admin/Mentor")
+        {
+            DeleteCheck = (m, c) => store["MentorRegister"].Any(r => Json.Int(r["mentorId"]) == Json.Int(m["id"]))
+                ? c.T("این منتور ثبت نام دارد و حذف نمی شود", "This mentor has registrations and cannot be deleted") : null,
+        },
         new("Role", "/Admin/Role", "/Admin/Role")
         {
             Check = (r, c) => Json.Empty(r["name"]) ? c.T("نام نقش را وارد کنید", "Please enter the name")

@@ -229,8 +229,31 @@ function scrollToTop() { window.scrollTo({ top: 0, behavior: 'smooth' }); }
 // Phone boxes stay plain inputs.
 function TelInput() { }
 
-// The dashboard's chart area (#echart) stays empty.
-function LoadCharts() { }
+// The admin dashboard's figures (api/v1/dashboard on the backend of appsettings.json, with the
+// signed-in user's token) as plain bars in #echart, in place of its spinner; once a page.
+async function LoadCharts() {
+    const box = document.getElementById('echart');
+    if (!box || box.dataset.loaded) return;
+    box.dataset.loaded = '1';
+    const api = (await (await fetch('appsettings.json')).json()).Url?.CoreApi || document.baseURI;
+    const token = JSON.parse(localStorage.getItem('authToken') || 'null');
+    const figures = await (await fetch(api.replace(/\/*$/, '/api/v1/dashboard'), { headers: { Authorization: 'Bearer ' + token } })).json();
+    const max = Math.max(1, ...figures.map(f => f.value));
+    box.style.height = '';
+    box.replaceChildren(...figures.map(f => {
+        const row = document.createElement('div');
+        row.style.cssText = 'display:flex;align-items:center;gap:8px;margin:6px 0';
+        const label = document.createElement('span');
+        label.style.cssText = 'width:220px;flex:none';
+        label.textContent = isFa() ? f.title_Fa : f.title_En;
+        const bar = document.createElement('span');
+        bar.style.cssText = `height:22px;background:#3699ff;border-radius:3px;width:${f.value / max * 60}%`;
+        const value = document.createElement('b');
+        value.textContent = f.value;
+        row.append(label, bar, value);
+        return row;
+    }));
+}
 
 // MeetingsComponent renders its own slots; these only accept the calls.
 function initializeAppointmentScheduler() { }

@@ -1,7 +1,9 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
+using Microsoft.JSInterop;
 using Presentation.Client.Components.CrudComponents;
+using Presentation.Client.Helpers;
 using Presentation.Client.Infrastructure.Managers.Mentor;
 using Shared.Resources;
 using Shared.Responses.Exhibition.Mentor;
@@ -17,6 +19,7 @@ namespace Presentation.Client.Pages.Admin.Mentor
         [Inject] private IMentorManager _mentorManager { get; set; }
         [Inject] private IStringLocalizer<DisplayNameResource> NameLoc { get; set; }
         [Inject] private IStringLocalizer<CMSResource> CMSLoc { get; set; }
+        [Inject] private IJSRuntime JS { get; set; }
 
         private Confirm deleteConfirmation { get; set; }
         private ListComponent<MentorResponse> listComponent;
@@ -48,6 +51,10 @@ namespace Presentation.Client.Pages.Admin.Mentor
                 if (result.Succeeded)
                 {
                     await listComponent.RefreshData();
+                }
+                else
+                {
+                    await JS.SwalError(CMSLoc["Lan"], result.Title);
                 }
             }
         }
