@@ -1,6 +1,8 @@
 extern alias server;
 using Blazored.LocalStorage;
 using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 using Presentation.Client.Infrastructure.Extensions;
@@ -37,6 +39,14 @@ public class AppTestContext : BunitContext
     {
         var result = await Get<IAuthenticationManager>().Login(new TokenRequest { Mobile = AdminMobile, Password = AdminPassword });
         Assert.True(result.Succeeded, result.Title);
+    }
+
+    /// <summary>Uploads a small image through the form's file input of that position and waits for its preview.</summary>
+    public static void Upload<T>(IRenderedComponent<T> cut, int index = 0) where T : class, IComponent
+    {
+        var images = cut.FindAll("img").Count;
+        cut.FindComponents<InputFile>()[index].UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "a.png", contentType: "image/png"));
+        cut.WaitForAssertion(() => Assert.True(cut.FindAll("img").Count > images), TimeSpan.FromSeconds(10));
     }
 
     /// <summary>A text unique to one test run, for names the test looks for afterwards.</summary>

@@ -1,7 +1,6 @@
 using System.Text.Json;
 using Bunit;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
 using Presentation.Client.Infrastructure.Managers.Form;
 using Presentation.Client.Infrastructure.Managers.MeetingTime;
 using Presentation.Client.Infrastructure.Managers.Mentor;
@@ -52,13 +51,6 @@ public class AdminJobsMoreTests
     {
         SeeInList(cut, text);
         return int.Parse(cut.FindAll("tbody tr").Single(r => r.TextContent.Contains(text)).QuerySelector("td")!.TextContent);
-    }
-
-    /// <summary>Uploads a small image through the form's file input of that position and waits for its preview.</summary>
-    private static void Upload<T>(IRenderedComponent<T> cut, int index = 0) where T : class, IComponent
-    {
-        cut.FindComponents<InputFile>()[index].UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "a.png", contentType: "image/png"));
-        cut.WaitForAssertion(() => Assert.True(cut.FindAll("img").Count > index), Wait);
     }
 
     private static void DeleteInList<T>(IRenderedComponent<T> cut, string text) where T : IComponent
@@ -255,7 +247,7 @@ public class AdminJobsMoreTests
     private static IRenderedComponent<Admin.Speaker.AddEdit> FillSpeaker(AppTestContext ctx, string name, string mobile)
     {
         var cut = ctx.Render<Admin.Speaker.AddEdit>();
-        Upload(cut);
+        AppTestContext.Upload(cut);
         cut.Find("input[name='request.FullName_Fa']").Change(name);
         cut.Find("input[name='request.FullName_En']").Change(name);
         cut.Find("input[name='request.Mobile']").Change(mobile);
@@ -414,8 +406,8 @@ public class AdminJobsMoreTests
         using var ctx = await AdminAsync();
         var title = AppTestContext.Unique("contest");
         var cut = ctx.Render<Admin.BootcampRegistration.AddEdit>();
-        Upload(cut);
-        Upload(cut, 1);
+        AppTestContext.Upload(cut);
+        AppTestContext.Upload(cut, 1);
         cut.Find("select[name='_request.Type']").Change("2");
         cut.Find("input[name='_request.Title']").Change(title);
         cut.Find("form").Submit();

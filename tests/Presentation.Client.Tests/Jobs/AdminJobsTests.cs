@@ -1,7 +1,6 @@
 using AngleSharp.Dom;
 using Bunit;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
 using Presentation.Client.Infrastructure.Managers.Booth;
 using Presentation.Client.Infrastructure.Managers.Dalsatec;
 using Presentation.Client.Infrastructure.Managers.Event;
@@ -95,13 +94,6 @@ public class AdminJobsTests
         }
         await cut.InvokeAsync(() => cut.Find("form").Submit());
         cut.WaitForAssertion(() => Assert.EndsWith(listPath, ctx.Get<NavigationManager>().Uri), Wait);
-    }
-
-    /// <summary>Uploads a small image through the form's file input of that position and waits for its preview.</summary>
-    private static void Upload<T>(IRenderedComponent<T> cut, int index = 0) where T : class, IComponent
-    {
-        cut.FindComponents<InputFile>()[index].UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "hall.png", contentType: "image/png"));
-        cut.WaitForAssertion(() => Assert.True(cut.FindAll("img").Count > index), Wait);
     }
 
     private static void SeeValue<T>(IRenderedComponent<T> cut, int index, string value) where T : IComponent
@@ -302,8 +294,8 @@ public class AdminJobsTests
         discount.WaitForAssertion(() => Assert.Equal("این کد تخفیف قبلا ثبت شده است", discount.Find(".alert-danger").TextContent), Wait);
 
         var gone = ctx.Render<Admin.Event.AddEdit>(p => p.Add(x => x.Id, eventId));
-        Upload(gone);
-        Upload(gone, 1);
+        AppTestContext.Upload(gone);
+        AppTestContext.Upload(gone, 1);
         await gone.InvokeAsync(() => gone.Find("form").Submit());
         gone.WaitForAssertion(() => Assert.Equal("یافت نشد", gone.Find(".alert-danger").TextContent), Wait);
         Assert.DoesNotContain("events", ctx.Get<NavigationManager>().Uri);
@@ -317,8 +309,8 @@ public class AdminJobsTests
         var title = AppTestContext.Unique("event");
 
         var add = ctx.Render<Admin.Event.AddEdit>();
-        Upload(add);
-        Upload(add, 1);
+        AppTestContext.Upload(add);
+        AppTestContext.Upload(add, 1);
         await SaveAsync(ctx, add, "/events/", (0, title), (2, "about " + title));
         await SearchAsync(ctx.Render<Admin.Event.Index>(), title);
 
@@ -337,7 +329,7 @@ public class AdminJobsTests
         var name = AppTestContext.Unique("executive");
 
         var add = ctx.Render<Admin.Executive.AddEdit>();
-        Upload(add);
+        AppTestContext.Upload(add);
         await SaveAsync(ctx, add, "/executives/", (0, name), (1, name), (2, "www.example.com"));
         var list = ctx.Render<Admin.Executive.Index>();
         await ShowLastPageAsync(list);
@@ -358,7 +350,7 @@ public class AdminJobsTests
         var name = AppTestContext.Unique("location");
 
         var add = ctx.Render<Admin.Location.AddEdit>();
-        Upload(add);
+        AppTestContext.Upload(add);
         await SaveAsync(ctx, add, "/locations/", (0, name), (1, name));
         var list = ctx.Render<Admin.Location.Index>();
         await ShowLastPageAsync(list);

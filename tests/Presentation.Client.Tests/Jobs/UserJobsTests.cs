@@ -109,7 +109,7 @@ public class UserJobsTests
         var page = ctx.Render<BoothRegister>();
         page.WaitForAssertion(() => page.Find("#interests"), Wait);
 
-        Upload(page);
+        AppTestContext.Upload(page);
         await Set(page, "input[name=username]", name);
         await Set(page, "input[name=username]", "Booth", 1);
         await Set(page, "input[name=username]", "021", 4);
@@ -267,7 +267,7 @@ public class UserJobsTests
         using var ctx = new AppTestContext();
         await SignUpAsync(ctx);
         var name = AppTestContext.Unique("Name");
-        var page = await ProfileAsync(ctx);
+        var page = OpenProfile(ctx);
         await Set(page, "input[name=username]", name, 1);
         await Set(page, "#interests", new[] { "4", "5" });
         await Submit(page);
@@ -469,7 +469,7 @@ public class UserJobsTests
         var other = await OthersBoothAsync(1);
         using var ctx = new AppTestContext();
         await SignUpAsync(ctx);
-        var profile = await ProfileAsync(ctx);
+        var profile = OpenProfile(ctx);
         await Set(profile, "#interests", new[] { "7", "8", "9" });
         await Submit(profile);
 
@@ -621,21 +621,11 @@ public class UserJobsTests
         await page.InvokeAsync(() => act(Pick()));
     }
 
-    private static void Upload<T>(IRenderedComponent<T> page) where T : class, IComponent
-    {
-        var images = page.FindAll("img").Count;
-        page.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "a.png", contentType: "image/png"));
-        page.WaitForAssertion(() => Assert.True(page.FindAll("img").Count > images), Wait);
-    }
-
-    /// <summary>The profile page loaded, with the starred fields the new account lacks filled in.</summary>
-    private static async Task<IRenderedComponent<Profile>> ProfileAsync(AppTestContext ctx)
+    /// <summary>The profile page, loaded.</summary>
+    private static IRenderedComponent<Profile> OpenProfile(AppTestContext ctx)
     {
         var page = ctx.Render<Profile>();
         page.WaitForAssertion(() => Assert.Equal(6, page.FindAll("input[name=username]").Count), Wait);
-        Upload(page);
-        await Set(page, Selects, "2");
-        await Set(page, "#email", "user@example.com");
         return page;
     }
 
