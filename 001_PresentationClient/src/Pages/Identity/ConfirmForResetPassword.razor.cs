@@ -17,8 +17,6 @@ namespace Presentation.Client.Pages.Identity
     using System;
     using System.Linq.Expressions;
     using System.Net.Http;
-    using System.Net.Http.Json;
-    using Infrastructure.Extensions;
     using System.Threading.Tasks;
     using System.Timers;
 
@@ -147,7 +145,7 @@ namespace Presentation.Client.Pages.Identity
             var Request = new ResendRequest();
             Request.Session = account.Session;
             Sending = true;
-            var response = await (await _httpClient.PostAsJsonAsync(string.Format(Infrastructure.Routes.UserEndpoint.ResendCodeResetPassword, CMSLoc["Lan"].Value), Request)).To<ResendResponse>();
+            var response = await _userManager.ResendCodeResetPasswordAsync(Request);
             if (response.Succeeded)
             {
                 // After a successful resend the countdown restarts at 20 seconds, not the initial

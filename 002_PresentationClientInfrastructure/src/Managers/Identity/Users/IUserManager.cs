@@ -46,6 +46,8 @@ namespace Presentation.Client.Infrastructure.Managers.Identity.Users
 
         Task<IResult<ResendResponse>> ResendAsync(ResendRequest request);
 
+        Task<IResult<ResendResponse>> ResendCodeResetPasswordAsync(ResendRequest request);
+
         Task<IResult<VerifyResponse>> VerifyAsync(VerifyRequest request);
 
         /// <summary>

@@ -107,6 +107,16 @@ namespace Presentation.Client.Infrastructure.Managers.Identity.Users
             return await response.To<ResendResponse>();
         }
 
+        public async Task<IResult<ResendResponse>> ResendCodeResetPasswordAsync(ResendRequest request)
+        {
+            var response = await _httpClient.PostAsJsonAsync(
+                string.Format(
+                UserEndpoint.ResendCodeResetPassword,
+                _localizer.GetString("Lan").Value),
+                request);
+            return await response.To<ResendResponse>();
+        }
+
         public async Task<IResult<VerifyResponse>> VerifyAsync(VerifyRequest request)
         {
             var response = await _httpClient.PostAsJsonAsync(
