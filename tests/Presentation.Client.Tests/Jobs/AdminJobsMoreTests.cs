@@ -169,7 +169,7 @@ public class AdminJobsMoreTests
     }
 
     [Fact]
-    public async Task Admin_adds_a_program_with_a_sub_program_and_removes_another()
+    public async Task Admin_adds_a_program_with_sub_programs_and_removes_the_first()
     {
         using var ctx = await AdminAsync();
         var name = AppTestContext.Unique("program");
@@ -177,16 +177,27 @@ public class AdminJobsMoreTests
         await cut.InvokeAsync(() => cut.Find("input[name='request.IframeLink']").Change("https://live.example/" + name));
         await cut.InvokeAsync(() => cut.Find("button[type=button]").Click());
         await cut.InvokeAsync(() => cut.Find("button.btn-hero-success[type=button]").Click());
-        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("input[name='subProgram.Name_Fa']").Count), Wait);
-        await cut.InvokeAsync(() => cut.FindAll("input[name='subProgram.Name_Fa']")[0].Change(name + "-talk"));
-        await cut.InvokeAsync(() => cut.FindAll("select[name='subProgram.LikePolicy']")[0].Change("1"));
-        await cut.InvokeAsync(() => cut.FindAll("button.btn-danger")[1].Click());
+        await cut.InvokeAsync(() => cut.Find("button.btn-hero-success[type=button]").Click());
+        cut.WaitForAssertion(() => Assert.Equal(3, cut.FindAll("input[name='subProgram.Name_Fa']").Count), Wait);
+        for (var i = 0; i < 3; i++)
+        {
+            await cut.InvokeAsync(() => cut.FindAll("input[name='subProgram.Name_Fa']")[i].Change(name + "-talk" + i));
+            await cut.InvokeAsync(() => cut.FindAll("select[multiple]")[i].Change(new ChangeEventArgs { Value = new[] { (i + 1).ToString() } }));
+        }
+        await cut.InvokeAsync(() => cut.FindAll("select[name='subProgram.LikePolicy']")[1].Change("1"));
+        var before = ctx.JSInterop.Invocations.Count;
+        await cut.InvokeAsync(() => cut.FindAll("button.btn-danger")[0].Click());
+        // The two that move up must have their own speakers marked in their boxes.
+        var marked = ctx.JSInterop.Invocations.Skip(before).Where(i => i.Identifier == "SetValueMultiSelectWithId")
+            .Select(i => i.Arguments[0] + "=" + string.Join(",", (List<string>)i.Arguments[1]!));
+        Assert.Equal(new[] { "speakers1=2", "speakers2=3" }, marked);
         cut.Find("form").Submit();
         WaitForPage(ctx, cut, "/programs/");
 
         var id = IdInList(ctx.Render<Admin.Program.Index>(), name);
         var program = (await ctx.Get<IProgramManager>().GetByIdAsync(id)).Data;
-        Assert.Equal(name + "-talk", Assert.Single(program.Programs).Name_Fa);
+        Assert.Equal(new[] { name + "-talk1", name + "-talk2" }, program.Programs.Select(p => p.Name_Fa));
+        Assert.Equal(new[] { 2, 3 }, program.Programs.Select(p => Assert.Single(p.Speakers).Id));
         var edit = ctx.Render<Admin.Program.AddEdit>(p => p.Add(x => x.Id, id));
         edit.WaitForAssertion(() => Assert.Equal("https://live.example/" + name, edit.Find("input[name='request.IframeLink']").GetAttribute("value")), Wait);
         Assert.Equal("1", edit.Find("select[name='subProgram.LikePolicy']").GetAttribute("value"));

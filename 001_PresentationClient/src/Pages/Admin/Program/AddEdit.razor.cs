@@ -456,6 +456,7 @@ namespace Presentation.Client.Pages.Admin.Program
 			// diffed as a separate item.
 			builder.OpenRegion(sequence);
 			builder.OpenElement(0, "div");
+			builder.SetKey(subProgram);
 			builder.AddAttribute(1, "class", "accordion-item");
 
 			builder.OpenElement(2, "h2");
