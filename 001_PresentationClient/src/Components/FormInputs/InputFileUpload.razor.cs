@@ -353,7 +353,7 @@ namespace Presentation.Client.Components.FormInputs
             }
             // The bound value is cleared only when the removed file is the current value; removing
             // any other entry leaves the parent's value untouched.
-            if (Value == fileName)
+            if (Value == fileName || (file?.Url != null && Value == file.Url))
             {
                 await ValueChanged.InvokeAsync(null);
             }
@@ -489,10 +489,20 @@ namespace Presentation.Client.Components.FormInputs
                         await response.Content.ReadFromJsonAsync<IList<UploadResult>>();
 
                     // New server results are appended after existing ones, and the bound value
-                    // becomes the Url of the first entry in the combined list.
+                    // becomes the Url of the first entry the server returned.
                     uploadResults = uploadResults.Concat(newUploadResults).ToList();
-                    await ValueChanged.InvokeAsync(uploadResults.First().Url);
+                    await ValueChanged.InvokeAsync(newUploadResults.First().Url);
                 }
+
+                shouldRender = true;
+                uploading = false;
+                StateHasChanged();
+            }
+            catch (Exception ex)
+            {
+                Logger.LogInformation(
+                    "Upload not completed: {Message}",
+                    ex.Message);
 
                 shouldRender = true;
                 uploading = false;
