@@ -160,9 +160,9 @@ namespace Presentation.Client.Components.FormInputs
                         list.Add(item);
                     }
 
-                        // Only the first read or a change in the number of picked items counts as
+                        // Only the first read or a change in the picked items counts as
                         // a change here.
-                        if (selectedValues == null || list.Count() != selectedValues.Count())
+                        if (selectedValues == null || !list.SequenceEqual(selectedValues))
                         {
                             valueChanged = true;
                             selectedValues = list;
