@@ -105,7 +105,7 @@ namespace Presentation.Client.Pages.Admin.BootcampRegistration
 
         #region overrides
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
             if (Id.HasValue)
             {
@@ -121,9 +121,15 @@ namespace Presentation.Client.Pages.Admin.BootcampRegistration
                 var request = await _bootcampRegistrationManager.GetByIdAsync(Id.Value);
                 if (request.Succeeded)
                 {
-                    // Only a successful fetch replaces the model; on failure the form stays empty
-                    // and a submit would then edit entry Id with blank fields.
+                    // Only a successful fetch replaces the model; on failure the form is cleared
+                    // and the server's Title is shown above it.
                     _request = _mapper.Map<global::Shared.Requests.Exhibition.BootcampRegistration.BootcampRegistrationResponse, global::Shared.Responses.Exhibition.BootcampRegistration.BootcampRegistrationRequest>(request.Data);
+                }
+                else
+                {
+                    _request = new();
+                    requestStatus = 2;
+                    requestFailedError = request.Title;
                 }
                    
             }
