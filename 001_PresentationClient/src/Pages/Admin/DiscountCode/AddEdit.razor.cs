@@ -87,7 +87,8 @@ public class AddEdit : ComponentBase
 		// Only the first page of 100 items is fetched for booth types, ticket groups and tickets.
 		// Items past 100 cannot be chosen in the selects.
 		var types = await _boothManager.GetBoothTypesAsync(1, 100);
-		boothTypes = types.Data;
+		if (types.Succeeded && types.Data != null)
+			boothTypes = types.Data;
 		var ticketgroups = await _ticketGroupManager.GetAllAsync(1, 100);
 		// ticketGroups keeps its empty list when the call fails or returns no data, so the Items
 		// null check below hides the select.
@@ -122,7 +123,7 @@ public class AddEdit : ComponentBase
 					// Rent options belong to a booth type, so this list has to be filled before
 					// the rent option select renders. It looks up the booth type id set a few
 					// lines above, so that assignment must come first.
-					options = boothTypes.Items.Where(r => r.Id == request.MustHaveBoothTypeIdNotNull).FirstOrDefault().Options.ToList();
+					options = boothTypes.Items?.Where(r => r.Id == request.MustHaveBoothTypeIdNotNull).FirstOrDefault()?.Options?.ToList() ?? new();
 					request.MustHaveRentOptionIdNotNull = response.Data.MustHaveRentOptionId.Value;
 				}
 			}
@@ -335,9 +336,8 @@ public class AddEdit : ComponentBase
 
 	private void CategoryOptions(RenderTreeBuilder builder)
 	{
-		// This option has no value attribute, so under HTML rules its text becomes the selected
-		// value.
-		builder.AddMarkupContent(0, "<option> بدون انتخاب</option>");
+		// This option has an empty value, so choosing it leaves the category empty.
+		builder.AddMarkupContent(0, "<option value=\"\"> بدون انتخاب</option>");
 		builder.AddMarkupContent(1, "<option Value=\"BOOTH\"> ثبت نام غرفه</option>");
 		builder.AddMarkupContent(2, "<option Value=\"TICKET\"> ثبت نام بلیت</option>");
 		builder.AddMarkupContent(3, "<option Value=\"TICKET_AND_TICKET_GROUP\"> ثبت نام بلیت و گروه بلیت</option>");
@@ -412,24 +412,32 @@ public class AddEdit : ComponentBase
 	private async Task SubmitForm()
 	{
 		// Each select is bound to an int field where 0 means no choice. Only a nonzero pick is
-		// copied into the nullable field that is sent. A 0 leaves the nullable field with the
-		// value it had, which is the value loaded for an edit.
+		// copied into the nullable field that is sent. A 0 clears the nullable field, so no
+		// requirement is sent.
 		if (request.MustHaveBoothTypeIdNotNull != 0)
 		{
 			request.MustHaveBoothTypeId = request.MustHaveBoothTypeIdNotNull;
 		}
+		else
+			request.MustHaveBoothTypeId = null;
 		if (request.MustHaveRentOptionIdNotNull != 0)
 		{
 			request.MustHaveRentOptionId = request.MustHaveRentOptionIdNotNull;
 		}
+		else
+			request.MustHaveRentOptionId = null;
 		if (request.MustHaveTicketIdNotNull != 0)
 		{
 			request.MustHaveTicketId = request.MustHaveTicketIdNotNull;
 		}
+		else
+			request.MustHaveTicketId = null;
 		if (request.MustHaveTicketGroupIdNotNull != 0)
 		{
 			request.MustHaveTicketGroupId = request.MustHaveTicketGroupIdNotNull;
 		}
+		else
+			request.MustHaveTicketGroupId = null;
 		// While true, the submit button gets the btn-pulse class.
 		requesting = true;
 		if (Id.HasValue)
