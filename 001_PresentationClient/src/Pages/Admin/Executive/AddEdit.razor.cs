@@ -61,6 +61,7 @@ public class AddEdit : ComponentBase
     /// Built only when editing, so it stays null on the create route and must not be used there.
     /// </summary>
     private IMapper _mapper;
+    private int? _loadedId;
 
     #endregion Fields
 
@@ -247,8 +248,18 @@ public class AddEdit : ComponentBase
         __builder.CloseElement();
     }
 
+    protected override async Task OnParametersSetAsync()
+    {
+        if (Id != _loadedId)
+        {
+            request = new ExecutiveRequest();
+            await OnInitializedAsync();
+        }
+    }
+
     protected override async Task OnInitializedAsync()
     {
+        _loadedId = Id;
 
         if (Id.HasValue)
         {
