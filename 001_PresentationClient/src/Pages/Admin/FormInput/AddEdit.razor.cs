@@ -364,6 +364,8 @@ namespace Presentation.Client.Pages.Admin.FormInput
 
 		private FormInputRequest request = new();
 		private IMapper _mapper;
+		private int? loadedId;
+		private bool loadFailed;
 
 		/// <summary>
 		/// OnInitializedAsync runs once per component instance. Moving between the create and edit
@@ -371,6 +373,7 @@ namespace Presentation.Client.Pages.Admin.FormInput
 		/// </summary>
 		protected override async Task OnInitializedAsync()
 		{
+			loadedId = Id;
 			if (Id.HasValue)
 			{
 				// The mapper is built only when editing, because only the loaded response needs
@@ -380,9 +383,15 @@ namespace Presentation.Client.Pages.Admin.FormInput
 					 c.AddProfile<FormProfile>();
 				 }).CreateMapper();
 
-				// If the load fails, request stays as the empty default. The form then shows blank
-				// fields for an existing Id, and saving it sends those blanks as the edit.
+				// If the load fails, the error is shown and saving is refused, so the stored record
+				// is not overwritten with the fields the form holds.
 				var result = await _formManager.GetFormInputByIdAsync(Id.Value);
+				loadFailed = !result.Succeeded;
+				if (!result.Succeeded)
+				{
+					requestStatus = 2;
+					requestFailedError = result.Title;
+				}
 				if (result.Succeeded)
 				{
 					// The response maps to a new request object, so edits go to this copy and not
@@ -401,6 +410,12 @@ namespace Presentation.Client.Pages.Admin.FormInput
 				}
 			}
 
+		}
+
+		protected override async Task OnParametersSetAsync()
+		{
+			if (Id != loadedId)
+				await OnInitializedAsync();
 		}
 
 		/// <summary>
@@ -423,6 +438,8 @@ namespace Presentation.Client.Pages.Admin.FormInput
 		{
 			// requesting is set before the await so the pulse shows while the call is in flight.
 			// Each branch clears it again in both the success and failure paths.
+			if (Id.HasValue && loadFailed)
+				return;
 			this.requesting = true;
 			if (Id.HasValue)
 			{
