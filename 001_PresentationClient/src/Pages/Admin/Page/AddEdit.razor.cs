@@ -258,7 +258,7 @@ namespace Presentation.Client.Pages.Admin.Page
 
         #region Methods
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
             if (Id.HasValue)
             {
@@ -269,11 +269,12 @@ namespace Presentation.Client.Pages.Admin.Page
                     c.AddProfile<PageProfile>();
                 }).CreateMapper();
 
+                request = new PageRequest();
                 var response = await _pageManager.GetByIdAsync(Id.Value);
                 if (response.Succeeded)
                 {
-                    // If loading fails the request is left as it was, so the form shows the
-                    // previous values or an empty page with no error message.
+                    // If loading fails the request stays empty, so the form shows an empty
+                    // page with no error message.
                     request = _mapper.Map<PageRequest>(response.Data);
                 }
             }
