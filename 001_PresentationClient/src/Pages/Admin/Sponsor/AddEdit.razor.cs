@@ -100,6 +100,8 @@ namespace Presentation.Client.Pages.Admin.Sponsor
 
 		private IMapper _mapper;
 
+		private int? loadedId;
+
 		private const string LabelClass = "font-size-h6 font-weight-bolder text-dark";
 		private const string InputClass = "form-control form-control-solid h-auto py-7 px-6 rounded-lg form-control-bl";
 
@@ -257,6 +259,8 @@ namespace Presentation.Client.Pages.Admin.Sponsor
 
 		protected override async Task OnInitializedAsync()
 		{
+			loadedId = Id;
+			requestStatus = 0;
 			// Only the first page is requested, with up to 100 categories. Categories past that
 			// are not offered in the select.
 			categories = (await _sponsorCategoryManager.GetAllAsync(1, 100)).Data;
@@ -265,6 +269,7 @@ namespace Presentation.Client.Pages.Admin.Sponsor
 				// The mapper is built only on the edit path, because that is the only place it is
 				// used.
 				_mapper = new MapperConfiguration(c => { c.AddProfile<SponsorProfile>(); }).CreateMapper();
+				request = new SponsorRequest();
 				IResult<SponsorResponse> resp = await _sponsorManager.GetByIdAsync(Id.Value);
 				// If the load fails, the request stays as a blank SponsorRequest. SubmitForm still
 				// sets its Id from the route before saving.
@@ -283,6 +288,12 @@ namespace Presentation.Client.Pages.Admin.Sponsor
 
 				}
 			}
+		}
+
+		protected override async Task OnParametersSetAsync()
+		{
+			if (loadedId != Id)
+				await OnInitializedAsync();
 		}
 
 		#endregion
