@@ -75,7 +75,7 @@ namespace Presentation.Client.Pages.Admin.Users
 
         private ListComponent<UserResponse> listComponent;
         private ClaimsPrincipal User { get; set; }
-        private string[] permissions;
+        private string[] permissions = Array.Empty<string>();
 
         /// <summary>
         /// Sequence numbers in this tree must stay fixed for each call site so the renderer can
@@ -158,7 +158,7 @@ namespace Presentation.Client.Pages.Admin.Users
                         rows.CloseElement();
                         // The delete button only appears when the user's permission claims contain
                         // the exact string "DeleteUserAccess". Permissions are filled in
-                        // OnInitializedAsync, so this lambda assumes that step has already run.
+                        // OnInitializedAsync; until that step has run the array is empty and the button stays hidden.
                         if (permissions.Where(r => r == "DeleteUserAccess").FirstOrDefault() != null)
                         {
                             rows.OpenElement(58, "a");
