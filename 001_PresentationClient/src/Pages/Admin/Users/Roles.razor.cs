@@ -144,9 +144,9 @@ namespace Presentation.Client.Pages.Admin.Users
                 builder.AddAttribute(42, "class", "col-md-8");
                 builder.AddAttribute(43, "style", "font-size:10pt");
                 // The display name is looked up in the loaded role list. If a user role is missing
-                // from that list, for example beyond the first 100 roles, FirstOrDefault returns
-                // null and reading Name throws.
-                builder.AddContent(44, roles.Items.Where(r => r.Id == userRole.Id).FirstOrDefault().Name);
+                // from that list, for example beyond the first 100 roles, the name stored on the
+                // user role is shown instead.
+                builder.AddContent(44, roles?.Items?.Where(r => r.Id == userRole.Id).FirstOrDefault()?.Name ?? userRole.Name);
                 builder.AddContent(45, " (");
                 builder.AddContent(46, userRole);
                 builder.AddContent(47, ")");
