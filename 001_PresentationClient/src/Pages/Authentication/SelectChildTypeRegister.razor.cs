@@ -140,6 +140,13 @@ namespace Presentation.Client.Pages.Authentication
             builder.AddMarkupContent(19, "\r\n<br>\r\n<br>\r\n<br>");
         }
 
+        protected override void OnParametersSet()
+        {
+            bootcamps = Id.HasValue
+                ? allBootcamps.Where(r => r.ParentId == Id).ToList()
+                : allBootcamps.Where(r => !r.ParentId.HasValue).ToList();
+        }
+
         protected override async Task OnInitializedAsync()
         {
             // Items is set to an empty list before any await so that a render running while the
