@@ -24,13 +24,15 @@ namespace Presentation.Client.Pages.Identity
     [AllowAnonymous]
     [Route("/confirmforresetpassword")]
     [Layout(typeof(Shared.AuthLayout))]
-    public partial class ConfirmForResetPassword
+    public partial class ConfirmForResetPassword : IDisposable
     {
         /// <summary>
         /// Seconds left before the resend button turns active; the view shows the countdown while
         /// it is non-zero and the resend button at zero.
         /// </summary>
         private int Secound = 30;
+
+        private System.Timers.Timer timer;
 
         private GetResetTokenRequest request = new();
 
@@ -88,13 +90,12 @@ namespace Presentation.Client.Pages.Identity
         #endregion
         /// <summary>
         /// Starts a one-second timer that counts Secound down to zero and re-renders every tick.
-        /// The timer is never stopped or disposed, so it keeps firing after the user leaves the
-        /// page.
+        /// The timer is stopped and disposed when the component is disposed.
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
             {
-                var timer = new System.Timers.Timer();
+                timer = new System.Timers.Timer();
                 timer.Elapsed += async (Object s, ElapsedEventArgs e) =>
                 {
                     // The guard stops the count at zero, so the view's equality checks against 0
@@ -110,6 +111,11 @@ namespace Presentation.Client.Pages.Identity
                 timer.Interval = 1000;
                 timer.Start();
             }
+        }
+        public void Dispose()
+        {
+            timer?.Stop();
+            timer?.Dispose();
         }
         private async Task SubmitForm()
         {
