@@ -37,8 +37,9 @@ namespace Presentation.Client.Pages.Identity
     [AllowAnonymous]
     [Layout(typeof(AuthLayout))]
     [Route("/confirm-phonenumber")]
-    public partial class ConfirmPhoneNumber : ComponentBase
+    public partial class ConfirmPhoneNumber : ComponentBase, IDisposable
     {
+        private System.Timers.Timer aTimer;
         [Inject] private IBootcampRegistrationManager _bootcampRegistrationManager { get; set; }
         [Inject] private IPaymentManager _paymentManager { get; set; }
         [Inject] private IBoothManager _boothManager { get; set; }
@@ -232,7 +233,7 @@ namespace Presentation.Client.Pages.Identity
 			
 				// A one-second timer that stays running for the page's lifetime. It clamps Secound
 				// at 0, so the countdown never goes negative, and keeps re-rendering after that.
-				var aTimer = new System.Timers.Timer();
+				aTimer = new System.Timers.Timer();
 				aTimer.Elapsed += new ElapsedEventHandler(async (s, e) =>
 				{
 					if (Secound > 0)
@@ -313,6 +314,12 @@ namespace Presentation.Client.Pages.Identity
 				// message.
 				requestFailedError = result.Title;
 			}
+		}
+
+		public void Dispose()
+		{
+			aTimer?.Stop();
+			aTimer?.Dispose();
 		}
 	}
 }
