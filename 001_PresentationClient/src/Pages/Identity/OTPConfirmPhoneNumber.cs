@@ -40,7 +40,7 @@ namespace Presentation.Client.Pages.Identity
     [AllowAnonymous]
     [Layout(typeof(AuthLayout))]
     [Route("/otp/confirm-phonenumber")]
-    public class OTPConfirmPhoneNumber : ComponentBase
+    public class OTPConfirmPhoneNumber : ComponentBase, IDisposable
     {
         [Parameter]
         public string UserId { get; set; }
@@ -230,7 +230,7 @@ namespace Presentation.Client.Pages.Identity
 
             // System.Timers.Timer fires on a thread-pool callback, not the render context, so the
             // re-render must go through InvokeAsync.
-            System.Timers.Timer timer = new System.Timers.Timer();
+            timer = new System.Timers.Timer();
             timer.Elapsed += async (s, e) =>
             {
                 // The counter stops at zero, but the timer keeps ticking and re-rendering every
@@ -246,6 +246,7 @@ namespace Presentation.Client.Pages.Identity
         }
 
         private OTPVerifyRequest request = new();
+        private System.Timers.Timer timer;
         bool Sending;
         int requestStatus;
         string requestFailedError;
@@ -344,6 +345,11 @@ namespace Presentation.Client.Pages.Identity
                 // localized message.
                 requestFailedError = result.Title;
             }
+        }
+
+        public void Dispose()
+        {
+            timer?.Dispose();
         }
 
     }
