@@ -177,7 +177,8 @@ namespace Presentation.Client.Pages.Identity
             var response = await _localStorage.GetItemAsync<ResetPasswordResponse>("resetPasswordResponse");
             // The session is copied into the request on every submit, so a retry picks up whatever
             // is in storage at that time.
-            request.Session = response.Session;
+            if (response != null)
+                request.Session = response.Session;
             // Sending is set after the first await. The pulse can therefore show only once a later
             // await yields and the component re-renders.
             Sending = true;
