@@ -68,10 +68,16 @@ namespace Presentation.Client.Pages.Inoyar
 			// Countries and provinces load before the form. Their Data lists feed the pickers for
 			// type 24 and 23 fields, which iterate them directly and so need them to be non-null.
 			var countriesResult = await _boothManager.GetCountriesAsync();
-			countries = countriesResult.Data;
+			if (countriesResult.Succeeded)
+			{
+				countries = countriesResult.Data;
+			}
 
 			var provincesResult = await _boothManager.GetProvincesAsync();
-			provinces = provincesResult.Data;
+			if (provincesResult.Succeeded)
+			{
+				provinces = provincesResult.Data;
+			}
 
 			// The localizer's "Lan" entry picks the language. Any value other than "fa" is treated
 			// as English throughout this page.
