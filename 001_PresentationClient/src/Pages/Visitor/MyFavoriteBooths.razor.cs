@@ -326,7 +326,7 @@ namespace Presentation.Client.Pages.Visitor
                         builder.CloseElement();
                     }
 
-                    if (boothTypes.Items != null)
+                    if (boothTypes?.Items != null)
                     {
                         builder.OpenElement(59, "p");
                         builder.AddMarkupContent(60, "<i class=\"fa fa-home\"></i>  ");
@@ -336,9 +336,9 @@ namespace Presentation.Client.Pages.Visitor
                         builder.CloseElement();
                     }
 
-                    // Skipped only when the province list is empty. An unmatched Province id still
+                    // Skipped only when the province list is missing or empty. An unmatched Province id still
                     // renders the icon with no name.
-                    if (provinces.Any())
+                    if (provinces != null && provinces.Any())
                     {
                         builder.OpenElement(62, "p");
                         builder.AddMarkupContent(63, "<i class=\"fa fa-location\"></i>  ");
