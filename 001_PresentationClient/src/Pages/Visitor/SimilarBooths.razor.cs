@@ -111,9 +111,12 @@ namespace Presentation.Client.Pages.Visitor
 		protected override async Task OnInitializedAsync()
 		{
 			var pResponse = await _boothManager.GetProvincesAsync();
-			// Data is assigned without checking Succeeded, so provinces can become null on a
-			// failed call, and the markup then calls Any() on it.
-			provinces = pResponse.Data;
+			// Data is assigned only on success, so provinces keeps its empty list on a failed
+			// call, and the markup can still call Any() on it.
+			if (pResponse.Succeeded)
+			{
+				provinces = pResponse.Data;
+			}
 
 			// Booth types are fetched as a single page of up to 100; a booth whose type falls
 			// outside that page shows an empty type line, since the lookup uses FirstOrDefault.
