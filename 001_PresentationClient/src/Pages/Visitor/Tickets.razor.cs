@@ -473,7 +473,11 @@ namespace Presentation.Client.Pages.Visitor
 						// This takes the first price entry for the group. Persian shows Price_Fa
 						// in rials, English shows Price_En in euros.
 						var price = prices.Items.FirstOrDefault(r => r.TicketGroupId == ticketGroup.Id);
-						if (lan == "fa")
+						if (price == null)
+						{
+							// A group without a price entry leaves its price cell empty.
+						}
+						else if (lan == "fa")
 						{
 							if (price.Price_Fa == 0)
 							{
