@@ -1,3 +1,4 @@
+using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Authorization;
@@ -70,15 +71,23 @@ namespace Presentation.Client.Shared
             {
                 // forceLoad true reloads the app so the new culture and the stored language are
                 // both picked up.
-                _navigationManager.NavigateTo(Link + "/" + Link2 + "/" + Link3, true);
+                _navigationManager.NavigateTo(InAppTarget(Link + "/" + Link2 + "/" + Link3), true);
             }else if (Link2 == null)
             {
                 // One segment: the route with Link only, so Link2 and Link3 are both null.
-                _navigationManager.NavigateTo(Link, true);
+                _navigationManager.NavigateTo(InAppTarget(Link), true);
             }else
             {
-                _navigationManager.NavigateTo(Link + "/" + Link2, true);
+                _navigationManager.NavigateTo(InAppTarget(Link + "/" + Link2), true);
             }
+        }
+
+        // Keeps navigation inside the app: a target that resolves outside the base address goes to the base address.
+        private string InAppTarget(string path)
+        {
+            return Uri.TryCreate(new Uri(_navigationManager.BaseUri), path, out var uri)
+                && uri.AbsoluteUri.StartsWith(_navigationManager.BaseUri, StringComparison.OrdinalIgnoreCase)
+                ? path : _navigationManager.BaseUri;
         }
 
         [Inject] private IJSRuntime js { get; set; }
