@@ -41,9 +41,9 @@ namespace Presentation.Client.Infrastructure.Managers.Meeting
         }
         public async Task<IResult<JoinMeetingResponse>> JoinMeetingAsync(JoinMeetingRequest request)
         {
-            // Name and code are placed in the query string without escaping, so characters such as
-            // '&', '#' or '=' in either value change the query that is sent.
-            var response = await _httpClient.GetAsync(MeetingEndpoint.JoinMeeting + $"?name={request.Name}&code={request.Code}");
+            // Name and code are escaped before being placed in the query string, so characters such as
+            // '&', '#' or '=' in either value do not change the query that is sent.
+            var response = await _httpClient.GetAsync(MeetingEndpoint.JoinMeeting + $"?name={Uri.EscapeDataString(request.Name ?? string.Empty)}&code={Uri.EscapeDataString(request.Code ?? string.Empty)}");
             return await response.To<JoinMeetingResponse>();
         }
         /// <summary>
