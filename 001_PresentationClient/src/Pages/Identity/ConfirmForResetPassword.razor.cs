@@ -121,9 +121,9 @@ namespace Presentation.Client.Pages.Identity
         {
 
             // Expects an earlier step to have stored "resetPasswordResponse"; if it is missing,
-            // account is null and reading Session throws.
+            // no session is sent and the server's refusal is shown.
             var account = await _localStorage.GetItemAsync<ResetPasswordResponse>("resetPasswordResponse");
-            request.Session = account.Session;
+            request.Session = account?.Session;
             Sending = true;
             var response = await _userManager.GetResetTokenAsync(request);
             if (response.Succeeded)
@@ -149,7 +149,7 @@ namespace Presentation.Client.Pages.Identity
             // Reads the session ForgotPassword stored, the same key SubmitForm uses.
             var account = await _localStorage.GetItemAsync<ResetPasswordResponse>("resetPasswordResponse");
             var Request = new ResendRequest();
-            Request.Session = account.Session;
+            Request.Session = account?.Session;
             Sending = true;
             var response = await _userManager.ResendCodeResetPasswordAsync(Request);
             if (response.Succeeded)
