@@ -218,7 +218,7 @@ namespace Presentation.Client.Pages.Identity
 		VerifyRequest request = new VerifyRequest();		
 		/// <summary>
 		/// The registration page must already have stored "registerResponse". If that key is
-		/// missing, reading Session throws and the page never starts its timer.
+		/// missing, no session is sent and the code is refused.
 		/// </summary>
 		protected override async Task OnInitializedAsync()
 		{
@@ -228,7 +228,7 @@ namespace Presentation.Client.Pages.Identity
 			var registerResponse2 = await
 			   _localStorage.GetItemAsync<RegisterResponse>("registerResponse");
 			registerResponse = registerResponse2;
-			request.Session = registerResponse.Session;
+			request.Session = registerResponse?.Session;
 			
 			
 				// A one-second timer that stays running for the page's lifetime. It clamps Secound
@@ -285,13 +285,13 @@ namespace Presentation.Client.Pages.Identity
 
 		/// <summary>
 		/// The session is read again from local storage instead of from the field, so it matches
-		/// whatever the registration page stored last. A missing entry throws here.
+		/// whatever the registration page stored last. A missing entry sends no session.
 		/// </summary>
 		private async Task ResendCode()
 		{
 			var registerResponse = await _localStorage.GetItemAsync<RegisterResponse>("registerResponse");
 			ResendRequest request = new ResendRequest();
-			request.Session = registerResponse.Session;
+			request.Session = registerResponse?.Session;
 
 			Sending = true;
 			var result = await _userManager.ResendAsync(request);
