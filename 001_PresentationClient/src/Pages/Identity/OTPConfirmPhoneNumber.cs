@@ -224,9 +224,9 @@ namespace Presentation.Client.Pages.Identity
             redirectUri = await _localStorage.GetItemAsync<string>("redirectUri");
             otpRequestResponse = await _localStorage.GetItemAsync<OTPRequestResponse>("otpRequestResponse");
 
-            // otpRequestResponse is read without a null check, so opening this page directly
-            // without first passing the login page throws here.
-            request.Session = otpRequestResponse.Session;
+            // Opening this page directly, without first passing the login page, sends no session,
+            // and the code is refused.
+            request.Session = otpRequestResponse?.Session;
 
             // System.Timers.Timer fires on a thread-pool callback, not the render context, so the
             // re-render must go through InvokeAsync.
@@ -324,7 +324,7 @@ namespace Presentation.Client.Pages.Identity
             otpRequestResponse = await _localStorage.GetItemAsync<OTPRequestResponse>("otpRequestResponse");
 
             var resendRequest = new OTPResendRequest();
-            resendRequest.Session = otpRequestResponse.Session;
+            resendRequest.Session = otpRequestResponse?.Session;
 
             Sending = true;
 
