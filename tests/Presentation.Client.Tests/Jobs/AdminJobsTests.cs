@@ -261,6 +261,7 @@ public class AdminJobsTests
 
         var add = ctx.Render<Admin.DiscountCode.AddEdit>();
         await add.InvokeAsync(() => add.Find("select[name='request.MustHaveCategory']").Change("BOOTH"));
+        await add.InvokeAsync(() => add.Find("select[name='request.MustHaveBoothTypeIdNotNull']").Change("1"));
         await SaveAsync(ctx, add, "/discountCodes/", (0, "code " + code), (2, code), (3, "15"), (4, "5"));
         var list = ctx.Render<Admin.DiscountCode.Index>();
         list.WaitForAssertion(() => Assert.NotEmpty(list.FindAll("tbody tr")), Wait);
@@ -272,9 +273,11 @@ public class AdminJobsTests
 
         var edit = ctx.Render<Admin.DiscountCode.AddEdit>(p => p.Add(x => x.Id, int.Parse(cells[0])));
         SeeValue(edit, 0, "code " + code);
+        Assert.Equal(1, (await ctx.Get<IDiscountCodeManager>().GetByIdAsync(int.Parse(cells[0]))).Data.MustHaveBoothTypeId);
+        await edit.InvokeAsync(() => edit.Find("select[name='request.MustHaveBoothTypeIdNotNull']").Change("0"));
         await SaveAsync(ctx, edit, "/discountCodes/", (2, "30"));
         var saved = (await ctx.Get<IDiscountCodeManager>().GetByIdAsync(int.Parse(cells[0]))).Data;
-        Assert.Equal(("code " + code, code, 30, 5m, "BOOTH"), (saved.Name_Fa, saved.Code, saved.Percent, saved.TotalCapacity, saved.MustHaveCategory));
+        Assert.Equal(("code " + code, code, 30, 5m, "BOOTH", (int?)null), (saved.Name_Fa, saved.Code, saved.Percent, saved.TotalCapacity, saved.MustHaveCategory, saved.MustHaveBoothTypeId));
     }
 
     [Fact]
@@ -336,7 +339,9 @@ public class AdminJobsTests
         SeeRow(list, name);
 
         var id = int.Parse(list.FindAll("tbody tr").First(r => r.TextContent.Contains(name)).QuerySelector("td")!.TextContent);
-        var edit = ctx.Render<Admin.Executive.AddEdit>(p => p.Add(x => x.Id, id));
+        // The router keeps the create page's instance when the address moves to the edit route.
+        var edit = ctx.Render<Admin.Executive.AddEdit>();
+        edit.Render(p => p.Add(x => x.Id, id));
         SeeValue(edit, 0, name);
         await SaveAsync(ctx, edit, "/executives/", (0, name + "x"));
         var saved = (await ctx.Get<IExecutiveManager>().GetByIdAsync(id)).Data;
