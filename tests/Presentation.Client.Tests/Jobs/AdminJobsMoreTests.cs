@@ -282,6 +282,18 @@ public class AdminJobsMoreTests
     }
 
     [Fact]
+    public async Task A_photo_removed_after_its_upload_leaves_the_speaker_unsent()
+    {
+        using var ctx = await AdminAsync();
+        var cut = FillSpeaker(ctx, AppTestContext.Unique("speaker"), "09121112233");
+        cut.Find("button.btn-danger").Click();
+        cut.Find("form").Submit();
+
+        cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll(".validation-message")), Wait);
+        Assert.DoesNotContain("speakers", ctx.Get<NavigationManager>().Uri);
+    }
+
+    [Fact]
     public async Task Speaker_mobile_is_sent_in_international_form()
     {
         using var ctx = await AdminAsync();

@@ -600,6 +600,18 @@ public class UserJobsTests
     }
 
     [Fact]
+    public void File_input_leaves_its_spinner_when_the_upload_fails()
+    {
+        using var ctx = new AppTestContext();
+        var input = ctx.Render<InputFileUpload>(p => p.Add(x => x.ID, "Logo").Add(x => x.UploadLink, "http://localhost/no-such-upload"));
+
+        input.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("x", "a.png", contentType: "image/png"));
+
+        input.WaitForAssertion(() => Assert.DoesNotContain("fa-spinner", input.Markup), Wait);
+        Assert.NotEmpty(input.FindAll("label[for=Logo]"));
+    }
+
+    [Fact]
     public void File_input_refuses_a_file_of_another_extension()
     {
         using var ctx = new AppTestContext();
