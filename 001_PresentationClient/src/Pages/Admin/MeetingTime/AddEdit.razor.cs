@@ -294,7 +294,7 @@ namespace Presentation.Client.Pages.Admin.MeetingTime
 			builder.CloseComponent();
 		}
 
-		protected override async Task OnInitializedAsync()
+		protected override async Task OnParametersSetAsync()
 		{
 			if (Id.HasValue)
 			{
@@ -307,12 +307,18 @@ namespace Presentation.Client.Pages.Admin.MeetingTime
 
 				_mapper = config.CreateMapper();
 
+				request = new MeetingTimeRequest();
 				var result = await _meetingTimeManager.GetByIdAsync(Id.Value);
 				if (result.Succeeded)
 				{
-					// If the fetch fails, request stays as a new empty object, and submitting then
-					// edits Id with empty fields.
+					// If the fetch fails, request stays as a new empty object and the server's
+					// Title is shown above the form.
 					request = _mapper.Map<MeetingTimeResponse, MeetingTimeRequest>(result.Data);
+				}
+				else
+				{
+					requestStatus = 2;
+					requestFailedError = result.Title;
 				}
 			}
 			else
