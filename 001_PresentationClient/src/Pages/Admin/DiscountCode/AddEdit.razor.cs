@@ -82,7 +82,7 @@ public class AddEdit : ComponentBase
 
 	#region Overrides
 
-	protected override async Task OnInitializedAsync()
+	protected override async Task OnParametersSetAsync()
 	{
 		// Only the first page of 100 items is fetched for booth types, ticket groups and tickets.
 		// Items past 100 cannot be chosen in the selects.
@@ -102,6 +102,7 @@ public class AddEdit : ComponentBase
 		{
 			// The mapper is only built for edits, since a new code has no response to map from.
 			_mapper = new MapperConfiguration(c => { c.AddProfile<DiscountCodeProfile>(); }).CreateMapper();
+			request = new DiscountCodeRequest();
 			var response = await _discountCodeManager.GetByIdAsync(Id.Value); // get discountcode response with id because we are in add/edit pages
 			if (response.Succeeded) // if success
 			{
@@ -126,6 +127,11 @@ public class AddEdit : ComponentBase
 					options = boothTypes.Items?.Where(r => r.Id == request.MustHaveBoothTypeIdNotNull).FirstOrDefault()?.Options?.ToList() ?? new();
 					request.MustHaveRentOptionIdNotNull = response.Data.MustHaveRentOptionId.Value;
 				}
+			}
+			else
+			{
+				requestStatus = 2;
+				requestFailedError = response.Title;
 			}
 		}
 		else
@@ -158,9 +164,8 @@ public class AddEdit : ComponentBase
 
 	protected override void OnAfterRender(bool firstRender)
 	{
-		// OnInitializedAsync does not run again when only the route parameter changes. This
-		// repeats the reset after each render, and StateHasChanged redraws the form with the empty
-		// request.
+		// This repeats the create-route reset of OnParametersSetAsync after each render, and
+		// StateHasChanged redraws the form with the empty request.
 		if (!Id.HasValue)
 			if (request.Id != 0)
 			{
