@@ -283,7 +283,7 @@ namespace Presentation.Client.Pages.Admin.Speaker
             ;
 
         }
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
             if (Id.HasValue)
             {
@@ -292,6 +292,7 @@ namespace Presentation.Client.Pages.Admin.Speaker
                 // injected.
                 var mapperConfig = new MapperConfiguration(c => c.AddProfile<SpeakerProfile>());
                 IMapper _mapper = mapperConfig.CreateMapper();
+                request = new SpeakerRequest();
                 var response = await _speakerManager.GetByIdAsync((int)Id);
                 if (response.Succeeded)
                 {
@@ -304,11 +305,16 @@ namespace Presentation.Client.Pages.Admin.Speaker
                     // from the value loaded.
                     request.Mobile = "+" + response.Data.Mobile;
                 }
+                else
+                {
+                    requestStatus = 2;
+                    requestFailedError = response.Title;
+                }
 
             }
             else
             {
-                // This is the same guard at initialisation: a leftover edit model is replaced, and
+                // This is the same guard on route change: a leftover edit model is replaced, and
                 // the mobile is primed with the Iranian prefix either way.
                 if (request.Id != 0)
                 {
