@@ -110,7 +110,7 @@ namespace Presentation.Client.Pages.Admin.Event
             request.EventImages.Add(new global::Shared.Requests.Exhibition.Event.EventImageRequest());
         }
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
             if (Id.HasValue)
             {
@@ -118,6 +118,7 @@ namespace Presentation.Client.Pages.Admin.Event
                 // maps.
                 var mapperConfiguration = new MapperConfiguration(c => { c.AddProfile<EventProfile>(); });
                 _mapper = mapperConfiguration.CreateMapper();
+                request = new EventRequest();
                 var result = await _eventManager.GetByIdAsync(Id.Value);
                 if (result.Succeeded)
                 {
@@ -136,6 +137,11 @@ namespace Presentation.Client.Pages.Admin.Event
                         }
                         request.EventImages.Add(new global::Shared.Requests.Exhibition.Event.EventImageRequest() { fileName = image });
                     }
+                }
+                else
+                {
+                    requestStatus = 2;
+                    requestFailedError = result.Title;
                 }
             }
             else if (request.Id != 0)
