@@ -84,7 +84,7 @@ namespace Presentation.Client.Pages.Admin.Program
 		private PaginatedList<TicketResponse> tickets = new PaginatedList<TicketResponse>();
 
 
-		protected override async Task OnInitializedAsync()
+		protected override async Task OnParametersSetAsync()
 		{
 			// Only the first page is fetched: up to 1000 speakers, and up to 100 executives,
 			// locations and tickets. If a call fails, the empty list created with the field is
@@ -121,6 +121,7 @@ namespace Presentation.Client.Pages.Admin.Program
 				}).CreateMapper();
 
 
+				request = new ProgramRequest();
 				var getProgramResponse = await _programManager.GetByIdAsync(Id.Value);
 				if (getProgramResponse.Succeeded)
 				{
@@ -164,6 +165,11 @@ namespace Presentation.Client.Pages.Admin.Program
 					{
 						request.ExecutiveId = getProgramResponse.Data.Executor.Id;
 					}
+				}
+				else
+				{
+					requestStatus = 2;
+					requestFailedError = getProgramResponse.Title;
 				}
 			}
 			else
