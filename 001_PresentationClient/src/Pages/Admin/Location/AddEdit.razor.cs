@@ -91,7 +91,7 @@ public class AddEdit : ComponentBase
     #endregion
 
     /// <summary>
-    /// Set only on the edit path, in OnInitializedAsync.
+    /// Set only on the edit path, in OnParametersSetAsync.
     /// </summary>
     private IMapper _mapper;
 
@@ -105,8 +105,8 @@ public class AddEdit : ComponentBase
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        // The error alert stays visible until a later submit succeeds, because only SubmitForm
-        // changes requestStatus.
+        // The error alert, from a failed load or submit, stays visible until a later submit
+        // succeeds, because only a successful SubmitForm sets requestStatus to 1.
         if (requestStatus == 2)
         {
             builder.OpenElement(0, "div");
@@ -243,10 +243,10 @@ public class AddEdit : ComponentBase
 
     /// <summary>
     /// On the edit path the existing location is loaded and mapped into the form model. If the load
-    /// fails, the form stays empty, but a submit still targets the route Id because SubmitForm sets
-    /// request.Id from it.
+    /// fails, the form is cleared and the server's Title is shown, but a submit still targets the
+    /// route Id because SubmitForm sets request.Id from it.
     /// </summary>
-    protected override async Task OnInitializedAsync()
+    protected override async Task OnParametersSetAsync()
     {
         // Look existed Location
         if (Id.HasValue)
@@ -255,10 +255,16 @@ public class AddEdit : ComponentBase
             // mapped.
             _mapper = new MapperConfiguration(c => { c.AddProfile<LocationProfile>(); })
                 .CreateMapper();
+            request = new LocationRequest();
             var model = await _locationManager.GetByIdAsync(Id.Value);
             if (model.Succeeded)
             {
                 request = _mapper.Map<LocationResponse, LocationRequest>(model.Data);
+            }
+            else
+            {
+                requestStatus = 2;
+                requestFailedError = model.Title;
             }
         }
         else
@@ -273,7 +279,7 @@ public class AddEdit : ComponentBase
     }
 
     /// <summary>
-    /// When this instance is reused on the create route after an edit, request still holds the
+    /// When this instance is reused on the create route after an edit, request may still hold the
     /// loaded location (Id not 0). Clearing it after render empties the form. The next render finds
     /// Id 0, so StateHasChanged does not loop.
     /// </summary>
