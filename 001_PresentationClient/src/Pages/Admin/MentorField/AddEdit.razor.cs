@@ -29,8 +29,9 @@ namespace Presentation.Client.Pages.Admin.MentorField
         private int requestStatus;
         private string requestFailedError;
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
+            request = new();
             if (Id.HasValue)
             {
                 var result = await _mentorFieldManager.GetByIdAsync(Id.Value);
@@ -38,6 +39,11 @@ namespace Presentation.Client.Pages.Admin.MentorField
                 {
                     var mapper = new MapperConfiguration(c => c.AddProfile<MentorFieldProfile>()).CreateMapper();
                     request = mapper.Map<MentorFieldResponse, MentorFieldRequest>(result.Data);
+                }
+                else
+                {
+                    requestStatus = 2;
+                    requestFailedError = result.Title;
                 }
             }
         }
