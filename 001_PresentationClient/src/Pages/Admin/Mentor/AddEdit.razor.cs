@@ -33,8 +33,9 @@ namespace Presentation.Client.Pages.Admin.Mentor
         private int requestStatus;
         private string requestFailedError;
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
+            request = new();
             var fieldsResult = await _mentorFieldManager.GetAllAsync(1, 100);
             if (fieldsResult.Succeeded)
             {
@@ -47,6 +48,11 @@ namespace Presentation.Client.Pages.Admin.Mentor
                 {
                     var mapper = new MapperConfiguration(c => c.AddProfile<MentorProfile>()).CreateMapper();
                     request = mapper.Map<MentorResponse, MentorRequest>(result.Data);
+                }
+                else
+                {
+                    requestStatus = 2;
+                    requestFailedError = result.Title;
                 }
             }
         }
