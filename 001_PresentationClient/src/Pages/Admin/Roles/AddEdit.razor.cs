@@ -30,8 +30,9 @@ namespace Presentation.Client.Pages.Admin.Roles
         private int requestStatus;
         private string requestFailedError;
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
+            request = new() { Permissions = new() };
             var permissionsResult = await _roleManager.GetPermissionsAsync();
             if (permissionsResult.Succeeded)
             {
@@ -45,6 +46,11 @@ namespace Presentation.Client.Pages.Admin.Roles
                     var mapper = new MapperConfiguration(c => c.AddProfile<RoleProfile>()).CreateMapper();
                     request = mapper.Map<RoleResponse, RoleRequest>(result.Data);
                     request.Permissions ??= new();
+                }
+                else
+                {
+                    requestStatus = 2;
+                    requestFailedError = result.Title;
                 }
             }
         }
