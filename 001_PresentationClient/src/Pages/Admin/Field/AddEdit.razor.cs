@@ -33,8 +33,9 @@ namespace Presentation.Client.Pages.Admin.Field
         private int requestStatus;
         private string requestFailedError;
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
+            request = new();
             var typesResult = await _boothManager.GetBoothTypesAsync(1, 100);
             if (typesResult.Succeeded)
             {
@@ -47,6 +48,11 @@ namespace Presentation.Client.Pages.Admin.Field
                 {
                     var mapper = new MapperConfiguration(c => c.AddProfile<FieldProfile>()).CreateMapper();
                     request = mapper.Map<FieldResponse, FieldRequest>(result.Data);
+                }
+                else
+                {
+                    requestStatus = 2;
+                    requestFailedError = result.Title;
                 }
             }
         }
