@@ -29,8 +29,9 @@ namespace Presentation.Client.Pages.Admin.Form
         private int requestStatus;
         private string requestFailedError;
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
+            request = new();
             if (Id.HasValue)
             {
                 var result = await _formManager.GetFormByIdAsync(Id.Value);
@@ -38,6 +39,11 @@ namespace Presentation.Client.Pages.Admin.Form
                 {
                     var mapper = new MapperConfiguration(c => c.AddProfile<FormProfile>()).CreateMapper();
                     request = mapper.Map<FormWithOutInputsResponse, FormRequest>(result.Data);
+                }
+                else
+                {
+                    requestStatus = 2;
+                    requestFailedError = result.Title;
                 }
             }
         }
