@@ -44,15 +44,15 @@ namespace Presentation.Client.Pages.Admin.Booth
 		protected override async Task OnInitializedAsync()
         {
 			var _countries = await _boothManager.GetCountriesAsync();
-			// Data is assigned directly; if a call fails and returns null, the filter loop over
-			// countries or provinces would throw on render.
-			countries = _countries.Data;
+			// A failed call returns null Data, which is replaced by an empty list, so the filter
+			// loops over countries and provinces still render.
+			countries = _countries.Data ?? new();
 
 			var _provinces = await _boothManager.GetProvincesAsync();
-			provinces = _provinces.Data;
+			provinces = _provinces.Data ?? new();
 
 			var _boothType = await _boothManager.GetBoothTypesAsync(1, 100);
-			boothTypes = _boothType.Data;
+			boothTypes = _boothType.Data ?? new();
 
 			var _boothfield = await _boothManager.GetAllFieldsAsync(1, 100);
 			boothfields = _boothfield.Data;
