@@ -131,16 +131,16 @@ namespace Presentation.Client.Pages.Admin.Booth
             if (Id != null)
             {
                 var coutriesResult = await _boothManager.GetCountriesAsync();
-                countries = coutriesResult.Data;
+                countries = coutriesResult.Data ?? new();
 
                 var provincesResult = await _boothManager.GetProvincesAsync();
-                provinces = provincesResult.Data;
+                provinces = provincesResult.Data ?? new();
 
                 // Only the first 100 booth types are fetched; a booth whose type is beyond that
                 // page gets no options, and changing to it would fail the lookup in
                 // ChangeBoothType.
                 var boothTypesResult = await _boothManager.GetBoothTypesAsync(1, 100);
-                boothTypes = boothTypesResult.Data;
+                boothTypes = boothTypesResult.Data ?? new();
 
                 var interestResult = await _boothManager.GetInterestsAsync();
                 interests = interestResult.Data;
