@@ -414,10 +414,10 @@ namespace Presentation.Client.Pages.User
             // The three lists are loaded one after another before the profile. Until the whole
             // method finishes, the form renders with the empty lists set at construction.
             var countriesResult = await _boothManager.GetCountriesAsync();
-            countries = countriesResult.Data;
+            countries = countriesResult.Data ?? new();
 
             var provincesResult = await _boothManager.GetProvincesAsync();
-            provinces = provincesResult.Data;
+            provinces = provincesResult.Data ?? new();
 
             var interestsResult = await _boothManager.GetInterestsAsync();
             interests = interestsResult.Data;
