@@ -220,7 +220,7 @@ public partial class Index
 
         // Must finish before StateChanged looks a type up by BoothType.
         var result = await _boothManager.GetBoothTypesAsync(1, 100);
-        boothTypes = result.Data;
+        boothTypes = result.Data ?? new();
         if (hasBooth)
         {
             await StateChanged();
