@@ -121,7 +121,10 @@ namespace Presentation.Client.Pages.Visitor
 			// Booth types are fetched as a single page of up to 100; a booth whose type falls
 			// outside that page shows an empty type line, since the lookup uses FirstOrDefault.
 			var toResponse = await _boothManager.GetBoothTypesAsync(1, 100);
-			boothTypes = toResponse.Data;
+			if (toResponse.Succeeded)
+			{
+				boothTypes = toResponse.Data;
+			}
 
 			// The profile starts as an empty object and is replaced only on success, so on failure
 			// the "no interests" alert stays hidden, because Interests is null rather than empty.
