@@ -10,7 +10,7 @@ public class AttendeeEndpoint
     public static string GetAll(GetAllAttendeesRequest request, int? page, int? size, string search)
     {
         // Null page, size or search turn into empty values, e.g. page=&size=&name=.
-        var url = $"{Url.CoreApi}/v1/fa/Users/Attendee/List?page={page}&size={size}&name={search}";
+        var url = $"{Url.CoreApi}/v1/fa/Users/Attendee/List?page={page}&size={size}&name={Uri.EscapeDataString(search ?? string.Empty)}";
         if (request.Province is not null)
         {
             url += $"&province={request.Province}";
