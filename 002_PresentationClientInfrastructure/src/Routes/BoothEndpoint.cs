@@ -14,7 +14,7 @@ namespace Presentation.Client.Infrastructure.Routes
         public static string EditVirtualBooth(string lan, int? boothId) =>  $"{Url.CoreApi}/v1/{lan}/Booth/{boothId}/Virtual";
         public static string GetBoothTypes(int? page, int? size) => $"{Url.CoreApi}/v1/fa/BoothType/List?page={page}&size={size}";
         public static string SuggestSecondInvoice(int? meter ,int? userId) => $"{Url.CoreApi}/v1/fa/Booth/SuggestSecondInvoice?meter={meter}&userId={userId}";
-        public static string GetAllBooth(int? page, int? size, string search) => $"{Url.CoreApi}/v1/fa/Booth/Search?page={page}&size={size}&Name={search}";
+        public static string GetAllBooth(int? page, int? size, string search) => $"{Url.CoreApi}/v1/fa/Booth/Search?page={page}&size={size}&Name={Uri.EscapeDataString(search ?? string.Empty)}";
         /// <summary>
         /// Similar booths and similar exhibitors resolve to the same address.
         /// </summary>
@@ -26,7 +26,7 @@ namespace Presentation.Client.Infrastructure.Routes
         /// </summary>
         public static string AdminGetAllBooth(GetAllBoothsRequest request, int? page, int? size, string search,string sortDir, string sortColumnName)
         {
-            var url=$"{Url.CoreApi}/v1/fa/Admin/Booth/List?page={page}&size={size}&Name={search}&boothType={request.BoothType}&field={request.Field}&province={request.Province}&country={request.Country}&ownerMobile={request.OwnerMobile}&ownerName={request.OwnerName}&dir={sortDir}&orderby={sortColumnName}";
+            var url=$"{Url.CoreApi}/v1/fa/Admin/Booth/List?page={page}&size={size}&Name={Uri.EscapeDataString(search ?? string.Empty)}&boothType={request.BoothType}&field={request.Field}&province={request.Province}&country={request.Country}&ownerMobile={Uri.EscapeDataString(request.OwnerMobile ?? string.Empty)}&ownerName={Uri.EscapeDataString(request.OwnerName ?? string.Empty)}&dir={sortDir}&orderby={sortColumnName}";
             // The virtual and state filters are added only when set, so a null one is not sent
             // even as an empty value.
             if(request.ContainVirtual is not null)
