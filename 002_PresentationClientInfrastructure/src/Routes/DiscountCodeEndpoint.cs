@@ -12,6 +12,6 @@ namespace Presentation.Client.Infrastructure.Routes
         /// <summary>
         /// All filters are always sent; null ones go out as empty values.
         /// </summary>
-        public static string GetAll(int? page, int? size, string name, string code, string hasCapacity,string percent) => $"{Url.CoreApi}/v1/fa/Admin/DiscountCode/List?page={page}&size={size}&name={name}&code={code}&hasCapacity={hasCapacity}&percent={percent}";
+        public static string GetAll(int? page, int? size, string name, string code, string hasCapacity,string percent) => $"{Url.CoreApi}/v1/fa/Admin/DiscountCode/List?page={page}&size={size}&name={Uri.EscapeDataString(name ?? string.Empty)}&code={Uri.EscapeDataString(code ?? string.Empty)}&hasCapacity={hasCapacity}&percent={percent}";
     }
 }
