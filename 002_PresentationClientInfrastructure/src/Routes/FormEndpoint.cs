@@ -42,7 +42,7 @@ public static class FormEndpoint
         $"{Url.CoreApi}/v1/fa/User/Form/Submit/List?page={page}&size={size}&formsId={formId}" +
         $"{(formId2 is not null ? $"&formsId={formId2}" : null)}";
 
-    public static string GetFormInputs(int? page, int? size,string name) => $"{Url.CoreApi}/v1/fa/Form/Input/List?page={page}&size={size}&name={name}";
+    public static string GetFormInputs(int? page, int? size,string name) => $"{Url.CoreApi}/v1/fa/Form/Input/List?page={page}&size={size}&name={Uri.EscapeDataString(name ?? string.Empty)}";
     public static string SubmitFormOnBehalfOfUser(int? formId) => $"{Url.CoreApi}/v1/fa/Admin/Form/{formId}/Submit";
     public static string AddFormInput = $"{Url.CoreApi}/v1/fa/Form/Input";
     public static string EditFormInput = $"{Url.CoreApi}/v1/fa/Form/Input";
