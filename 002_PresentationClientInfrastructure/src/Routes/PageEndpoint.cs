@@ -9,6 +9,6 @@ namespace Presentation.Client.Infrastructure.Routes
         public static string Edit = $"{Url.CoreApi}/v1/fa/Admin/Page";
         public static string GetById = $"{Url.CoreApi}/v1/fa/public/Page";
         public static string Remove = $"{Url.CoreApi}/v1/fa/Admin/Page";
-        public static string GetAll(int? page, int? size, string name) => $"{Url.CoreApi}/v1/fa/public/Page/List?page={page}&size={size}&name={name}";
+        public static string GetAll(int? page, int? size, string name) => $"{Url.CoreApi}/v1/fa/public/Page/List?page={page}&size={size}&name={Uri.EscapeDataString(name ?? string.Empty)}";
     }
 }
