@@ -12,9 +12,9 @@ namespace Presentation.Client.Infrastructure.Routes
         public static string GetUserInvoices(int? page,int? size) => $"{Url.CoreApi}/v1/fa/User/Invoice/List?page={page}&size={size}&includeNotPaid=true";
         public static string GetInvoices(int? page,int? size,string status,string productType) => $"{Url.CoreApi}/v1/fa/Admin/Invoice/Invoice/List?page={page}&size={size}&status={status}&productType={productType}";
         /// <summary>
-        /// The code goes into the query as is; a null code sends an empty value.
+        /// The code is escaped into the query; a null code sends an empty value.
         /// </summary>
-        public static string SetDiscountCode(int? invoiceId,string code) => $"{Url.CoreApi}/v1/fa/Invoice/{invoiceId}/Discount/Try?code={code}";
+        public static string SetDiscountCode(int? invoiceId,string code) => $"{Url.CoreApi}/v1/fa/Invoice/{invoiceId}/Discount/Try?code={Uri.EscapeDataString(code ?? string.Empty)}";
         public static string GetBankUrl = $"{Url.CoreApi}/v1/fa/Invoice/GetBankUrl";
         public static string GetBoothInvoices= $"{Url.CoreApi}/v1/fa/Booth/Invoices";
         /// <summary>
