@@ -9,7 +9,7 @@ public static class RolesEndpoint
     /// </summary>
     public static string GetAll(string search, int? page, int? pageSize, string sortDir, string sortColumnName)
     {
-        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Role}/List?Name={search}&page={page}&size={pageSize}";
+        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Role}/List?Name={Uri.EscapeDataString(search ?? string.Empty)}&page={page}&size={pageSize}";
     }
     public static string Get = $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Role}";
     public static string Delete = $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Role}";
