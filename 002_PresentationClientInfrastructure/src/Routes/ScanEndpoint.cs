@@ -3,12 +3,12 @@ namespace Presentation.Client.Infrastructure.Routes;
 public static class ScanEndpoint
 {
     /// <summary>
-    /// The query value is interpolated without URL encoding, so characters such as '&amp;' or '#'
-    /// in it change the query string.
+    /// The query value is URL-escaped, so characters such as '&amp;' or '#' in it do not change the
+    /// query string.
     /// </summary>
     public static string GetUsers(int? page, int? size, string query)
     {
-        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Scan}{Apis.User}/Filter?page={page}&size={size}&query={query}";
+        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Scan}{Apis.User}/Filter?page={page}&size={size}&query={Uri.EscapeDataString(query ?? string.Empty)}";
     }
 
     /// <summary>
