@@ -8,7 +8,7 @@ public class SnackEndpoint
     /// </summary>
     public static string GetAll(int? page, int? size, string search)
     {
-        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Snack}/List?page={page}&size={size}&Name={search}";
+        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Snack}/List?page={page}&size={size}&Name={Uri.EscapeDataString(search ?? string.Empty)}";
     }
 
     public static string Add = $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.Snack}";
