@@ -8,7 +8,7 @@ public class SpeakerEndpoint
     /// </summary>
     public static string GetAll(int? page, int? size, string search)
     {
-        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}/Users{Apis.Speaker}/List?page={page}&size={size}&Name={search}";
+        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}/Users{Apis.Speaker}/List?page={page}&size={size}&Name={Uri.EscapeDataString(search ?? string.Empty)}";
     }
 
     /// <summary>
