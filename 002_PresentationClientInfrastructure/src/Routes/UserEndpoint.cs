@@ -8,7 +8,7 @@ public static class UserEndpoint
     /// </summary>
     public static string GetAll(string search, int? page, int? pageSize, string sortDir, string sortColumnName)
     {
-        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.User}/List?filter={search}&page={page}&size={pageSize}";
+        return $"{Url.CoreApi}{ApiPrefix.v1}{LangPrefix.fa}{Apis.Admin}{Apis.User}/List?filter={Uri.EscapeDataString(search ?? string.Empty)}&page={page}&size={pageSize}";
     }
 
     /// <summary>
