@@ -171,7 +171,8 @@ public class AdminJobsTests
         cut.WaitForAssertion(() => Assert.Equal("حذف", RoleButton().TextContent), Wait);
         Assert.True(await HasRole());
 
-        await Click(cut, RoleButton);
+        // The page redraws before its request is answered, so the test waits for the click's handler.
+        await cut.InvokeAsync(() => RoleButton().ClickAsync(new()));
         cut.WaitForAssertion(() => Assert.Equal("اضافه شود", RoleButton().TextContent), Wait);
         Assert.False(await HasRole());
     }
