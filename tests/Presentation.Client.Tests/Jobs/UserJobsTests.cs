@@ -300,18 +300,24 @@ public class UserJobsTests
     public async Task Public_submits_the_inoyar_registration_form()
     {
         using var ctx = new AppTestContext();
-        ctx.JSInterop.Setup<List<string>>("GetValueMultiSelectWithId", "input3").SetResult(new List<string> { "دارو" });
+        var picked = ctx.JSInterop.Setup<List<string>>("GetValueMultiSelectWithId", "input3");
+        picked.SetResult(new List<string> { "دارو" });
         var name = AppTestContext.Unique("Volunteer");
         var page = ctx.Render<InoyarRegister>();
         await Set(page, "input[maxlength='110']", name);
         await Set(page, "select", "تهران");
+        // The visitor swaps the one picked field for another; the picker's script then marks the change.
+        picked.SetResult(new List<string> { "سلامت دیجیتال" });
+        await Set(page, "#changed-input3", "1");
         await Submit(page);
 
         ctx.JSInterop.VerifyInvoke("SwalSuccess");
         using var admin = await AdminAsync();
         var forms = admin.Get<IFormManager>();
         var last = (await forms.GetAllSubmitForms(19, 1, 1000)).Data.Items.Max(s => s.Id);
-        Assert.Contains((await forms.GetSubmitForm(19, last)).Data.Inputs, i => i.Value == name);
+        var inputs = (await forms.GetSubmitForm(19, last)).Data.Inputs;
+        Assert.Contains(inputs, i => i.Value == name);
+        Assert.Contains(inputs, i => i.Value == "سلامت دیجیتال");
     }
 
     [Fact]
