@@ -187,13 +187,12 @@ namespace Presentation.Client.Components.FormInputs
                 }
                 else
                 {
-                    var result2 = (List<String>)null;
                     // Fires only when a selection was held before, so repeated empty reads do not
                     // notify again.
-                    if (result2 != selectedValues)
+                    if (selectedValues != null)
                     {
                         valueChanged = true;
-                        selectedValues = result2;
+                        selectedValues = null;
                         Value = null;
                     }
                 }
