@@ -222,12 +222,10 @@ namespace Presentation.Client.Pages.Identity
 		/// </summary>
 		protected override async Task OnInitializedAsync()
 		{
-			var result2 = await _localStorage.GetItemAsync<string>("redirectUri");
-			redirectUri = result2;
+			redirectUri = await _localStorage.GetItemAsync<string>("redirectUri");
 
-			var registerResponse2 = await
+			registerResponse = await
 			   _localStorage.GetItemAsync<RegisterResponse>("registerResponse");
-			registerResponse = registerResponse2;
 			request.Session = registerResponse?.Session;
 			
 			
