@@ -159,10 +159,10 @@ namespace Presentation.Client.Pages.Admin.PushNotification
         /// </summary>
         private async Task GetData(string search, int curPage, int pageSize, string sortDir, string sortColumnName)
         {
-            var r1 = await _pushNotificationManager.GetAllAsync(curPage, pageSize);
-            if (r1.Succeeded)
+            var result = await _pushNotificationManager.GetAllAsync(curPage, pageSize);
+            if (result.Succeeded)
             {
-                data = r1.Data;
+                data = result.Data;
                 // This is called explicitly because GetData is invoked by the child list, so this
                 // page would not otherwise re-render and pass the new Data parameter down.
                 StateHasChanged();
