@@ -401,9 +401,9 @@ namespace Presentation.Client.Pages.Invoice
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "class", "input-group");
             builder.OpenComponent<InputText>(2);
-            builder.AddAttribute(3, "class", (object)"form-control");
-            builder.AddAttribute(4, "placeholder", (object)"کد تخفیف");
-            builder.AddAttribute(5, "type", (object)"text");
+            builder.AddAttribute(3, "class", "form-control");
+            builder.AddAttribute(4, "placeholder", "کد تخفیف");
+            builder.AddAttribute(5, "type", "text");
             builder.AddAttribute(6, "Value", (object)setDiscountCodeRequest.OffCode);
             builder.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<string>(this, value => setDiscountCodeRequest.OffCode = value));
             // ValueExpression is required by InputText to find the field it edits. It must point
