@@ -61,7 +61,6 @@ public class AddEdit : ComponentBase
     /// Built only when editing, so it stays null on the create route and must not be used there.
     /// </summary>
     private IMapper _mapper;
-    private int? _loadedId;
 
     #endregion Fields
 
@@ -250,16 +249,6 @@ public class AddEdit : ComponentBase
 
     protected override async Task OnParametersSetAsync()
     {
-        if (Id != _loadedId)
-        {
-            request = new ExecutiveRequest();
-            await OnInitializedAsync();
-        }
-    }
-
-    protected override async Task OnInitializedAsync()
-    {
-        _loadedId = Id;
 
         if (Id.HasValue)
         {
@@ -267,6 +256,7 @@ public class AddEdit : ComponentBase
             // record into an editable request.
             _mapper = new MapperConfiguration(c => { c.AddProfile<ExecutiveProfile>(); }).CreateMapper();
 
+            request = new ExecutiveRequest();
             var getExecutiveResult = await _executiveManager.GetByIdAsync(Id.Value);
             // On failure the form stays on the empty request, and no error is shown for the failed
             // load.

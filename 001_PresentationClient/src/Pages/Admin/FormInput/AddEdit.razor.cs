@@ -364,16 +364,14 @@ namespace Presentation.Client.Pages.Admin.FormInput
 
 		private FormInputRequest request = new();
 		private IMapper _mapper;
-		private int? loadedId;
 		private bool loadFailed;
 
 		/// <summary>
-		/// OnInitializedAsync runs once per component instance. Moving between the create and edit
-		/// routes reuses the instance, which is why OnAfterRender also resets the model.
+		/// Runs each time the route's Id changes. Moving between the create and edit routes reuses
+		/// the instance, which is why OnAfterRender also resets the model.
 		/// </summary>
-		protected override async Task OnInitializedAsync()
+		protected override async Task OnParametersSetAsync()
 		{
-			loadedId = Id;
 			if (Id.HasValue)
 			{
 				// The mapper is built only when editing, because only the loaded response needs
@@ -412,16 +410,10 @@ namespace Presentation.Client.Pages.Admin.FormInput
 
 		}
 
-		protected override async Task OnParametersSetAsync()
-		{
-			if (Id != loadedId)
-				await OnInitializedAsync();
-		}
-
 		/// <summary>
 		/// Blazor keeps the same instance when the route changes from /forminput/edit/{Id} to
-		/// /forminput/create and does not rerun OnInitializedAsync. This check clears the data left
-		/// over from the edit after the render.
+		/// /forminput/create. This check, like the create branch of OnParametersSetAsync, clears the
+		/// data left over from the edit after the render.
 		/// </summary>
 		protected override void OnAfterRender(bool firstRender)
 		{

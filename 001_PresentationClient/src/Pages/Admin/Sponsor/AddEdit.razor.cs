@@ -100,8 +100,6 @@ namespace Presentation.Client.Pages.Admin.Sponsor
 
 		private IMapper _mapper;
 
-		private int? loadedId;
-
 		private const string LabelClass = "font-size-h6 font-weight-bolder text-dark";
 		private const string InputClass = "form-control form-control-solid h-auto py-7 px-6 rounded-lg form-control-bl";
 
@@ -257,9 +255,8 @@ namespace Presentation.Client.Pages.Admin.Sponsor
 
 		#region Init
 
-		protected override async Task OnInitializedAsync()
+		protected override async Task OnParametersSetAsync()
 		{
-			loadedId = Id;
 			requestStatus = 0;
 			// Only the first page is requested, with up to 100 categories. Categories past that
 			// are not offered in the select.
@@ -288,12 +285,6 @@ namespace Presentation.Client.Pages.Admin.Sponsor
 
 				}
 			}
-		}
-
-		protected override async Task OnParametersSetAsync()
-		{
-			if (loadedId != Id)
-				await OnInitializedAsync();
 		}
 
 		#endregion
