@@ -140,6 +140,11 @@ namespace Presentation.Client.Pages.Authentication
             builder.AddMarkupContent(19, "\r\n<br>\r\n<br>\r\n<br>");
         }
 
+        /// <summary>
+        /// Children are selected by ParentId equal to the route Id. The route constraint makes Id
+        /// always set when reached through the route, so the top-level branch applies only when no
+        /// Id is supplied.
+        /// </summary>
         protected override void OnParametersSet()
         {
             bootcamps = Id.HasValue
@@ -172,17 +177,7 @@ namespace Presentation.Client.Pages.Authentication
                 if (res.Data.Items != null)
                 {
                     allBootcamps = res.Data.Items;
-                    if (Id.HasValue)
-                    {
-                        // Children are selected by ParentId equal to the route Id. The route
-                        // constraint makes Id always set when reached through the route, so the
-                        // top-level branch below applies only when no Id is supplied.
-                        bootcamps = res.Data.Items.Where(r => r.ParentId == Id).ToList();
-                    }
-                    else
-                    {
-                        bootcamps = res.Data.Items.Where(r => !r.ParentId.HasValue).ToList();
-                    }
+                    OnParametersSet();
 
                 }
                 StateHasChanged();
