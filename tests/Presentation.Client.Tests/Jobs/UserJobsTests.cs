@@ -341,7 +341,7 @@ public class UserJobsTests
         await Submit(page);
 
         Assert.Contains("با موفقیت انجام شده است", page.Markup);
-        Assert.Equal(address, (await mentors.GetMentorRegisterByIdAsync(await UserIdAsync(ctx), mentor.Id)).Data.WorkAddress_Fa);
+        Assert.Equal(address, (await mentors.GetMentorRegisterByIdAsync(mentorId: mentor.Id, userId: await UserIdAsync(ctx))).Data.WorkAddress_Fa);
     }
 
     [Fact]

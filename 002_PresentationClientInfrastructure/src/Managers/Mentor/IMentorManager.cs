@@ -18,8 +18,8 @@ public interface IMentorManager : IManager
     Task<IResult<int>> RegisterAsync(VisitorMentorShipRegisterRequest request);
     Task<IResult<PaginatedList<RegisterMentorResponse>>> GetAllMentorRegistersAsync(int page, int size);
     /// <summary>
-    /// A sign-up is found by the pair of mentor id and user id.
+    /// A sign-up is found by the pair of user id and mentor id.
     /// </summary>
-    Task<IResult<RegisterMentorResponse>> GetMentorRegisterByIdAsync(int mentorId,int userId);
+    Task<IResult<RegisterMentorResponse>> GetMentorRegisterByIdAsync(int userId,int mentorId);
 }
 }

@@ -24,8 +24,6 @@ namespace Presentation.Client.Pages.Admin.MenorRegister
 
         protected override async Task OnInitializedAsync()
         {
-            // The interface names the parameters (mentorId, userId) but MentorManager takes them as
-            // (userId, mentorId), so the user id goes first.
             var result = await _mentorManager.GetMentorRegisterByIdAsync(UserId, MentorId);
             if (result.Succeeded)
             {
