@@ -584,7 +584,7 @@ public class UserJobsTests
         using var ctx = new AppTestContext();
         var preferences = ctx.Get<PreferenceManager>();
 
-        await preferences.ToggleDarkModeAsync();
+        Assert.True(await preferences.ToggleDarkModeAsync());
         await preferences.ChangeLanguageAsync("en");
 
         var stored = await ctx.LocalStorage.GetItemAsync<Preference>("preference");

@@ -22,8 +22,7 @@ public class PreferenceManager : IPreferenceManager
         var preference = await GetPreference();
         preference.IsDarkMode = !preference.IsDarkMode;
         await SetPreference(preference);
-        // Returns the opposite of the value just saved, so true means dark mode is now off.
-        return !preference.IsDarkMode;
+        return preference.IsDarkMode;
     }
 
     public async Task ChangeLanguageAsync(string languageCode)
